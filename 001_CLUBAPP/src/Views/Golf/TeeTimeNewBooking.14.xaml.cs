@@ -1,0 +1,10 @@
+using Microsoft.Maui.Controls;
+using Syncfusion.Maui.Inputs;
+using CLUBAPP.Api;
+
+namespace CLUBAPP.Views.Golf
+{
+    public partial class TeeTimeNewBooking : ContentPage
+    {
+    }
+}

@@ -1,0 +1,4 @@
+namespace CLUBAPP.Views.HomeViews;
+public partial class EventView : ContentPage
+{
+    }
