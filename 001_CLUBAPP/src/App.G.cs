@@ -25,6 +25,9 @@ namespace CLUBAPP
 
         public static CLUBAPP.Data.ServiceData ClubService { get; set; }
 
+        public Color Pink => (Color)Resources["PinkColor"];
+        public Color Green => (Color)Resources["Green"];
+
         public App()
         {
             Syncfusion.Licensing.SyncfusionLicenseProvider.RegisterLicense("YOUR_SYNCFUSION_LICENSE_KEY");

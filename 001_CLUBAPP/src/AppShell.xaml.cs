@@ -341,7 +341,7 @@ public partial class AppShell : Shell
             {  }
             // Replacing MainPage discards this shell and its navigation stack, so Back cannot
             // return into the signed-in pages.
-            Application.Current.MainPage = new CLUBAPP.Pages.LoginPage();
+            Application.Current.MainPage = new NavigationPage(new CLUBAPP.Pages.LoginPage());
         }
     }
 

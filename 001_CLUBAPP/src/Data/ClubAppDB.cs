@@ -43,7 +43,7 @@ namespace CLUBAPP.Data
             return database.Table<HolePars>().Where(i => i.COURSEID == courseid).OrderBy(i => i.TEECOLOR).FirstOrDefaultAsync();
         }
 
-        public Task<int> SaveHoleParYardStrokeAll(List<HolePars> item)
+        public async Task<int> SaveHoleParYardStrokeAll(List<HolePars> item)
         {
             int i = 0;
             if (item != null && item.Count > 0)
@@ -52,16 +52,14 @@ namespace CLUBAPP.Data
                 // that course are cleared and replaced by this list. A null or empty list deletes
                 // nothing and returns 0.
                 string courseid = item[0].COURSEID;
-                DeleteHoleParYardStrokeAll(courseid);
+                await DeleteHoleParYardStrokeAll(courseid);
                 foreach (HolePars parRef in item)
                 {
-                    database.InsertAsync(parRef);
+                    await database.InsertAsync(parRef);
                     i++;
                 }
             }
-            // The count is the number of items handed to InsertAsync, not rows confirmed as
-            // written.
-            return Task.FromResult(i);
+            return i;
         }
 
         public Task<int> DeleteHoleParYardStrokeAll(string courseid)
@@ -116,17 +114,17 @@ namespace CLUBAPP.Data
             return database.Table<KeyDescDetails>().OrderByDescending(x => x.DataKey).ToListAsync();
         }
 
-        public Task<int> SaveSlideImagesAsync(List<KeyDescDetails> item)
+        public async Task<int> SaveSlideImagesAsync(List<KeyDescDetails> item)
         {
             int i = 0;
-            DeleteSlideImagesAsync();
+            await DeleteSlideImagesAsync();
             // The item must not be null. An empty list only clears the table.
             foreach (KeyDescDetails commonRef in item)
             {
-                database.InsertAsync(commonRef);
+                await database.InsertAsync(commonRef);
                 i++;
             }
-            return Task.FromResult(i);
+            return i;
         }
 
         public Task<int> DeleteSlideImagesAsync()
@@ -151,10 +149,10 @@ namespace CLUBAPP.Data
         /// This table holds at most one verification record, so the old one is cleared before
         /// inserting.
         /// </summary>
-        public Task<int> SaveEmailVerificationAsync(EmailVerification item)
+        public async Task<int> SaveEmailVerificationAsync(EmailVerification item)
         {
-            DeleteEmailVerificationAsync();
-            return database.InsertAsync(item);
+            await DeleteEmailVerificationAsync();
+            return await database.InsertAsync(item);
         }
         #endregion
 
@@ -176,16 +174,16 @@ namespace CLUBAPP.Data
             return database.Table<ClubContactDetails>().Where(i => i.ContactType == contacttype).ToListAsync();
         }
 
-        public Task<int> SaveContactsAsync(List<ClubContactDetails> item)
+        public async Task<int> SaveContactsAsync(List<ClubContactDetails> item)
         {
             int i = 0;
-            DeleteContactsAsync();
+            await DeleteContactsAsync();
             foreach (ClubContactDetails commonRef in item)
             {
-                database.InsertAsync(commonRef);
+                await database.InsertAsync(commonRef);
                 i++;
             }
-            return Task.FromResult(i);
+            return i;
         }
 
         public Task<int> DeleteContactsAsync()
@@ -263,10 +261,10 @@ namespace CLUBAPP.Data
         /// Only one iOS push setting is kept, so the table is cleared and the new setting is
         /// inserted.
         /// </summary>
-        public Task<int> SaveIosPushSettingAsync(IosPushSetting item)
+        public async Task<int> SaveIosPushSettingAsync(IosPushSetting item)
         {
-            DeleteIosPushSettingAsync();
-            return database.InsertAsync(item);
+            await DeleteIosPushSettingAsync();
+            return await database.InsertAsync(item);
         }
 
         #endregion

@@ -1,5 +1,4 @@
 using CLUBAPP.DbModels;
-using CLUBAPP.Interface;
 using Microsoft.Maui.ApplicationModel;
 using System;
 using System.Collections.Generic;
@@ -19,7 +18,6 @@ namespace CLUBAPP.Pages;
 public partial class NewWebVeiwPage : ContentPage
 {
     private Uri uri;
-    private bool isConnectivityChecked = false;
     readonly HttpClient httpClient = new() { Timeout = TimeSpan.FromSeconds(10) };
     public NewWebVeiwPage(string Url, string title)
     {
@@ -31,8 +29,6 @@ public partial class NewWebVeiwPage : ContentPage
         Browser.Cookies = GetUserCookie();
 
         // Always test connectivity first using HTTP request
-
-        Browser.Loaded += Browser_Loaded;
         TestConnectivityAndLoad();
     }
     private async Task TestConnectivityAndLoad()
@@ -108,15 +104,14 @@ public partial class NewWebVeiwPage : ContentPage
                     cookieManager.SetCookie(uri.ToString(), cookieString);
                 }
                 cookieManager.Flush();
-
-                // Set the source AFTER cookies are configured
-                Browser.Source = new UrlWebViewSource { Url = uri.ToString() };
-
-                // Hide loader and show webviewer after successful connection
-                loader.IsVisible = false;
-                webviewer.IsVisible = true;
             }
 #endif
+            // Set the source AFTER cookies are configured
+            Browser.Source = new UrlWebViewSource { Url = uri.ToString() };
+
+            // Hide loader and show webviewer after successful connection
+            loader.IsVisible = false;
+            webviewer.IsVisible = true;
         }
         catch (Exception ex)
         {
@@ -126,15 +121,6 @@ public partial class NewWebVeiwPage : ContentPage
         }
     }
 
-    async void Browser_Loaded(object sender, EventArgs e)
-    {
-        // Load only the first time the browser is loaded
-        if (!isConnectivityChecked)
-        {
-            isConnectivityChecked = true;
-            await LoadWebView();
-        }
-    }
     protected override void OnAppearing()
     {
         base.OnAppearing();
@@ -211,7 +197,7 @@ public partial class NewWebVeiwPage : ContentPage
     {
         webviewer.IsVisible = false;
         loader.IsVisible = true;
-        string result = e.Url;
+        string result = e.Url?.Trim();
 
         if (!string.IsNullOrEmpty(result) && result.Length > 4)
         {

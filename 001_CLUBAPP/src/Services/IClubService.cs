@@ -1,5 +1,8 @@
 using CLUBAPP;
 using CLUBAPP.Models;
+using FoodOrder = CLUBAPP.Models.FoodOrder;
+using OldTableBooking = CLUBAPP.Models.OldTableBooking;
+using SportsBooking = CLUBAPP.Models.SportsBooking;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

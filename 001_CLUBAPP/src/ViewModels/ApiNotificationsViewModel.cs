@@ -6,7 +6,6 @@ using System.Windows.Input;
 using MvvmHelpers;
 using CLUBAPP.Models;
 using CLUBAPP.Extensions;
-using CLUBAPP.Views.DashBoard;
 using CLUBAPP.Helpers;
 using Microsoft.Maui.Networking;
 
@@ -258,9 +257,7 @@ public class ApiNotificationsViewModel : BaseViewModel
             {
                 // IsBusy is set only for a valid id. The finally block resets it on every path.
                 IsBusy = true;
-                // Convert.ToInt16 throws OverflowException for ids above 32767. The catch shows
-                // that as an error alert.
-                await App.Current.MainPage.Navigation.PushAsync(new Views.FoodOrder.MultiPosOrders.PrevOrderDetailView_Loc(Convert.ToInt16(orderid)));
+                await App.Current.MainPage.Navigation.PushAsync(new Views.FoodOrder.MultiPosOrders.PrevOrderDetailView_Loc(orderid));
             }
             else
             {

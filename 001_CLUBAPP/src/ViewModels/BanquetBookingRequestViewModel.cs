@@ -80,7 +80,7 @@ public class BanquetBookingRequestViewModel : BaseViewModel
             if (isConnection())
             {
                 IsBusy = true;
-                int memid = App.UserAccount.UserId;
+                string memid = App.UserAccount.UserId;
                 string mcode = UserInfo.GetMcode();
                 MemRequest.RequestType = "Banquet Hall Booking";
                 MemRequest.Sub = "Banquet booking request sent by " + MemRequest.Mname + "[" + MemRequest.Mcode+ "]";

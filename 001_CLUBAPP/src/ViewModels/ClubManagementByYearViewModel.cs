@@ -3,7 +3,6 @@ using CLUBAPP.Services;
 using MvvmHelpers;
 using System.Collections.Generic;
 using System.Net.Http.Json;
-using static Java.Util.Jar.Attributes;
 using static System.Net.Mime.MediaTypeNames;
 
 namespace CLUBAPP.ViewModels

@@ -2,7 +2,6 @@ using System.Windows.Input;
 using CLUBAPP.Models;
 using CLUBAPP.Services;
 using MvvmHelpers;
-using Org.Apache.Http.Authentication;
 using System.Net.Http.Json;
 
 namespace CLUBAPP.ViewModels

@@ -6,8 +6,8 @@ using CLUBAPP.Models.FoodOrder.FoodMenuAccordion;
 using CLUBAPP.Models.FoodOrder.ServiceLoc;
 using CLUBAPP.Models.SportsBooking;
 using CLUBAPP.Pages;
-using CLUBAPP.ViewModels.FoodOrder.FoodMenuAccordionBase;
-using CLUBAPP.ViewModels.SportsBooking.SportsBookingBaseModel;
+using static CLUBAPP.ViewModels.FoodOrder.FoodMenuAccordionBase;
+using static CLUBAPP.ViewModels.SportsBooking.SportsBookingBaseModel;
 using CLUBAPP.Views.FoodOrder.FoodMenuAccordion;
 using CLUBAPP.Views.SportsBooking;
 using Microsoft.Maui.ApplicationModel;
@@ -601,27 +601,23 @@ namespace CLUBAPP.ViewModels
                 var AnnouncementsList = await App.ClubService.GetActiveAnnouncements();
                 if (AnnouncementsList != null && AnnouncementsList.Count >0) {
 
-                    MainThread.BeginInvokeOnMainThread(() => {
+                    BeginInvokeOnMainThread(() => {
                         CarouselData.Clear();
-                    });
-
-                    // The welcome card is added here without going through the main thread, but
-                    // the Clear before it is only queued. The queued Clear and Adds run later on
-                    // the UI thread.
-                    CarouselData.Add(
-                    new HomeAnnouncementsList {
-                        IsUserDetails = true,
-                        IsAnnounceMentDetails = false,
-                        DataKey = "Welcome,",
-                        DataDet = UserName,
-                        MemCode = Mcode
+                        CarouselData.Add(
+                        new HomeAnnouncementsList {
+                            IsUserDetails = true,
+                            IsAnnounceMentDetails = false,
+                            DataKey = "Welcome,",
+                            DataDet = UserName,
+                            MemCode = Mcode
+                        });
                     });
 
                     foreach (var an in AnnouncementsList) {
 
                                 // The foreach variable is fresh on each pass, so each queued
                                 // closure adds its own announcement and not the last one.
-                                MainThread.BeginInvokeOnMainThread(() => {
+                                BeginInvokeOnMainThread(() => {
                                     CarouselData.Add(
                                     new HomeAnnouncementsList {
                                         IsUserDetails = false,
@@ -635,7 +631,7 @@ namespace CLUBAPP.ViewModels
                 else {
                     // With no announcements, the carousel still gets exactly one welcome card, so
                     // it is never left empty.
-                    MainThread.BeginInvokeOnMainThread(() => {
+                    BeginInvokeOnMainThread(() => {
                         CarouselData.Clear();
                         CarouselData.Add(
                             new HomeAnnouncementsList {
@@ -679,7 +675,7 @@ namespace CLUBAPP.ViewModels
                 var slides = await App.Database.GetSlideImagesAsync();
                 if (slides != null && slides.Count > 0)
                 {
-                    MainThread.BeginInvokeOnMainThread(() =>
+                    BeginInvokeOnMainThread(() =>
                     {
                         SlideImages.Clear();
                         foreach (KeyDescDetails item in slides)
@@ -705,7 +701,7 @@ namespace CLUBAPP.ViewModels
                     {
                         if (slideimageslink == slides)
                             return true;
-                        MainThread.BeginInvokeOnMainThread(() => {
+                        BeginInvokeOnMainThread(() => {
                             SlideImages.Clear();
                             foreach (KeyDescDetails item in slideimageslink)
                             {
@@ -748,7 +744,7 @@ namespace CLUBAPP.ViewModels
         /// </summary>
         private void setDefaultSlideImage()
         {
-            MainThread.BeginInvokeOnMainThread(() =>
+            BeginInvokeOnMainThread(() =>
             {
                 SlideImages.Clear();
                 SlideImages.Add(
@@ -832,6 +828,8 @@ namespace CLUBAPP.ViewModels
             {
                 LoadingNotifications = true;
                 var loadedNotifications = await App.ClubService.GetUserLatestNotifications(UserCardCode);
+                if (loadedNotifications != null)
+                    Notifications.ReplaceRange(loadedNotifications);
             }
             catch (Exception ex)
             {
@@ -846,6 +844,19 @@ namespace CLUBAPP.ViewModels
         #endregion
 
         #region LocalVoid-----------------------------------
+
+        /// <summary>
+        /// Runs the action at once on the UI thread, or queues it there from another thread, as
+        /// MainThread.BeginInvokeOnMainThread does, through the app's dispatcher.
+        /// </summary>
+        static void BeginInvokeOnMainThread(Action action)
+        {
+            var dispatcher = Application.Current.Dispatcher;
+            if (dispatcher.IsDispatchRequired)
+                dispatcher.Dispatch(action);
+            else
+                action();
+        }
 
         /// <summary>
         /// Method to check Network is available in device or not

@@ -5,6 +5,7 @@ using CLUBAPP.Models;
 using CLUBAPP.Services;
 using System.Windows.Input;
 using Microsoft.Maui.Networking;
+using MvvmHelpers;
 using Plugin.Firebase.CloudMessaging;
 
 namespace CLUBAPP.ViewModels

@@ -5,8 +5,6 @@ using CLUBAPP.Helpers;
 using CLUBAPP.Models;
 using CLUBAPP.Services;
 using CLUBAPP.Views;
-using CLUBAPP.Views.PosBills;
-using CLUBAPP.Views.PosBills.OrderPage;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Networking;

@@ -9,7 +9,6 @@ using CLUBAPP.Models;
 using CLUBAPP.Pages;
 using Microsoft.Maui.Media;
 using Microsoft.Maui.Networking;
-using BarcodeScanning;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.ApplicationModel.Communication;

@@ -162,7 +162,7 @@ public class MonthBillViewModel : MvvmHelpers.BaseViewModel
                     var isvalid = await DoesFileExistsAsync(billurl.DataDet, 15000);
                     if (isvalid)
                     {
-                        await MainThread.InvokeOnMainThreadAsync(async () =>
+                        await Application.Current.Dispatcher.DispatchAsync(async () =>
                         {
                             try
                             {

@@ -1,7 +1,6 @@
 using CLUBAPP.Data;
 using CLUBAPP.Helpers;
 using CLUBAPP.Models;
-using CLUBAPP.Pages.Rooms;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -136,6 +135,7 @@ namespace CLUBAPP.ViewModels
             PaymentMenuList = paytypes;
 
             SelectedPayment = PaymentMenuList[0];
+            SelectedPaymentType = SelectedPayment.DataKey;
 
 
         }

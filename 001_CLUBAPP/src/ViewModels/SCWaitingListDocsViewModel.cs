@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using MvvmHelpers;
 using Microsoft.Maui.Controls;
-using CLUBAPP.Pages.Documents;
 using Microsoft.Maui.ApplicationModel;
 namespace CLUBAPP.ViewModels
 {

@@ -1,7 +1,6 @@
 using CLUBAPP.Data;
 using CLUBAPP.Helpers;
 using CLUBAPP.Models;
-using CLUBAPP.Pages.App;
 using System;
 using System.Windows.Input;
 using System.Threading.Tasks;

@@ -986,7 +986,7 @@ public class TableBookingViewModel : BaseViewModel
                 cancelentry.CanceledBy = Mcode;
                 cancelentry.CanceledOn = "";
                 cancelentry.CancelRemarks = "";
-                cancelentry.Pax = cancelmodel.Pax;
+                cancelentry.Pax = cancelmodel.TotalPersons;
                 cancelentry.PaymentMode = cancelmodel.PaymentMode;
                 cancelentry.TotalAmount = cancelmodel.TotalAmount;
                 cancelentry.TotalTax = cancelmodel.TotalTax;

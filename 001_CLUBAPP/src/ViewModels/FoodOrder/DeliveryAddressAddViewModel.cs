@@ -7,11 +7,9 @@ using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Internals;
 using CLUBAPP.Models.FoodOrder;
 using CLUBAPP.Validators;
-using CLUBAPP.Api;
 using Microsoft.Maui.Networking;
 using CLUBAPP.Helpers;
 using CLUBAPP.Models;
-using CLUBAPP.Pages.FoodOrder;
 
 // All the code in this file is included in all platforms.
 namespace CLUBAPP.ViewModels.FoodOrder

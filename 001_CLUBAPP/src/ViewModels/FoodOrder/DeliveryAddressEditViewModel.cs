@@ -89,15 +89,14 @@ namespace CLUBAPP.ViewModels.FoodOrder
         {
             DeliveryAddress = da;
             IsNotBusy = true;
+            UserId = UserInfo.GetCardCode();
+            Mcode = UserInfo.GetMcode();
             InitializeProperties();
             AddValidationRules();
             
 
             SubmitCommand = new Command(SubmitClicked);
             CancelCommand = new Command(CancelClicked);
-
-            UserId = UserInfo.GetCardCode();
-            Mcode = UserInfo.GetMcode();
         }
 
         /// <summary>

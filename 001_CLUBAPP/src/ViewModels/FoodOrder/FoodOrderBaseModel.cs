@@ -13,7 +13,7 @@ public static class FoodOrderBaseModel
 
 public static class FoodOrderBaseModelLoc
 {
-    public static ViewModels.FoodOrder.ServiceLoc.WishlistViewModelLoc MainViewModel { get; } = MainViewModel ?? (MainViewModel = new WishlistViewModelLoc());
+    public static ViewModels.FoodOrder.ServiceLoc.WishlistViewModelLoc MainViewModel { get; } = new WishlistViewModelLoc();
 }
 
 public static class FoodMenuHomeDeliveryLoc

@@ -818,8 +818,8 @@ namespace CLUBAPP.ViewModels.FoodOrder
                     }
                 }
                 UpdatePrice();
-                cartItemCount = cartItemCount ?? 0;
-                base.CartItemCount = IcartItemCount;
+                cartItemCount = IcartItemCount;
+                NotifyPropertyChanged("CartItemCount");
             }
         }
 
@@ -849,10 +849,10 @@ namespace CLUBAPP.ViewModels.FoodOrder
                 // at 10% and 0% give 5%, whatever their quantities are.
                 DiscountPercent = (percent > 0) ? percent / WishlistDetails.Count : 0;
             }
-            cartItemCount = cartItemCount ?? 0;
             // The cart badge shows the sum of quantities, not the number of lines. An empty cart
             // shows 0.
-            base.CartItemCount = c;            
+            cartItemCount = c;
+            NotifyPropertyChanged("CartItemCount");
         }
 
         /// <summary>

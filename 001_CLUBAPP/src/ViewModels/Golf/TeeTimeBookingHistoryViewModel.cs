@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
-using static CLUBAPP.Models.Constants;
 
 namespace CLUBAPP.ViewModels.Golf;
 

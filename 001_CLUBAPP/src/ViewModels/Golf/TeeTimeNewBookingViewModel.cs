@@ -910,7 +910,7 @@ namespace CLUBAPP.ViewModels.Golf
                         await Shell.Current.DisplayAlert("Invalid Cell No.!", "Member contact no. is not provided!", "OK");
                         return;
                     }
-                    var dupRes = await App.ClubService.CheckPlayerDuplicacy(MemDet.CellNo, MemDet.Mname, CourseId, BookingDate, BookingTime);
+                    var dupRes = await App.ClubService.CheckPlayerDuplicacy(MemDet.CellNo, MemDet.Mname, CourseId, BookingDate, PrevBooking.SLOT_TIME);
                     if (dupRes != null && dupRes.Count > 0)
                     {
                         if (dupRes[0].ApiStatus == "ok")
@@ -1098,10 +1098,10 @@ namespace CLUBAPP.ViewModels.Golf
                             string _SlotTime = teeObj.SLOT_TIME;
 
                             // In the partial-edit branch a request is made only when
-                            // PartialBookingDet has a first row with a booking number. The request
-                            // itself uses the screen's current date, time, course and starter
-                            // point.
-                            OtpResponse = await App.ClubService.GetTeeTimeOtp(userid, MemDet.Email, MemDet.CellNo, BookingDate, BookingTime, CourseId, SelectedStarterPoint.DataDet);
+                            // PartialBookingDet has a first row with a booking number. Like the
+                            // first request, it is for the stored slot's date, time, course and
+                            // starter point.
+                            OtpResponse = await App.ClubService.GetTeeTimeOtp(userid, MemDet.Email, MemDet.CellNo, _BookingDate, _SlotTime, _CourseId, _StarterPoint);
                         }
                         else
                         {

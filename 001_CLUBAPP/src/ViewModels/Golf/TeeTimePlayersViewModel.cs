@@ -1,6 +1,5 @@
 using CLUBAPP.Dependency;
 using CLUBAPP.Models;
-using CLUBAPP.Models.Golf;
 using CLUBAPP.Services;
 using CLUBAPP.Views.Golf;
 using Microsoft.Extensions.DependencyInjection;
@@ -11,6 +10,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Timers;
+using Timer = System.Timers.Timer;
 
 namespace CLUBAPP.ViewModels.Golf
 {
@@ -1769,8 +1769,12 @@ namespace CLUBAPP.ViewModels.Golf
             this.SelectedPlayer = null;
             this.BookingHdr = null;
             this.BookingDet = null;
+            this.Timer?.Stop();
             this.Timer = null;
-            Microsoft.Maui.Controls.Application.Current.MainPage.Navigation.PopAsync();
+            // Pops only while this page is still on top: after Back (OnDisappearing) it is gone already.
+            var navigation = Microsoft.Maui.Controls.Application.Current.MainPage.Navigation;
+            if (navigation.NavigationStack.LastOrDefault() is TeeTimePlayers)
+                navigation.PopAsync();
         }
         /// <summary>
         /// Only full Internet access counts. Constrained or local-only networks return false.

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using CLUBAPP.Models;
 using Microsoft.Maui.Controls;
-using CLUBAPP.Api;
 using CLUBAPP.Services;
 using Microsoft.Maui.Networking;
 using CLUBAPP.Helpers;

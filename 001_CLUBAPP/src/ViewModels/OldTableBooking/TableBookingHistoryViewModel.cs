@@ -1,7 +1,5 @@
 using CLUBAPP.Models.OldTableBooking;
 using CLUBAPP.Services;
-using CLUBAPP.Views.Dining.BookATable.TableBookingHistory;
-using CLUBAPP.Views.Dining.BookATable;
 using CLUBAPP.Views;
 using MvvmHelpers;
 using System;
@@ -185,7 +183,7 @@ namespace CLUBAPP.ViewModels.OldTableBooking
                     }
                     else
                     {
-                        await Shell.Current.DisplayAlert("Success", apiResult.DataDet, "OK");
+                        await Shell.Current.DisplayAlert("Alert!", apiResult.DataDet, "OK");
                         return;
                     }
                 }

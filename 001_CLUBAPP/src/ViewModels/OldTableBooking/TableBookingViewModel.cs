@@ -10,7 +10,6 @@ using Microsoft.Maui.Controls;
 
 using CLUBAPP.Services;
 using System.Threading.Tasks;
-using CLUBAPP.Models.Common;
 using System.Linq;
 
 namespace CLUBAPP.ViewModels.OldTableBooking
@@ -21,8 +20,8 @@ namespace CLUBAPP.ViewModels.OldTableBooking
     /// </summary>
     public class TableBookingViewModel : BaseViewModel
     {
-        public ObservableRangeCollection<RestaurantSlotsApp> SlotList { get; }
-        = new ObservableRangeCollection<RestaurantSlotsApp>();
+        public ObservableRangeCollection<CLUBAPP.Models.OldTableBooking.RestaurantSlotsApp> SlotList { get; }
+        = new ObservableRangeCollection<CLUBAPP.Models.OldTableBooking.RestaurantSlotsApp>();
 
         public ObservableRangeCollection<TableBookingDates> BookingDates { get; }
             = new ObservableRangeCollection<TableBookingDates>();
@@ -40,13 +39,13 @@ namespace CLUBAPP.ViewModels.OldTableBooking
             // This local time is only a placeholder until ExecuteLoadBookingDates replaces it with
             // the server date.
             TodaysDate = DateTime.Now; // Checked in Constructor because this view model can be called from Restaurants and Member model
-            AvailableSeats = new SeatsAvailable();
+            AvailableSeats = new CLUBAPP.Models.OldTableBooking.SeatsAvailable();
 
             LoadSlotDetailsCommand = new Command(async () => await ExecuteLoadBookingDates());
         }
 
-        private SeatsAvailable _AvailableSeats;
-        public SeatsAvailable AvailableSeats
+        private CLUBAPP.Models.OldTableBooking.SeatsAvailable _AvailableSeats;
+        public CLUBAPP.Models.OldTableBooking.SeatsAvailable AvailableSeats
         {
             get => _AvailableSeats;
             set => SetProperty(ref _AvailableSeats, value);
@@ -378,7 +377,7 @@ namespace CLUBAPP.ViewModels.OldTableBooking
                                 // so the same booking cannot be resubmitted without a new seat
                                 // check.
                                 SlotId = 0;
-                                AvailableSeats = new SeatsAvailable();
+                                AvailableSeats = new CLUBAPP.Models.OldTableBooking.SeatsAvailable();
 
                                 TotalDependent = 0;
                                 TotalMember = 0;
@@ -390,7 +389,7 @@ namespace CLUBAPP.ViewModels.OldTableBooking
                             }
                             else
                             {
-                                await Shell.Current.DisplayAlert("Success!", _result.DataDet, "OK");
+                                await Shell.Current.DisplayAlert("Alert!", _result.DataDet, "OK");
                             }
 
                         }

@@ -1,10 +1,7 @@
 using CLUBAPP.Extensions;
 using CLUBAPP.Models;
-using CLUBAPP.Models.Blog;
-using CLUBAPP.Models.Common;
 using CLUBAPP.Models.OldTableBooking;
 using CLUBAPP.Services;
-using CLUBAPP.Views.ContactUs;
 using CLUBAPP.Views.OldTableBooking;
 using MvvmHelpers;
 using System;

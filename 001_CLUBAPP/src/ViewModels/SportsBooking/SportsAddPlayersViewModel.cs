@@ -1048,14 +1048,14 @@ namespace CLUBAPP.ViewModels.SportsBooking
         }
         async void CancelBooking(object obj)
         {
-            // Only a new booking holds a temporary number to release; leaving an edit just closes
-            // the form.
+            // Only a new booking holds a temporary number to release. This runs while the page is
+            // already leaving, so the form is cleared without popping again.
             if (IsNewBooking)
             {
                 // Cancel and expire the temporary booking number
                 await CancelTempBooking(TempBookingNo);
             }
-            ClearAllAndExitForm();
+            ClearAllAndExitForm(false);
         }
         #endregion
 
@@ -1430,6 +1430,7 @@ namespace CLUBAPP.ViewModels.SportsBooking
                         List<SportsBookingObj> exists = BookingDet.Where(x => !string.IsNullOrEmpty(x.FRIENDID) && x.FRIENDID == frnd.FriendId).ToList();
                         if (exists != null && exists.Count > 0)
                         {
+                            SelectedFriendList.Remove(selectedfriend);
                             // DisplayAlert is not awaited in these synchronous checks, so the
                             // method returns before the member closes the alert.
                             Application.Current.MainPage.DisplayAlert("Alert", exists[0].PLAYERNAME + " already exists in your list!", "OK");
@@ -1611,7 +1612,7 @@ namespace CLUBAPP.ViewModels.SportsBooking
                 // without waiting for it.
                 if (SelectedPlayer.AddToFriendList)
                 {
-                    AddAsFriendCommand.Execute(SelectedPlayer);
+                    AddAsFriendCommand.Execute(new SportsBookingFriendObj { FriendId = SelectedPlayer.Mcode, FriendName = SelectedPlayer.Mname, FriendEmail = SelectedPlayer.Email, FriendCell = SelectedPlayer.CellNo, Type = obj1.PLAYERTYPE });
                 }
                 ClearSearchPlayerPoupFields(null);
             }
@@ -1682,7 +1683,7 @@ namespace CLUBAPP.ViewModels.SportsBooking
 
             return true;
         }
-        public void ClearAllAndExitForm()
+        public void ClearAllAndExitForm(bool exit = true)
         {
             // SportsType is set to null, so any check that follows reports the sport configuration
             // as missing until it is set again.
@@ -1707,11 +1708,12 @@ namespace CLUBAPP.ViewModels.SportsBooking
             SelectedPlayer = null;
             BookingHdr = null;
             BookingDet = null;
-            // The timer is dropped but not stopped here; the expiry path stops it first, while a
-            // cancel or a successful submit leaves it running until it is collected.
+            // The countdown is stopped so it cannot expire after the form is gone.
+            Timer?.Stop();
             Timer = null;
             // PopAsync is not awaited; the state above is cleared before the page leaves.
-            Application.Current.MainPage.Navigation.PopAsync();
+            if (exit)
+                Application.Current.MainPage.Navigation.PopAsync();
         }
         /// <summary>
         /// The first entry, MEMBER, is the default type chosen in the constructor and when an edit

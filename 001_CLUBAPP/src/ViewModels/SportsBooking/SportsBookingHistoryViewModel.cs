@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using CLUBAPP.Models;
 using CLUBAPP.Models.SportsBooking;
-using CommunityToolkit.Maui.Views;
 using Microsoft.Maui.Networking;
 
 namespace CLUBAPP.ViewModels.SportsBooking

@@ -328,7 +328,7 @@ namespace CLUBAPP.ViewModels.SportsBooking
                     if (SelectedCourt != null && SelectedDate != null && SelectedCourt.CourtId > 0)
                     {
                         DateTime selDate = (DateTime)SelectedDate.BookingDate;
-                        List<SportsSlotMaster> sportsSlotMaster = await App.ClubService.GetSportsBookingOnLineSlotList(SelectedDate.BookingDate.ToString("dd-MMM-yyyy"), SelectedSports.SportId, SelectedCourt.CourtId);
+                        List<SportsSlotMaster> sportsSlotMaster = await App.ClubService.GetSportsBookingOnLineSlotList(SelectedDate.BookingDate.ToString("yyyy-MM-dd"), SelectedSports.SportId, SelectedCourt.CourtId);
                         SportsTimeSlots = new ObservableCollection<SportsSlotMaster>(sportsSlotMaster); ;
 
 

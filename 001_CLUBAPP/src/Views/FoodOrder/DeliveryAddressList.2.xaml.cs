@@ -1,20 +1,6 @@
-using CLUBAPP.Services;
-using ClubApp.Application.Features.OtherItemOrder.Queries.Addresses;
-using static ClubApp.Application.Features.OtherItemOrder.Queries.Addresses.GetDeliveryAddressListQuery;
-using static ClubApp.Application.Features.OtherItemOrder.Queries.GetDeliveryCartOrdersByUserIdQuery;
-using static ClubApp.Application.Features.OtherItemOrder.Queries.GetStoreAvailableDatesQuery;
-using static ClubApp.Application.Features.OtherItemOrder.Queries.GetStoreTimesByDateQuery;
-using static ClubApp.Application.Features.OtherItemOrder.Command.PlaceOtherItemOrderCommand;
+using Microsoft.Maui.Controls.Internals;
 using CLUBAPP.ViewModels.FoodOrder;
-using static CLUBAPP.ViewModels.FoodOrder.DelAdrBottomSheetViewModel;
-using System.ComponentModel.Design;
 using View = Microsoft.Maui.Controls.View;
-using Plugin.Firebase.CloudMessaging.EventArgs;
-using Plugin.Firebase.CloudMessaging;
-using CLUBAPP.ViewModels;
-using CommunityToolkit.Mvvm.Messaging;
-using ClubApp.Application.Features.OtherItemOrder.Messages;
-using Syncfusion.Maui.PdfViewer;
 using Syncfusion.Maui.Buttons;
 using CLUBAPP.Controls;
 
@@ -22,14 +8,59 @@ namespace CLUBAPP.Views.FoodOrder;
 
 public partial class DeliveryAddressList : ContentPage
 {
+	DeliveryAddressList MyAdressPage;
+	Syncfusion.Maui.ListView.SfListView myAddress;
+	SfButton addCardButton;
+	Syncfusion.Maui.Inputs.SfComboBox PaymentTypePicker;
+	FFImageLoading.Maui.CachedImage loadingGif;
+
 	public DeliveryAddressList()
 	{
 		InitializeComponent();
+		BindingContext = FoodOrderBaseModel.MainViewModel;
 		Shell.SetBackButtonBehavior(this, new BackButtonBehavior
 		{
 			IsVisible = false, // Hides the default back button
 		});
     }
+
+	/// <summary>
+	/// The list is reloaded each time the page shows, so an address added or edited on a page
+	/// opened from here appears on return.
+	/// </summary>
+	protected override void OnAppearing()
+	{
+		base.OnAppearing();
+		FoodOrderBaseModel.MainViewModel.LoadAddressCommand.Execute(false);
+	}
+
+	/// <summary>
+	/// Loaders of the page's title bar, its address card and its selected address card.
+	/// </summary>
+	sealed class PageControlTemplateLoader
+	{
+		internal DeliveryAddressList root;
+		internal object LoadDataTemplate() => root.CreateTitleTemplate().CreateContent();
+	}
+
+	sealed class AddressItemTemplateLoader
+	{
+		internal DeliveryAddressList root;
+		internal object LoadDataTemplate() => root.LoadAddressItemTemplate();
+	}
+
+	sealed class SelectedAddressTemplateLoader
+	{
+		internal DeliveryAddressList root;
+		internal object LoadDataTemplate() =>
+			new AddressItemTemplate { parentValues = new object[] { root }, _scope0 = NameScope.GetNameScope(root) }.LoadDataTemplate();
+	}
+
+	private sealed partial class AddressItemTemplate
+	{
+		internal object[] parentValues;
+		internal INameScope _scope42, _scope26, _scope17, _scope11, _scope0;
+	}
 
 	/// <summary>
 	/// Builds a title bar with a back button stacked above the page content; Spacing 0 keeps them

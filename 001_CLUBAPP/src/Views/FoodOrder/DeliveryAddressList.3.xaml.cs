@@ -6,14 +6,6 @@ namespace CLUBAPP.Views.FoodOrder;
 [XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class DeliveryAddressList : ContentPage
 {
-	public DeliveryAddressList()
-	{
-		InitializeComponent();
-        // Each page instance gets its own view model, so no list state carries over between
-        // visits.
-        BindingContext = new DashboardViewModels.DeliveryAddressesVM();
-	}
-
     /// <summary>
     /// Builds one address card. Every path binding below resolves against the item's
     /// BindingContext, so the item must expose FullName, AddressType, FullAddress and MobileNo1.

@@ -69,7 +69,7 @@ public partial class DeliveryAddressList
 		var resources = new ResourceDictionary();
 		Resources = resources;
 		var styles = new ResourceDictionary();
-		styles.SetAndCreateSource<Styles>(new Uri("Styles.xaml;assembly=CLUBAPP", UriKind.RelativeOrAbsolute));
+		styles.SetAndCreateSource<global::CLUBAPP.Views.Templates.Styles>(new Uri("Styles.xaml;assembly=CLUBAPP", UriKind.RelativeOrAbsolute));
 		resources.MergedDictionaries.Add(styles);
 		resources.Add("ColorConverter", colorConverter);
 

@@ -6,11 +6,136 @@ using Microsoft.Maui.Layouts;
 using Syncfusion.Maui.Core;
 using Syncfusion.Maui.Picker;
 using Syncfusion.Maui.Popup;
+using CLUBAPP.ViewModels.FoodOrder;
+using CLUBAPP.Views.FoodOrder.MultiPosOrders;
 
 namespace CLUBAPP.Views.FoodOrder;
 
 public partial class FoodOrderMainMenu : ContentPage
 {
+    FoodOrderMainMenu foodorderdashboard;
+    AbsoluteLayout mainLayout;
+    SfPopup EventPopup;
+    SfPopup SessionPopup;
+    SfDatePicker BulkOrderDatePicker;
+    Button ButBookingList;
+
+    public FoodOrderMainMenu()
+    {
+        InitializeComponent();
+        BindingContext = new FoodOrderMainMenuViewModel();
+    }
+
+    FoodOrderMainMenuViewModel ViewModel => BindingContext as FoodOrderMainMenuViewModel;
+
+    protected override void OnAppearing()
+    {
+        base.OnAppearing();
+        if (ViewModel.OrderSetup == null)
+        {
+            ViewModel.LoadFoodOrderSetupCommand.Execute(false);
+        }
+    }
+
+    void EventPopup_Closed(object sender, EventArgs e)
+    {
+        ViewModel.CloseEventPopupCommand.Execute(null);
+    }
+
+    void SessionPopup_Closed(object sender, EventArgs e)
+    {
+        ViewModel.CloseSessionPopupCommand.Execute(null);
+    }
+
+    void BulkOrderDatePicker_DateSelected(object sender, EventArgs e)
+    {
+        if (BulkOrderDatePicker.SelectedDate is DateTime date)
+        {
+            ViewModel.CurDate = date.ToString("yyyy-MM-dd");
+        }
+    }
+
+    async void ViewBookingList(object sender, EventArgs e)
+    {
+        if (Connectivity.NetworkAccess == NetworkAccess.Internet)
+        {
+            await Application.Current.MainPage.Navigation.PushModalAsync(new NavigationPage(new PrevOrderList_Loc()));
+        }
+        else
+        {
+            await DisplayAlert("Alert", "Internet connection is not available!", "OK");
+        }
+    }
+
+    /// <summary>
+    /// Every tile lands here; the tile is told by its title label, the second child: the bulk
+    /// booking tile lists the food sessions, the event booking tile the upcoming events.
+    /// </summary>
+    void FoodMenu_Clicked(object sender, TappedEventArgs e)
+    {
+        var tile = sender as StackLayout;
+        var title = (tile?.Children[1] as Label)?.Text;
+        if (title == ViewModel.MiniParty)
+        {
+            ViewModel.LoadSessionListCommand.Execute(null);
+        }
+        else if (title == ViewModel.AdvanceBooking)
+        {
+            ViewModel.LoadEventListCommand.Execute(null);
+        }
+    }
+
+    /// <summary>
+    /// Loaders of the two popups: a title, and the list of events or sessions.
+    /// </summary>
+    sealed class EventPopupHeaderTemplate
+    {
+        internal FoodOrderMainMenu root;
+        internal object LoadDataTemplate() => new Label { Text = "Upcoming Events", FontAttributes = FontAttributes.Bold, Padding = new Thickness(16, 8) };
+    }
+
+    sealed class SessionPopupHeaderTemplate
+    {
+        internal FoodOrderMainMenu root;
+        internal object LoadDataTemplate() => new Label { Text = "Today's session", FontAttributes = FontAttributes.Bold, Padding = new Thickness(16, 8) };
+    }
+
+    sealed class EventPopupContentTemplate
+    {
+        internal FoodOrderMainMenu root;
+        internal object LoadDataTemplate()
+        {
+            var list = new CollectionView { BindingContext = root.BindingContext };
+            list.SetBinding(ItemsView.ItemsSourceProperty, "EventList");
+            list.ItemTemplate = new DataTemplate(() =>
+            {
+                var name = new Label { Padding = new Thickness(16, 8) };
+                name.SetBinding(Label.TextProperty, "EventName");
+                return name;
+            });
+            return list;
+        }
+    }
+
+    sealed class SessionPopupContentTemplate
+    {
+        internal FoodOrderMainMenu root;
+        internal object LoadDataTemplate()
+        {
+            var list = new CollectionView { BindingContext = root.BindingContext };
+            list.SetBinding(ItemsView.ItemsSourceProperty, "SessionList");
+            list.ItemTemplate = new DataTemplate(() =>
+            {
+                var name = new Label { Padding = new Thickness(16, 8) };
+                name.SetBinding(Label.TextProperty, new Binding("SessionName"));
+                var timings = new Label { Padding = new Thickness(16, 0, 16, 8) };
+                timings.SetBinding(Label.TextProperty, new Binding("Timings"));
+                return new VerticalStackLayout { Children = { name, timings } };
+            });
+            return list;
+        }
+    }
+
     /// <summary>
     /// Resources with the merged Styles must be assigned before any FindStaticResource call below,
     /// or those lookups fall through to the application and may throw.
@@ -20,7 +145,7 @@ public partial class FoodOrderMainMenu : ContentPage
         foodorderdashboard = this;
 
         var resources = new ResourceDictionary();
-        resources.MergedDictionaries.Add(new Styles());
+        resources.MergedDictionaries.Add(new CLUBAPP.Views.Templates.Styles());
         Resources = resources;
 
         SetDynamicResource(VisualElement.BackgroundColorProperty, "Gray-100");
@@ -209,7 +334,7 @@ public partial class FoodOrderMainMenu : ContentPage
             HorizontalOptions = LayoutOptions.FillAndExpand
         };
         innerFrame.SetDynamicResource(VisualElement.BackgroundColorProperty, "Gray-White");
-        innerFrame.SetDynamicResource(Frame.BorderColorProperty, "PrimaryDark");
+        innerFrame.SetDynamicResource(Microsoft.Maui.Controls.Frame.BorderColorProperty, "PrimaryDark");
 
         var menuItemLayout = new StackLayout();
         // All tiles attach the same FoodMenu_Clicked handler, so it receives the tapped

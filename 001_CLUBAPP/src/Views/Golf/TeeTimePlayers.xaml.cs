@@ -28,6 +28,8 @@ public partial class TeeTimePlayers : ContentPage
                           ,List<TeeSlotBookingObj> bookingdet= null!)
     {
         InitializeComponent();
+        // The player-search popup shows the add-player panel that LoadAddPlayerTemplate builds in code.
+        PopupPlayerSearchView.ContentTemplate = new DataTemplate(LoadAddPlayerTemplate);
         
         // The binding context must be set before any ViewModel access, because the cached getter
         // reads it once.
@@ -189,8 +191,8 @@ public partial class TeeTimePlayers : ContentPage
 
     private void Player_SelectionChanged(object sender, Syncfusion.Maui.Inputs.SelectionChangedEventArgs e)
     {
-        // Only the first added item is used; a selection event that adds no item would throw here.
-        if (e.AddedItems[0] is not TeeBookingMemberObj selectedobj) return;
+        // Only the first added item is used; a selection event that adds no item is ignored.
+        if (e.AddedItems.Count == 0 || e.AddedItems[0] is not TeeBookingMemberObj selectedobj) return;
 
         ViewModel.SelectedPlayer = selectedobj;
     }
@@ -207,7 +209,7 @@ public partial class TeeTimePlayers : ContentPage
 
     #region Friend
     /// <summary>
-    /// The item is added to SelectedFriendList before validation and stays there even if the
+    /// The item is added to SelectedFriendList before validation and taken out again when the
     /// selection is cancelled.
     /// </summary>
     private void ValidatePlayerCount_SelectionChanging(object sender, ItemSelectionChangingEventArgs e)
@@ -225,6 +227,7 @@ public partial class TeeTimePlayers : ContentPage
             if (ViewModel.validateFriendListPlayerSelectionAsync(selitem))
             {
                 // A true result from the validator cancels the selection in the list.
+                ViewModel.SelectedFriendList.Remove(selitem);
                 e.Cancel = true;
             }
         }

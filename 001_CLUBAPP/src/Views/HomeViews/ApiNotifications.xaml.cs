@@ -1,10 +1,8 @@
-using CLUBAPP.API;
 using CLUBAPP.Models;
 using System;
 using Microsoft.Maui.Dispatching;
 using Microsoft.Maui.Controls;
 using System.Security.Cryptography;
-using Syncfusion.Maui.Core.Carousel;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Storage;
 using CLUBAPP.Controls;
@@ -19,32 +17,35 @@ public partial class ApiNotifications : ContentPage
         InitializeComponent();
     }
 
-    /// <summary>
-    /// Both pickers share this handler. As async void, an escaping exception would crash the app,
-    /// so all failures are handled here.
-    /// </summary>
-    public async void OnDateSelected(object sender, DateChangedEventArgs e)
+    ViewModels.ApiNotificationsViewModel ViewModel => BindingContext as ViewModels.ApiNotificationsViewModel;
+
+    protected override void OnAppearing()
     {
-
-        // Only the calendar day is passed on.
-        DateTime date = e.NewDate.Date;
-
-        try
+        base.OnAppearing();
+        if (ViewModel.Notifications.Count == 0)
         {
-            await (BindingContext as ViewModels.EventsViewModel).LoadData(date);
+            ViewModel.LoadNotificationCommand.Execute(false);
         }
-        catch (Exception ex)
+    }
+
+    /// <summary>
+    /// Both pickers share this handler: the loaded notifications are filtered to the new range.
+    /// </summary>
+    public void OnDateSelected(object sender, DateChangedEventArgs e)
+    {
+        ViewModel.FilterNotificationCommand.Execute(false);
+    }
+
+    /// <summary>
+    /// Accept, Cancel or View on a food-order notification: the action gets the notification's
+    /// AutoId and the button's name.
+    /// </summary>
+    void Action_Clicked(object sender, EventArgs e)
+    {
+        var button = (Button)sender;
+        if (button.BindingContext is AppNotificationModel notification)
         {
-            // Only this exact message sends the member to the login page; any other failure,
-            // including a changed wording, falls through to the alert.
-            if (ex.Message == "Entry not found in the OTP table.")
-            {
-                await Navigation.PushModalAsync(new Login());
-            }
-            else
-            {
-                await Shell.Current.DisplayAlert("Alert", ex.Message, "OK");
-            }
+            ViewModel.ActionCommand.Execute(new KeyDescDetails { DataKey = notification.AutoId.ToString(), DataDet = button.Text });
         }
     }
 

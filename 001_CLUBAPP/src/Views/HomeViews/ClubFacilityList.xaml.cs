@@ -1,7 +1,6 @@
 using CLUBAPP.Cells;
 using CLUBAPP.Helpers;
 using CLUBAPP.Models;
-using CLUBAPP.Resources.Styles;
 using CLUBAPP.ViewModels;
 using Syncfusion.Maui.Core;
 using Syncfusion.Maui.ListView;

@@ -1,7 +1,6 @@
 using CLUBAPP.Controls;
 using CLUBAPP.Extensions;
 using CLUBAPP.Helpers;
-using CLUBAPP.Managers;
 using CLUBAPP.Models;
 using CLUBAPP.Pages;
 using CLUBAPP.Services;

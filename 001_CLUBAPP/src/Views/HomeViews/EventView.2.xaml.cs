@@ -9,7 +9,7 @@ using CLUBAPP.Converters;
 using Syncfusion.Maui.TabView;
 using CLUBAPP.Services;
 using CLUBAPP.Models;
-using CLUBAPP.Localize;
+using CLUBAPP.Cells;
 using FFImageLoading.Maui; // Needed for CachedImage
 using static CLUBAPP.Converters.EventColorDisplayConverter;
 
@@ -27,15 +27,6 @@ public partial class EventView : ContentPage
     private ListView ListViewPastEvents;
     private CachedImage loadingGif;
 
-    public EventView()
-    {
-        // Set before the view tree is built, so every binding below resolves against this model at
-        // once.
-        BindingContext = new EventModel();
-        InitializeComponent();
-
-    }
-
     private void InitializeComponent()
     {
         Resources = new ResourceDictionary
@@ -48,7 +39,7 @@ public partial class EventView : ContentPage
 
         SetValue(Microsoft.Maui.Controls.PlatformConfiguration.iOSSpecific.Page.UseSafeAreaProperty, true);
         SetDynamicResource(BackgroundColorProperty, "Gray-100");
-        SetBinding(TitleProperty, "Title");
+        this.SetBinding(TitleProperty, "Title");
 
         var rootLayout = new AbsoluteLayout
         {
@@ -139,6 +130,14 @@ public partial class EventView : ContentPage
 
         Content = rootLayout;
     }
+
+    private object LoadUpcomingGroupHeader() => new ViewCell { View = new EvolveGroupHeaderView() };
+
+    private object LoadUpcomingEventCell() => CreateEventItemTemplate().CreateContent();
+
+    private object LoadPastGroupHeader() => new ViewCell { View = new EvolveGroupHeaderView() };
+
+    private object LoadPastEventCell() => CreateEventItemTemplate().CreateContent();
 
     /// <summary>
     /// Builds one grouped list; both tabs share it and differ only in the bound collection and

@@ -1,15 +1,11 @@
 using MvvmHelpers;
 using Syncfusion.Maui.Core;
-using static Microsoft.Maui.ApplicationModel.Permissions;
 
 using CLUBAPP.Models;
-using CLUBAPP.Resx;
 using CLUBAPP.Controls;
 using CLUBAPP.ViewModels;
 using Syncfusion.Maui.ListView;
 
-using CLUBAPP.Properties.CellProperties;
-using CLUBAPP.Core.Services;
 
 namespace CLUBAPP.Views.HomeViews
 {

@@ -11,21 +11,13 @@ using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Devices.Sensors;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui;
-using Syncfusion.Maui.Core;
-using Syncfusion.Maui.ListView;
-using Syncfusion.Maui.Rotator;
-using Syncfusion.Maui.Picker;
 using Syncfusion.Maui.TabView;
-using Syncfusion.Maui.Buttons;
-using Syncfusion.Maui.Inputs;
-using Syncfusion.Maui.Popup;
 using Button = Microsoft.Maui.Controls.Button;
 using Application = Microsoft.Maui.Controls.Application;
 using Color = Microsoft.Maui.Graphics.Color;
 using Image = Microsoft.Maui.Controls.Image;
 using ItemTappedEventArgs = Microsoft.Maui.Controls.ItemTappedEventArgs;
 using TabSelectionChangedEventArgs = Syncfusion.Maui.TabView.TabSelectionChangedEventArgs;
-using Syncfusion.Maui.Expander;
 
 
 namespace CLUBAPP.Views.HomeViews;

@@ -13,6 +13,67 @@ namespace CLUBAPP.Views.HomeViews;
 
 public partial class MemberAllTrans : global::Microsoft.Maui.Controls.ContentPage
 {
+	private MemberAllTrans memberalltransform;
+	private AbsoluteLayout mainLayout;
+	private SfPopup BillDetailPopup;
+	private BorderlessDatePicker startDatePicker;
+	private BorderlessDatePicker endDatePicker;
+	private SfComboBox PayModeComboBox;
+	private CachedImage loadingGif;
+
+	CLUBAPP.ViewModels.MemberAllTransViewModel vm;
+	CLUBAPP.ViewModels.MemberAllTransViewModel ViewModel => vm ??= BindingContext as CLUBAPP.ViewModels.MemberAllTransViewModel;
+
+	public MemberAllTrans()
+	{
+		InitializeComponent();
+		BindingContext = new CLUBAPP.ViewModels.MemberAllTransViewModel();
+	}
+
+	protected override void OnAppearing()
+	{
+		base.OnAppearing();
+		if (ViewModel.MemLedgerAll.Count == 0)
+		{
+			ViewModel.LoadMemberLedgerCommand.Execute(false);
+		}
+	}
+
+	/// <summary>
+	/// Reloads the transactions for the new date range.
+	/// </summary>
+	void OnDateSelected(object sender, DateChangedEventArgs args)
+	{
+		ViewModel.LoadMemberLedgerCommand.Execute(false);
+	}
+
+	void OpenStartDate_Dialog(object sender, EventArgs e) => startDatePicker.Focus();
+
+	void OpenEndDate_Dialog(object sender, EventArgs e) => endDatePicker.Focus();
+
+	void PopupBillDetail_Closed(object sender, EventArgs e)
+	{
+		ViewModel.PopupBillDetailCloseCommand.Execute(null);
+	}
+
+	class BillDetailHeaderTemplateLoader
+	{
+		public MemberAllTrans root;
+		public object LoadDataTemplate() => LedgerTemplates.BillDetailHeader(root);
+	}
+
+	class BillDetailContentTemplateLoader
+	{
+		public MemberAllTrans root;
+		public object LoadDataTemplate() => LedgerTemplates.BillDetailContent(root);
+	}
+
+	class MemberLedgerItemTemplateLoader
+	{
+		public MemberAllTrans root;
+		public object LoadDataTemplate() => LedgerTemplates.LedgerRow(root, "DESCRIPTION", "VOUCHERDATE", "DispAmountString");
+	}
+
 	/// <summary>
 	/// Builds the page in code; popup is added before the content stack so it is not hidden behind
 	/// it.
@@ -29,7 +90,7 @@ public partial class MemberAllTrans : global::Microsoft.Maui.Controls.ContentPag
 
 		SetValue(global::Microsoft.Maui.Controls.PlatformConfiguration.iOSSpecific.Page.UseSafeAreaProperty, true);
 		SetDynamicResource(VisualElement.BackgroundColorProperty, "Gray-White");
-		SetBinding(Page.TitleProperty, "Title");
+		this.SetBinding(Page.TitleProperty, "Title");
 
 		mainLayout.HorizontalOptions = LayoutOptions.FillAndExpand;
 		mainLayout.VerticalOptions = LayoutOptions.FillAndExpand;

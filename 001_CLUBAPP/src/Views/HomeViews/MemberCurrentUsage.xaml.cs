@@ -17,17 +17,34 @@ public partial class MemberCurrentUsage : ContentPage
 	/// All views are built in code rather than XAML, and bindings resolve against the
 	/// BindingContext set by the caller.
 	/// </summary>
+	CLUBAPP.ViewModels.MemberCurrentUsageViewModel vm;
+	CLUBAPP.ViewModels.MemberCurrentUsageViewModel ViewModel => vm ??= BindingContext as CLUBAPP.ViewModels.MemberCurrentUsageViewModel;
+
 	public MemberCurrentUsage()
 	{
 		InitializeComponent();
-		
-		
+		BindingContext = new CLUBAPP.ViewModels.MemberCurrentUsageViewModel();
+	}
+
+	protected override void OnAppearing()
+	{
+		base.OnAppearing();
+		if (ViewModel.MemLedger.Count == 0)
+		{
+			ViewModel.LoadMemberLedgerCommand.Execute(false);
+		}
 	}
 
     private void PopupBillDetail_Closed(object sender, EventArgs e)
     {
-
+        ViewModel.PopupBillDetailCloseCommand.Execute(null);
     }
+
+    private object CreateBillDetailHeader() => LedgerTemplates.BillDetailHeader(this);
+
+    private object CreateBillDetailContent() => LedgerTemplates.BillDetailContent(this);
+
+    private object CreateLedgerItem() => LedgerTemplates.LedgerRow(this, "DESCRIPTION", "VOUCHERDATE", "DRAMOUNT");
 
     /// <summary>
     /// The popup is added to mainLayout before outerStack, so outerStack comes later in the
@@ -41,7 +58,7 @@ public partial class MemberCurrentUsage : ContentPage
 
         SetValue(Microsoft.Maui.Controls.PlatformConfiguration.iOSSpecific.Page.UseSafeAreaProperty, true);
         SetDynamicResource(BackgroundColorProperty, "Gray-100");
-        SetBinding(TitleProperty, "Title");
+        this.SetBinding(TitleProperty, "Title");
 
         mainLayout = new AbsoluteLayout
         {

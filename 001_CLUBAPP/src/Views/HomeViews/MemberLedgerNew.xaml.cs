@@ -8,9 +8,7 @@ public partial class MemberLedgerNew : ContentPage
     {
         InitializeComponent();
 
-        // The view model gets this page's Navigation so it can navigate; bindings resolve against
-        // it.
-        var viewModel = new MemberLedgerNewModel(Navigation);
+        var viewModel = new MemberLedgerNewViewModel();
         BindingContext = viewModel;
     }
 }

@@ -2,6 +2,20 @@ namespace CLUBAPP.Views.HomeViews;
 
 public partial class MemberLedgerOthr : global::Microsoft.Maui.Controls.ContentPage
 {
+    private MemberLedgerOthr memledgernewform;
+    private global::Microsoft.Maui.Controls.AbsoluteLayout mainLayout;
+    private global::Syncfusion.Maui.Popup.SfPopup BillDetailPopup;
+    private global::CLUBAPP.Controls.BorderlessEntry AmountEntry;
+    private global::CLUBAPP.Controls.BorderlessDatePicker startDatePicker;
+    private global::CLUBAPP.Controls.BorderlessDatePicker endDatePicker;
+    private global::FFImageLoading.Maui.CachedImage loadingGif;
+
+    private object LoadBillDetailHeaderTemplate() => LedgerTemplates.BillDetailHeader(this);
+
+    private object LoadBillDetailContentTemplate() => LedgerTemplates.BillDetailContent(this);
+
+    private object LoadLedgerItemTemplate() => LedgerTemplates.LedgerRow(this, "DetailTextString", "DispVoucherDate", "DispAmountString");
+
     /// <summary>
     /// Builds the page in code; the two date pickers bind each other's Date as Minimum/Maximum, so
     /// the From date can never pass the To date.

@@ -5,7 +5,6 @@ using CLUBAPP.Models;
 using CLUBAPP.Pages;
 using CLUBAPP.ViewModels;
 using CLUBAPP.Views.HomeViews;
-using Syncfusion.Maui.Picker;
 using System.Net.Http;
 namespace CLUBAPP.Views.HomeViews;
 

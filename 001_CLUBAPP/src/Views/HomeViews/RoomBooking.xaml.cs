@@ -1,16 +1,13 @@
 using CLUBAPP.ViewModels;
 using CLUBAPP.Helpers;
-using CLUBAPP.Views.BillPay;
 using CLUBAPP.Models;
 using Syncfusion.Maui.Inputs;
 using Syncfusion.Maui.Popup;
 using CLUBAPP.Services;
 using Microsoft.Maui.Platform;
 using Syncfusion.Maui.Core;
-using CLUBAPP.ViewModels.FinanceModelViews;
 using System.Runtime.CompilerServices;
 using System.Linq;
-using CLUBAPP.Interfaces;
 using static CLUBAPP.Helpers.Settings;
 using Microsoft.Maui.Networking;
 

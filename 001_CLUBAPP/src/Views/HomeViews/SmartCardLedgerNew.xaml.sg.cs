@@ -7,6 +7,33 @@ namespace CLUBAPP.Views.HomeViews
 {
     public partial class SmartCardLedgerNew : ContentPage
     {
+        private SmartCardLedgerNew smledgernewform;
+        private AbsoluteLayout mainLayout;
+        private Syncfusion.Maui.Popup.SfPopup BillDetailPopup;
+        private CLUBAPP.Controls.BorderlessPicker PickerMemberCards;
+        private CLUBAPP.Controls.BorderlessEntry AmountEntry;
+        private CLUBAPP.Controls.BorderlessDatePicker startDatePicker;
+        private CLUBAPP.Controls.BorderlessDatePicker endDatePicker;
+        private FFImageLoading.Maui.CachedImage loadingGif;
+
+        class BillDetailHeaderTemplate
+        {
+            public SmartCardLedgerNew root;
+            public object LoadDataTemplate() => LedgerTemplates.BillDetailHeader(root);
+        }
+
+        class BillDetailContentTemplate
+        {
+            public SmartCardLedgerNew root;
+            public object LoadDataTemplate() => LedgerTemplates.BillDetailContent(root);
+        }
+
+        class LedgerItemTemplate
+        {
+            public SmartCardLedgerNew root;
+            public object LoadDataTemplate() => LedgerTemplates.LedgerRow(root, "CombinedTransNo", "TransDate", "DispAmountString");
+        }
+
         /// <summary>
         /// Builds the whole ledger page in code; the picker, entry and date pickers bind to the
         /// page's binding context, and each date picker clamps the other so From never exceeds To.

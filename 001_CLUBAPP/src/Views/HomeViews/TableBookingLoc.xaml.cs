@@ -152,7 +152,7 @@ public partial class TableBookingLoc : ContentPage
             if (TBDetails != null && TBDetails.RestImage != null)
             {
                 //source already stored in the model as imagesource
-                var imageSource = (ImageSource)TBDetails.RestImage;
+                var imageSource = TBDetails.RestPhoto;
                 var restName = TBDetails.RestName;
                 await Application.Current!.MainPage!.Navigation.PushModalAsyncSingle(new ImageScreenNew(imageSource!, restName), false);
             }

@@ -24,18 +24,6 @@ public partial class TableBookingLoc_History : ContentPage
     private SfListView CompletedBookingsListView;
     private CachedImage loadingGif;
 
-    public TableBookingLoc_History()
-	{
-        // Also set again inside InitializeComponent; either call alone keeps content below the iOS
-        // notch and home indicator.
-        On<iOS>().SetUseSafeArea(true);
-        InitializeComponent();
-
-        // Set after the tree is built; every binding here is path-only, so it resolves once this
-        // context arrives.
-        this.BindingContext = new TableBookingLocHistoryVm();
-    }
-
     private void InitializeComponent()
     {
         var boolConverter = new BoolConverter();

@@ -1,38 +1,11 @@
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Xaml;
 using Microsoft.Maui.Graphics;
-using Syncfusion.Maui.Buttons;
-using Syncfusion.Maui.Popup;
-using Syncfusion.Maui.Core;
-using Newtonsoft.Json;
-using CLUBAPP.NewModels;
-using CLUBAPP.APIs;
-using CLUBAPP.APIs.HomeAPIs;
-using CLUBAPP.ModalViews;
-using CommunityToolkit.Maui.Extensions;
-using System.Net.Mail;
-using CLUBAPP.Models;
-using CLUBAPP.Interfaces;
-using CLUBAPP.APIs.TableBookingAPIs;
 
 namespace CLUBAPP.Views.HomeViews;
 
-[XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class TableBookingLoc_History : ContentPage
 {
-    public TableBookingLoc_History()
-    {
-        InitializeComponent();
-
-    }
-
-    /// <summary>
-    /// A new DataTemplate is built on every read, each wrapping CreateBookingHistoryItem, so every
-    /// realised row gets its own fresh view tree and bindings.
-    /// </summary>
-    private DataTemplate BookingHistoryItemTemplate => new DataTemplate(CreateBookingHistoryItem);
-
     private object LookupResource(string key)
     {
         // Page resources are checked first, so a page-level entry overrides an application-wide
@@ -44,7 +17,10 @@ public partial class TableBookingLoc_History : ContentPage
         return null;
     }
 
-    private View CreateBookingHistoryItem()
+    /// <summary>
+    /// One upcoming booking row; its red-cross button asks to cancel the booking.
+    /// </summary>
+    private View CreateUpcomingBookingItem()
     {
         // Null when the key is in neither the page's nor the application's resources; the status
         // bindings then pass BookingStatus through unconverted.

@@ -58,7 +58,7 @@ public partial class TableBookingLoc_History : ContentPage
             var gesture = image?.GestureRecognizers.FirstOrDefault() as TapGestureRecognizer;
             if (gesture?.CommandParameter is TableBookingDetailLocApp item && item.RestImage != null)
             {
-                var photoSource = (ImageSource)item.RestImage;
+                var photoSource = item.RestPhoto;
                 var photoName = item.RestName;
                 await NavigationExtensions.PushModalAsyncSingle(Application.Current.MainPage.Navigation, new CLUBAPP.Pages.ImageScreenNew(photoSource, photoName), false);
             }

@@ -1,9 +1,7 @@
 using System;
 using Microsoft.Maui.Controls;
-using CLUBAPP.Common;
 using CLUBAPP.Enums;
 using CLUBAPP.Models;
-using CLUBAPP.Models.Casino;
 using CLUBAPP.Models.OldTableBooking;
 using CLUBAPP.ViewModels.OldTableBooking;
 using NLog;

@@ -3,6 +3,7 @@ namespace CLUBAPP.Views.RoomBooking;
 using CLUBAPP.Extensions;
 using CLUBAPP.ViewModels.RoomBooking;
 using CLUBAPP.Models;
+using CLUBAPP.Pages;
 
 public partial class RoomBooking_Cancellation : ContentPage
 {

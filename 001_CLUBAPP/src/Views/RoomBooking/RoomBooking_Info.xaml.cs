@@ -1,5 +1,6 @@
 using CLUBAPP.Converters;
 using CLUBAPP.Extensions;
+using CLUBAPP.Pages;
 using CLUBAPP.ViewModels.RoomBooking;
 
 namespace CLUBAPP.Views.RoomBooking;

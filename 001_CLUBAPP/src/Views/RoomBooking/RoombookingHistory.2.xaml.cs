@@ -12,6 +12,11 @@ namespace CLUBAPP.Views.RoomBooking;
 [global::Microsoft.Maui.Controls.Xaml.XamlFilePathAttribute("Views\\RoomBooking\\RoombookingHistory.xaml")]
 public partial class RoombookingHistory : global::Microsoft.Maui.Controls.ContentPage
 {
+	private Grid MyBookingGrid;
+	private SfTabView MyBookingsTab;
+	private SfListView UpcomingBookingsListView;
+	private SfListView CompletedBookingsListView;
+	private CachedImage loadingGif;
 
 	/// <summary>
 	/// Builds the page in code: a full-size grid holding the two-tab view, with a centred busy

@@ -1,25 +1,6 @@
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
-using CLUBAPP.Converters;
-using CLUBAPP.Core.Models;
-using CLUBAPP.Services;
-using CLUBAPP.ViewModels;
-using CLUBAPP.Views.DinningBooking;
-using CLUBAPP.Views.MemberContribution;
-using CLUBAPP.APIModels;
-using static CLUBAPP.APIModels.Enums;
-using CLUBAPP.CommonServices;
-using CLUBAPP.Repository.BookAdmissionRepository;
-using CLUBAPP.Services.DinningBookingServices;
-using CLUBAPP.Services.IRepositoryConfig;
-using CLUBAPP.Services.OfflineSqliteServices;
-using CLUBAPP.NetworkService;
-using CLUBAPP.Helpers;
-using static CLUBAPP.APIModels.PaymentDTOs;
-using CLUBAPP.Services.AccountsService;
-using CLUBAPP.Core.APIModels;
-using CLUBAPP.Services.RoomBooking;
 
 namespace CLUBAPP.Views.RoomBooking;
 
@@ -39,10 +20,10 @@ public partial class RoombookingHistory : ContentPage
 	}
 
 	/// <summary>
-	/// Builds one booking row in code: photo in a fixed 140-wide column, details in the star
-	/// column, and the menu button in a 30-wide column at the right.
+	/// Builds one upcoming booking row in code: photo in a fixed 140-wide column, details in the
+	/// star column, and the menu button in a 30-wide column at the right.
 	/// </summary>
-	private Grid LoadRoomBookingItemTemplate()
+	private Grid CreateUpcomingBookingItem()
 	{
 		var itemGrid = new Grid
 		{

@@ -1,6 +1,7 @@
 using CLUBAPP.Extensions;
 using CLUBAPP.Helpers;
 using CLUBAPP.Models;
+using CLUBAPP.Pages;
 using CLUBAPP.ViewModels;
 using System;
 using System.Net;

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CLUBAPP.API;
 using CLUBAPP.Controls;
 using CLUBAPP.Models;
-using CLUBAPP.Themes;
-using Constants = CLUBAPP.API.Constants;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Shapes;

@@ -26,6 +26,8 @@ public partial class SportsAddPlayers : ContentPage
 	{
 		
         InitializeComponent();
+        // The player-search popup shows the panel that LoadAddPlayerTemplate builds in code.
+        PopupPlayerSearchView.ContentTemplate = new DataTemplate(LoadAddPlayerTemplate);
         BindingContext = new SportsAddPlayersViewModel() ;
         ViewModel.TransType = transtype;
         // "ADD" fills in the temporary booking number. Any other value is treated as an edit and

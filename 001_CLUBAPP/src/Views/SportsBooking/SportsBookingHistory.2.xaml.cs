@@ -20,13 +20,11 @@ public partial class SportsBookingHistory : ContentPage
     /// </summary>
     private object CreateBookingItem()
     {
-        var cell = new ViewCell();
-        var nameScope = new NameScope();
-        // Each cell gets its own name scope, so the "expander" name registered below stays unique
-        // per cell instead of clashing across many rows.
-        NameScope.SetNameScope(cell, nameScope);
-
         var layout = new StackLayout { Spacing = 0 };
+        INameScope nameScope = new NameScope();
+        // Each row gets its own name scope, so the "expander" name registered below stays unique
+        // per row instead of clashing across many rows.
+        NameScope.SetNameScope(layout, nameScope);
         // Dynamic resources follow theme changes at runtime, unlike values copied once.
         layout.SetDynamicResource(VisualElement.BackgroundColorProperty, "Gray-White");
 
@@ -116,8 +114,21 @@ public partial class SportsBookingHistory : ContentPage
 
         layout.Children.Add(new BoxView { Style = (Style)FindResource("SeparatorStyle") });
 
-        cell.View = layout;
-        return cell;
+        return layout;
+    }
+
+    /// <summary>
+    /// One player of the booking; PlayerList holds plain strings.
+    /// </summary>
+    private object CreatePlayerItem()
+    {
+        var label = new Label
+        {
+            Margin = new Thickness(16, 0),
+            Style = (Style)FindResource("CommonLabelStyle")
+        };
+        label.SetBinding(Label.TextProperty, ".");
+        return label;
     }
 
     /// <summary>

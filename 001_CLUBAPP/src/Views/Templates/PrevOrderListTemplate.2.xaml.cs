@@ -10,9 +10,6 @@ using Syncfusion.Maui.Buttons;
 using Syncfusion.Maui.Inputs;
 
 namespace CLUBAPP.Views.Templates {
-    [Microsoft.Maui.Controls.Xaml.XamlFilePath("Views\\Templates\\PrevOrderListTemplate.xaml")]
-    [global::Microsoft.Maui.Controls.Xaml.XamlCompilation(global::Microsoft.Maui.Controls.Xaml.XamlCompilationOptions.Compile)]
-    [global::Microsoft.Maui.Controls.Internals.PreserveAttribute(AllMembers = true)]
     public partial class PrevOrderListTemplate : Microsoft.Maui.Controls.Grid {
         
         /// <summary>
@@ -28,7 +25,7 @@ namespace CLUBAPP.Views.Templates {
         private void InitializeComponent() {
             var converters = new StringToColorConverter();
             var resourceLoader = new ResourceDictionary();
-            resourceLoader.MergedDictionaries.Add(new global::Styles());
+            resourceLoader.MergedDictionaries.Add(new Styles());
             resourceLoader.Add("StringToColorConverter", converters);
 
             prevOrderListTemplate = this;

@@ -9,7 +9,6 @@ using CLUBAPP.Models.FoodOrder.FoodMenuAccordion;
 using CLUBAPP.Models.FoodOrder.ServiceLoc;
 using CLUBAPP.Models;
 using CLUBAPP.Models.FoodOrder;
-using CLUBAPP.Helpers.Services;
 using CLUBAPP.Views.FoodOrder.FoodMenuAccordion;
 
 namespace CLUBAPP.ViewModels.FoodOrder.FoodMenuAccordion

@@ -1,6 +1,5 @@
 using CLUBAPP.Controls;
 using CLUBAPP.Helpers;
-using CLUBAPP.Helpers.Services;
 using CLUBAPP.Models;
 using CLUBAPP.Models.FoodOrder;
 using CLUBAPP.Models.FoodOrder.FoodMenuAccordion;
@@ -92,7 +91,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.FoodMenuAccordion
             {
 
                 isLoadingItems = value;
-                IsNotLoadingItems = !isBusy;
+                IsNotLoadingItems = !isLoadingItems;
                 NotifyPropertyChanged("IsLoadingItems");
 
             }
@@ -179,6 +178,13 @@ namespace CLUBAPP.ViewModels.FoodOrder.FoodMenuAccordion
         /// </summary>
         public Command LoadItemCommand =>
                  loadItemCommand ?? (loadItemCommand = new Command<bool>(async (f) => await ExecuteLoadItemsAsync()));
+
+        Command filterItemsCommand;
+        /// <summary>
+        /// Reloads the outlet's menu with the current veg and non-veg flags.
+        /// </summary>
+        public Command FilterItemsCommand =>
+                 filterItemsCommand ?? (filterItemsCommand = new Command(async () => await ExecuteLoadItemsAsync()));
         async Task<bool> ExecuteLoadItemsAsync(bool force = false)
 
         {

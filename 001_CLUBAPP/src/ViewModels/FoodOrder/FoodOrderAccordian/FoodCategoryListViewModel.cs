@@ -1,6 +1,5 @@
 using CLUBAPP.Models;
 using CLUBAPP.Models.FoodOrder.FoodMenuAccordion;
-using CLUBAPP.WebServices;
 using CLUBAPP.Controls;
 using MvvmHelpers;
 using System.Collections.ObjectModel;

@@ -1,7 +1,6 @@
 using CLUBAPP.Models;
 using CLUBAPP.Models.FoodOrder;
 using CLUBAPP.Models.FoodOrder.ServiceLoc;
-using CLUBAPP.Models.FoodOrder.SingelPos;
 using CLUBAPP.Views.FoodOrder;
 using MvvmHelpers;
 using System;
@@ -19,7 +18,6 @@ using CLUBAPP.Helpers;
 using CLUBAPP.ViewModels;
 using CLUBAPP.Views;
 using CLUBAPP.Views.FoodOrder.MultiPosOrders;
-using CLUBAPP.Views.FoodOrder.Takeaway;
 
 namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
 {
@@ -402,6 +400,11 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
                 NotifyPropertyChanged("SortOptions");
             }
         }
+        /// <summary>
+        /// The items as loaded, kept whole while the menu page narrows Products by a search text.
+        /// </summary>
+        public ObservableCollection<ProductLoc> SearchItemMenu { get; set; }
+
         public ObservableCollection<ProductLoc> Products
         {
             get
@@ -792,6 +795,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
                 _listdatas = LoadItemSearchFilters();
                 var _listitems = await App.ClubService.GetFoodItemListLoc(_listdatas);
                 this.Products = new ObservableCollection<ProductLoc>(_listitems.items);
+                this.SearchItemMenu = this.Products;
                 this.TotalItems = _listitems.dataCnt;
 
 
@@ -913,6 +917,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
                     _listdatas = LoadItemSearchFilters();
                     var _listitems = await App.ClubService.GetFoodItemListLoc(_listdatas);
                     this.Products = new ObservableCollection<ProductLoc>(_listitems.items);
+                    this.SearchItemMenu = this.Products;
                     this.TotalItems = _listitems.dataCnt;
                 }
 

@@ -1159,8 +1159,9 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
 
             // The cart count is the sum of quantities, not the number of lines, and it is 0 for an
             // empty cart.
-            cartItemCount = cartItemCount ?? 0;
             cartItemCount = iTotQty;
+            NotifyPropertyChanged(nameof(CartItemCount));
+            IsCartHasItem = iTotQty > 0;
         }
 
         private void ResetPriceValue()
@@ -2054,6 +2055,11 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
                         await Shell.Current.DisplayAlert("Alert", "Server may not be reachable, please try again!", "OK");
                         return;
                     }
+                }
+                catch (Exception)
+                {
+                    await Shell.Current.DisplayAlert("Alert", "Server may not be reachable, please try again!", "OK");
+                    return;
                 }
                 finally
                 {

@@ -1,8 +1,9 @@
 using CLUBAPP.Converters;
-using CLUBAPP.Helper;
 using CLUBAPP.ViewModels.FoodOrder.FoodMenuAccordion;
+using CLUBAPP.Models.FoodOrder.FoodMenuAccordion;
+using CLUBAPP.Views.Templates;
+using System.Collections.ObjectModel;
 using CLUBAPP.Views.Orders;
-using CommunityToolkit.Maui.Views;
 using FFImageLoading.Maui;
 using System;
 using System.Linq;
@@ -28,6 +29,74 @@ public partial class FoodMenu : ContentPage
     public FoodMenu()
     {
         InitializeComponent();
+    }
+
+    /// <summary>
+    /// Opens the menu of the chosen outlet with its item groups already loaded; choosing another
+    /// outlet chip loads that outlet's menu.
+    /// </summary>
+    public FoodMenu(ObservableCollection<AccordionMenuPos> categorylist, AccordionMenuPos pos, List<MenuGroupAndItems> menuItems)
+    {
+        InitializeComponent();
+        var viewModel = new FoodMenuViewModel(categorylist, pos);
+        viewModel.MenuItems = new ObservableCollection<MenuGroupAndItems>(menuItems);
+        BindingContext = viewModel;
+        viewModel.PropertyChanged += (s, e) =>
+        {
+            if (e.PropertyName == nameof(FoodMenuViewModel.SelectedPos))
+                viewModel.LoadItemCommand.Execute(false);
+        };
+    }
+
+    /// <summary>
+    /// One chip per outlet, showing its name.
+    /// </summary>
+    private View CreateCategoryChip()
+    {
+        var chipLabel = new Label
+        {
+            Padding = new Thickness(12, 6),
+            VerticalTextAlignment = TextAlignment.Center
+        };
+        chipLabel.SetBinding(Label.TextProperty, new Binding("PosDesc"));
+        chipLabel.SetDynamicResource(Label.TextColorProperty, "Gray-900");
+        return chipLabel;
+    }
+
+    /// <summary>
+    /// One accordion section per item group: the group name and count as header, its items as
+    /// content.
+    /// </summary>
+    private View CreateMenuItem()
+    {
+        var header = new Grid
+        {
+            Padding = new Thickness(16, 12),
+            ColumnDefinitions =
+            {
+                new ColumnDefinition { Width = GridLength.Star },
+                new ColumnDefinition { Width = GridLength.Auto }
+            }
+        };
+        var groupLabel = new Label { FontAttributes = FontAttributes.Bold };
+        groupLabel.SetBinding(Label.TextProperty, new Binding("MenuItemGroup"));
+        header.Children.Add(groupLabel);
+        var countLabel = new Label();
+        countLabel.SetBinding(Label.TextProperty, new Binding("MenuItemCount", stringFormat: "({0})"));
+        Grid.SetColumn(countLabel, 1);
+        header.Children.Add(countLabel);
+
+        var itemsLayout = new VerticalStackLayout();
+        itemsLayout.SetBinding(BindableLayout.ItemsSourceProperty, new Binding("MenuItemList"));
+        BindableLayout.SetItemTemplate(itemsLayout, new DataTemplate(() =>
+        {
+            var itemTemplate = new FoodMenuItemTemplateLoc();
+            itemTemplate.SetBinding(FoodMenuItemTemplateLoc.ParentBindingContextProperty, new Binding("BindingContext", source: this));
+            return itemTemplate;
+        }));
+
+        var section = new AccordionItem { Header = header, Content = itemsLayout };
+        return section;
     }
 
     /// <summary>
@@ -378,6 +447,7 @@ public partial class FoodMenu : ContentPage
         // BindingContext is not a FoodMenuViewModel.
         if (IsLoaded)
         {
+            ((FoodMenuViewModel)BindingContext).IsVeg = e.NewValue == true;
             ((FoodMenuViewModel)BindingContext).FilterItemsCommand.Execute(null);
         }
     }
@@ -386,54 +456,8 @@ public partial class FoodMenu : ContentPage
     {
         if (IsLoaded)
         {
+            ((FoodMenuViewModel)BindingContext).IsNonVeg = e.NewValue == true;
             ((FoodMenuViewModel)BindingContext).FilterItemsCommand.Execute(null);
         }
-    }
-}
-
-/// <summary>
-/// Picks the expanded or collapsed template for an accordion item. Both templates and AccordionObj
-/// have to be set before the first item is shown.
-/// </summary>
-public class FoodItemTemplateSelector : DataTemplateSelector
-{
-    public Syncfusion.Maui.Accordion.SfAccordion AccordionObj { get; set; }
-
-    /// <summary>
-    /// Gets or sets the template to be rendered if item is expanded.
-    /// </summary>
-    public DataTemplate? ExpandedTemplate { get; set; }
-
-    /// <summary>
-    /// Gets or sets the template to be rendered if item is collapsed.
-    /// </summary>
-    public DataTemplate? CollapsedTemplate { get; set; }
-
-    /// <summary>
-    /// Select the data template based on the whether item is collapsed or expanded.
-    /// </summary>
-    /// <param name="item">The item.</param>
-    /// <param name="container">The container.</param>
-    /// <returns>Returns the expanded or collapsed data template based on the corresponding item is expanded or collapsed.</returns>
-    /// <exception cref="ArgumentNullException">The exception is thrown when item is null.</exception>
-    /// <exception cref="InvalidOperationException">
-    /// The exception is thrown when the <see cref="ExpandedTemplate"/> and
-    ///  <see cref="CollapsedTemplate"/> is null.
-    /// </exception>
-    protected override DataTemplate? OnSelectTemplate(object item, BindableObject container)
-    {
-        if (item == null)
-        {
-            throw new ArgumentNullException(nameof(item), "The exception is thrown when item is null.");
-        }
-
-        if (this.ExpandedTemplate is null || this.CollapsedTemplate is null)
-        {
-            throw new InvalidOperationException("Set the value for the ExpandTemplate and CollapseTemplate property.");
-        }
-
-        // AccordionObj is not checked for null, so it throws a NullReferenceException if it is
-        // unset. The choice is made when the item is templated.
-        return AccordionObj.ExpandedItems.Contains(item) ? this.ExpandedTemplate : this.CollapsedTemplate;
     }
 }

@@ -1,6 +1,4 @@
-using Syncfusion.Maui.Core;
-using Syncfusion.Maui.DataGrid;
-using Syncfusion.Maui.DataSource.Extensions;
+using CLUBAPP.ViewModels.FoodOrder;
 
 namespace CLUBAPP.Views.FoodOrder.FoodOrderAccordian;
 
@@ -14,5 +12,15 @@ public partial class CartItemList : ContentPage
         public sv()
         {
         }
+    }
+
+    /// <summary>
+    /// Shows the shared cart of the outlet menu and brings its totals up to date.
+    /// </summary>
+    private Task LoadCartData()
+    {
+        BindingContext = FoodOrderBaseModelAccordion.MainViewModel;
+        FoodOrderBaseModelAccordion.MainViewModel.UpdatePrice();
+        return Task.CompletedTask;
     }
 }

@@ -11,7 +11,7 @@ public partial class DeliveryAddressLis_Accordion : ContentPage
         internal object LoadDataTemplate()
         {
             SfButton backButton = new SfButton();
-            FoodOrderTitleView itemCartView = new FoodOrderTitleView();
+            TitleView itemCartView = new TitleView();
             ContentPresenter contentPresenter = new ContentPresenter();
             StackLayout titleLayout = new StackLayout();
             // Each template instance gets its own name scope, so these registered names never
@@ -34,7 +34,7 @@ public partial class DeliveryAddressLis_Accordion : ContentPage
                 backButton.StyleId = "backButton";
             }
             titleLayout.SetValue(StackBase.SpacingProperty, 0d);
-            itemCartView.SetValue(FoodOrderTitleView.TitleProperty, "Select Address");
+            itemCartView.SetValue(TitleView.TitleProperty, "Select Address");
             itemCartView.SetDynamicResource(VisualElement.BackgroundColorProperty, "Primary");
             // The page is looked up in _scope10 first, then _scope0. Binding through its
             // BindingContext makes the back button run the page's view-model command, not one from
@@ -48,7 +48,7 @@ public partial class DeliveryAddressLis_Accordion : ContentPage
             // "Back" is a resource key, not literal text.
             backButton.SetDynamicResource(ButtonBase.TextProperty, "Back");
             backButton.SetDynamicResource(SfButton.TextColorProperty, "TextOnPrimaryColor");
-            itemCartView.SetValue(FoodOrderTitleView.LeadingViewProperty, backButton);
+            itemCartView.SetValue(TitleView.LeadingViewProperty, backButton);
             titleLayout.Children.Add(itemCartView);
             // Added after the title, so page content appears below it with no gap.
             titleLayout.Children.Add(contentPresenter);

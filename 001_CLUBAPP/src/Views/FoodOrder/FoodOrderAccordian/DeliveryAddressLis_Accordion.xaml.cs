@@ -9,6 +9,7 @@ using Microsoft.Maui.Graphics;
 using Syncfusion.Maui.Buttons;
 using Syncfusion.Maui.Inputs;
 using Syncfusion.Maui.ListView;
+using Microsoft.Maui.Controls.Internals;
 
 namespace CLUBAPP.Views.FoodOrder.FoodOrderAccordian
 {
@@ -19,9 +20,71 @@ namespace CLUBAPP.Views.FoodOrder.FoodOrderAccordian
         /// Builds the member's delivery-order page: saved address list with an add button, order
         /// total, credit and card balances, payment mode and place-order button.
         /// </summary>
+        DeliveryAddressLis_Accordion MyAdressPage;
+        SfListView myAddress;
+        SfButton addCardButton;
+        SfComboBox DeliveryPaymentTypePicker;
+        CachedImage loadingGif;
+        NameScope pageScope;
+
         public DeliveryAddressLis_Accordion()
         {
             this.InitializeComponent();
+            BindingContext = CLUBAPP.ViewModels.FoodOrder.FoodOrderBaseModelAccordion.MainViewModel;
+        }
+
+        /// <summary>
+        /// The list is reloaded each time the page shows, so an address added or edited on a page
+        /// opened from here appears on return.
+        /// </summary>
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            CLUBAPP.ViewModels.FoodOrder.FoodOrderBaseModelAccordion.MainViewModel.LoadAddressCommand.Execute(false);
+        }
+
+        /// <summary>
+        /// The names the title bar and the address cards bind through: the page and its list.
+        /// </summary>
+        NameScope PageScope()
+        {
+            if (pageScope == null)
+            {
+                pageScope = new NameScope();
+                ((INameScope)pageScope).RegisterName("MyAdressPage", this);
+            }
+            // The title bar is built before the list exists, so the list joins once it does.
+            if (myAddress != null && ((INameScope)pageScope).FindByName("myAddress") == null)
+            {
+                ((INameScope)pageScope).RegisterName("myAddress", myAddress);
+            }
+            return pageScope;
+        }
+
+        object DeliveryAddressLis_Accordion_ControlTemplate_LoadTemplate() =>
+            new sy { _scope10 = PageScope(), _scope0 = PageScope() }.LoadDataTemplate();
+
+        object DeliveryAddressLis_Accordion_DataTemplate_8_388_LoadTemplate() =>
+            new sz { _scope0 = PageScope(), parentValues = new object[] { this } }.LoadDataTemplate();
+
+        object DeliveryAddressLis_Accordion_DataTemplate_9_409_LoadTemplate() =>
+            new ta { _scope0 = PageScope(), parentValues = new object[] { this } }.LoadDataTemplate();
+
+        private sealed partial class sy
+        {
+            internal NameScope _scope10, _scope0;
+        }
+
+        private sealed partial class sz
+        {
+            internal INameScope _scope41, _scope26, _scope17, _scope11, _scope0;
+            internal object[] parentValues;
+        }
+
+        private sealed partial class ta
+        {
+            internal NameScope _scope42, _scope26, _scope17, _scope11, _scope0;
+            internal object[] parentValues;
         }
 
         /// <summary>
@@ -33,7 +96,7 @@ namespace CLUBAPP.Views.FoodOrder.FoodOrderAccordian
             MyAdressPage = this;
 
             var resources = new ResourceDictionary();
-            resources.MergedDictionaries.Add(new Styles());
+            resources.MergedDictionaries.Add(new CLUBAPP.Views.Templates.Styles());
             resources.Add("ColorConverter", new BooleanToColorConverter());
             this.Resources = resources;
 

@@ -1,8 +1,6 @@
 using CLUBAPP.Models;
 using CLUBAPP.ViewModels;
-using CLUBAPP.Views.FoodOrder.Cart;
-using CLUBAPP.Views.FoodOrder.Wishlist;
-using CLUBAPP.Views.Meal;
+using CLUBAPP.Views.Templates;
 using Syncfusion.Maui.Accordion;
 using CLUBAPP.Services;
 using CLUBAPP.Controls;
@@ -19,15 +17,10 @@ public partial class FoodItemsList : ContentPage
 	private FoodItemsList wishlistPage;
 	private AbsoluteLayout mainLayout;
 	private Syncfusion.Maui.Popup.SfPopup CartDetailPopup;
-	private FoodOrderTitleView ItemCartView;
+	private TitleView ItemCartView;
 	private Syncfusion.Maui.Buttons.SfButton backButton;
 	private SfAccordion OuterAccordion;
 	private FFImageLoading.Maui.CachedImage loadingGif;
-
-	public FoodItemsList()
-	{
-		InitializeComponent();
-	}
 
 	/// <summary>
 	/// Builds the whole page in code. Bindings without a source resolve against the page's
@@ -82,8 +75,8 @@ public partial class FoodItemsList : ContentPage
 		AbsoluteLayout.SetLayoutBounds(rootGrid, new Rect(0, 0, 1, 1));
 		AbsoluteLayout.SetLayoutFlags(rootGrid, AbsoluteLayoutFlags.All);
 
-		ItemCartView = new FoodOrderTitleView();
-		ItemCartView.SetValue(FoodOrderTitleView.TitleProperty, "Menu");
+		ItemCartView = new TitleView();
+		ItemCartView.SetValue(TitleView.TitleProperty, "Menu");
 		Grid.SetRow(ItemCartView, 0);
 		ItemCartView.SetDynamicResource(VisualElement.BackgroundColorProperty, "Primary");
 
@@ -96,7 +89,7 @@ public partial class FoodItemsList : ContentPage
 		backButton.SetDynamicResource(VisualElement.StyleProperty, "IconButtonStyle");
 		backButton.SetDynamicResource(Syncfusion.Maui.Buttons.SfButton.TextProperty, "Back");
 		backButton.SetDynamicResource(Syncfusion.Maui.Buttons.SfButton.TextColorProperty, "TextOnPrimaryColor");
-		ItemCartView.SetValue(FoodOrderTitleView.LeadingViewProperty, backButton);
+		ItemCartView.SetValue(TitleView.LeadingViewProperty, backButton);
 
 		var cartHolder = new StackLayout
 		{
@@ -139,7 +132,7 @@ public partial class FoodItemsList : ContentPage
 		cartBadge.BadgeSettings = badgeSettings;
 
 		cartHolder.Children.Add(cartBadge);
-		ItemCartView.SetValue(FoodOrderTitleView.TrailingViewProperty, cartHolder);
+		ItemCartView.SetValue(TitleView.TrailingViewProperty, cartHolder);
 		rootGrid.Children.Add(ItemCartView);
 
 		var contentGrid = new Grid
@@ -499,28 +492,91 @@ public partial class FoodItemsList : ContentPage
 		Content = mainLayout;
 	}
 
-	private void PopupCartDetail_Closed(object sender, EventArgs e)
+	/// <summary>
+	/// One chip per outlet; tapping it shows that outlet's dishes.
+	/// </summary>
+	private View CreateCategoryChip()
 	{
-
+		var chip = new StackLayout { Padding = new Thickness(12, 6) };
+		var chipTap = new TapGestureRecognizer();
+		chipTap.Tapped += MenuItem_Tapped;
+		chip.GestureRecognizers.Add(chipTap);
+		var chipLabel = new Label();
+		chipLabel.SetBinding(Label.TextProperty, new Binding("PosDesc"));
+		chipLabel.SetDynamicResource(Label.TextColorProperty, "Gray-900");
+		chip.Children.Add(chipLabel);
+		return chip;
 	}
 
-    private void VegSfSwitch_StateChanged(object sender, Syncfusion.Maui.Buttons.SwitchStateChangedEventArgs e)
-    {
+	/// <summary>
+	/// One accordion section per item group: the group name and count as header, its dishes as
+	/// content.
+	/// </summary>
+	private View CreateMenuSection()
+	{
+		var header = new Grid
+		{
+			Padding = new Thickness(16, 12),
+			ColumnDefinitions =
+			{
+				new ColumnDefinition(GridLength.Star),
+				new ColumnDefinition(GridLength.Auto)
+			}
+		};
+		var groupLabel = new Label { FontAttributes = FontAttributes.Bold };
+		groupLabel.SetBinding(Label.TextProperty, new Binding("MenuItemGroup"));
+		header.Children.Add(groupLabel);
+		var countLabel = new Label();
+		countLabel.SetBinding(Label.TextProperty, new Binding("MenuItemCount", stringFormat: "({0})"));
+		Grid.SetColumn(countLabel, 1);
+		header.Children.Add(countLabel);
 
-    }
+		var itemsLayout = new VerticalStackLayout();
+		itemsLayout.SetBinding(BindableLayout.ItemsSourceProperty, new Binding("MenuItemList"));
+		BindableLayout.SetItemTemplate(itemsLayout, new DataTemplate(() =>
+		{
+			var itemTemplate = new OrderWishlistTemplate_Loc();
+			itemTemplate.SetBinding(OrderWishlistTemplate_Loc.ParentBindingContextProperty, new Binding("BindingContext", source: this));
+			return itemTemplate;
+		}));
 
-    private void NonVegSfSwitch_StateChanged(object sender, Syncfusion.Maui.Buttons.SwitchStateChangedEventArgs e)
-    {
+		return new AccordionItem { Header = header, Content = itemsLayout };
+	}
 
-    }
+	private View CreateCartDetailHeader()
+	{
+		return new Label { Text = "Cart Details", FontAttributes = FontAttributes.Bold, Padding = new Thickness(16, 8) };
+	}
 
-    private void OpenCartItemPopup_Clicked(object sender, EventArgs e)
-    {
-
-    }
-
-    private void OpenCart_Clicked(object sender, EventArgs e)
-    {
-
-    }
+	/// <summary>
+	/// The cart lines with their quantity and amount, and the cart total.
+	/// </summary>
+	private View CreateCartDetailContent()
+	{
+		var lines = new CollectionView { BindingContext = BindingContext };
+		lines.SetBinding(ItemsView.ItemsSourceProperty, new Binding("WishlistDetails"));
+		lines.ItemTemplate = new DataTemplate(() =>
+		{
+			var row = new Grid
+			{
+				Padding = new Thickness(16, 4),
+				ColumnDefinitions =
+				{
+					new ColumnDefinition(GridLength.Star),
+					new ColumnDefinition(GridLength.Auto)
+				}
+			};
+			var name = new Label();
+			name.SetBinding(Label.TextProperty, new Binding("Name"));
+			row.Children.Add(name);
+			var qty = new Label();
+			qty.SetBinding(Label.TextProperty, new Binding("TotalQuantity", stringFormat: "x {0}"));
+			Grid.SetColumn(qty, 1);
+			row.Children.Add(qty);
+			return row;
+		});
+		var total = new Label { Padding = new Thickness(16, 8), FontAttributes = FontAttributes.Bold, BindingContext = BindingContext };
+		total.SetBinding(Label.TextProperty, new Binding("TotalPrice", stringFormat: "Total: ₹ {0:0.00}"));
+		return new VerticalStackLayout { Children = { lines, total } };
+	}
 }

@@ -24,7 +24,7 @@ public partial class FoodItemsList : ContentPage
         InitializeComponent();
         // Binds to the shared static MainViewModel, so category, filter and cart state carry over
         // between instances of this page.
-        FoodOrderBaseModelAccordion baseVM = FoodOrderBaseModelAccordion.MainViewModel;
+        var baseVM = FoodOrderBaseModelAccordion.MainViewModel;
         this.BindingContext = baseVM;
         NavigationPage.SetHasNavigationBar(this, false);
     }
@@ -105,7 +105,7 @@ public partial class FoodItemsList : ContentPage
         }
     }
 
-    private async void OpenCart_Clicked(object sender, TappedEventArgs e)
+    private async void OpenCart_Clicked(object sender, EventArgs e)
     {
         // Each open pushes a new modal cart page on top of the main page.
         await App.Current.MainPage.Navigation.PushModalAsync(new CartItemList());

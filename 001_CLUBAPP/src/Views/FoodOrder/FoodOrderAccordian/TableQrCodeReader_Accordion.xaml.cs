@@ -18,7 +18,7 @@ public partial class TableQrCodeReader_Accordion
 
         BarcodeScanView.Options = new BarcodeReaderOptions
         {
-            Formats = BarcodeFormats.OneDimensional,
+            Formats = BarcodeFormats.TwoDimensional,
             AutoRotate = true,
             Multiple = false
         };
@@ -56,9 +56,9 @@ public partial class TableQrCodeReader_Accordion
 
             // Skips the identifier letter and its colon.
             position += 2;
-            // A missing ';' after the value makes IndexOf return -1, so length goes negative and
-            // Substring throws.
-            length = haystack.IndexOf(';', position) - position;
+            // The value ends at the next ';', or at the end of the text for the last value.
+            var end = haystack.IndexOf(';', position);
+            length = (end < 0 ? haystack.Length : end) - position;
         }
         catch (Exception ex)
         {

@@ -19,7 +19,7 @@ namespace CLUBAPP.Views.FoodOrder.MultiPosOrders
 				frame.SetValue(View.MarginProperty, new Thickness(8));
 				frame.SetValue(Microsoft.Maui.Controls.Compatibility.Layout.PaddingProperty, new Thickness(16, 16, 8, 16));
 				frame.SetDynamicResource(VisualElement.BackgroundColorProperty, "Gray-200");
-				frame.SetValue(Frame.CornerRadiusProperty, 8f);
+				frame.SetValue(Microsoft.Maui.Controls.Frame.CornerRadiusProperty, 8f);
 				frame.SetValue(View.HorizontalOptionsProperty, LayoutOptions.CenterAndExpand);
 				// The card is 343 wide plus a margin of 8 on each side, taking 359 in all.
 				frame.SetValue(VisualElement.WidthRequestProperty, 343d);
@@ -194,9 +194,7 @@ namespace CLUBAPP.Views.FoodOrder.MultiPosOrders
 				{
 					foreach (var parent in parentValues)
 					{
-						// IsResourcesCreated is checked first, so the lookup does not create an
-						// empty dictionary on parents that have none.
-						if (parent is IResourcesProvider provider && provider.IsResourcesCreated && provider.Resources.TryGetValue(key, out var value))
+						if (parent is VisualElement element && element.Resources.TryGetValue(key, out var value))
 						{
 							return value;
 						}

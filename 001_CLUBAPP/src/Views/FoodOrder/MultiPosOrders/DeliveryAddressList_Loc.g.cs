@@ -60,7 +60,7 @@ public partial class DeliveryAddressList_Loc : ContentPage
     var pageResources = new ResourceDictionary();
     Resources = pageResources;
     var styles = new ResourceDictionary();
-    styles.SetAndCreateSource<Styles>(new Uri("Styles.xaml;assembly=CLUBAPP", UriKind.RelativeOrAbsolute));
+    styles.SetAndCreateSource<global::CLUBAPP.Views.Templates.Styles>(new Uri("Styles.xaml;assembly=CLUBAPP", UriKind.RelativeOrAbsolute));
     pageResources.MergedDictionaries.Add(styles);
     pageResources.Add("ColorConverter", colorConverter);
 

@@ -7,6 +7,52 @@ using CLUBAPP.Controls;
 
 public partial class DeliveryAddressList_Loc
 {
+    DeliveryAddressList_Loc MyAdressPage;
+    Syncfusion.Maui.ListView.SfListView myAddress;
+    SfButton addCardButton;
+    Syncfusion.Maui.Inputs.SfComboBox PaymentTypePicker;
+    FFImageLoading.Maui.CachedImage loadingGif;
+
+    public DeliveryAddressList_Loc()
+    {
+        InitializeComponent();
+        BindingContext = ViewModels.FoodOrder.FoodOrderBaseModelLoc.MainViewModel;
+    }
+
+    /// <summary>
+    /// The list is reloaded each time the page shows, so an address added or edited on a page
+    /// opened from here appears on return.
+    /// </summary>
+    protected override void OnAppearing()
+    {
+        base.OnAppearing();
+        ViewModels.FoodOrder.FoodOrderBaseModelLoc.MainViewModel.LoadAddressCommand.Execute(false);
+    }
+
+    /// <summary>
+    /// Loader of the page's control template: the title bar above the page content.
+    /// </summary>
+    private sealed class ra
+    {
+        internal object[] parentValues;
+        internal DeliveryAddressList_Loc root;
+
+        internal object LoadDataTemplate() => root.CreateTitleLayout();
+    }
+
+    private sealed partial class rb
+    {
+        internal object[] parentValues;
+        internal DeliveryAddressList_Loc root;
+        INameScope _scope0, _scope12, _scope18, _scope27, _scope43;
+    }
+
+    private sealed partial class rc
+    {
+        internal object[] parentValues;
+        internal DeliveryAddressList_Loc root;
+    }
+
     private View CreateTitleLayout()
     {
         var titleLayout = new StackLayout

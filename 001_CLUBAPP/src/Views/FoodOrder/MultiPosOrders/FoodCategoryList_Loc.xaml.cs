@@ -71,9 +71,7 @@ public partial class FoodCategoryList_Loc : ContentPage
             // Highlight the selected category
             foreach (var item in ViewModel.CategoryMenulist)
             {
-                // Only sets matching items; categories marked by earlier taps stay selected.
-                if(item.PosCode==selectedMenuCategory.PosCode)
-                    item.IsSelected = true;
+                item.IsSelected = item.PosCode == selectedMenuCategory.PosCode;
             }
 
             var loccode = ViewModel.LocCode;

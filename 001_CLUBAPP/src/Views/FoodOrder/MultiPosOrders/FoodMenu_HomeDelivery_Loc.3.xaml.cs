@@ -1,12 +1,4 @@
 using System.Collections.Generic;
-using CLUBAPP.Converters.Converters;
-using CLUBAPP.Converters.Models.NewPos;
-using CLUBAPP.Models.Application.Prinevo;
-using CLUBAPP.Models.FoodOrder.MultiPos;
-using CLUBAPP.Models.FoodOrder.OrderPOS;
-using CLUBAPP.Services.FoodOrder.MultiPosOrders;
-using CLUBAPP.Static;
-using CLUBAPP.ViewModels.FoodOrder.MultiPosOrders;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
@@ -14,7 +6,6 @@ using Syncfusion.Maui.Popup;
 using Syncfusion.Maui.Inputs;
 using Syncfusion.Maui.ListView;
 using CLUBAPP.Views.Templates;
-using Growl = CLUBAPP.Controls.Growl;
 using Colors = Microsoft.Maui.Graphics.Colors;
 
 namespace CLUBAPP.Views.FoodOrder.MultiPosOrders;
@@ -23,13 +14,7 @@ public partial class FoodMenu_HomeDelivery_Loc : ContentPage
 {
     #region fields
 
-    private ApplicationOptions mAppOptions;
-    private OrderPOS mOrder;
-    private POSOrderMaster mPOSOrderMaster;
-
     private object lastTappedItem;
-
-    public List<OrderProduct_Loc> mSubmitProducts;
     #endregion fields
 
     #region Commands

@@ -1,22 +1,12 @@
 using CLUBAPP.Controls;
-using CLUBAPP.Models;
-using CLUBAPP.Pages.Contact.Group.ViewModel;
-using CLUBAPP.ViewModels;
-using NLog;
+using CLUBAPP.Models.FoodOrder.ServiceLoc;
+using CLUBAPP.Helpers;
+using CLUBAPP.ViewModels.FoodOrder.ServiceLoc;
 using Syncfusion.Maui.PullToRefresh;
 using Syncfusion.Maui.Popup;
-using static CLUBAPP.List.ContactsPage;
-using CLUBAPP.Models.AccountingPosting;
-using System;
-using static Microsoft.Maui.ApplicationModel.Permissions;
 using Syncfusion.Maui.Inputs;
-using Microsoft.Maui.Primitives;
 using CLUBAPP.Converters;
-using static SQLite.SQLite3;
-using Syncfusion.Licensing;
-using Plugin.Firebase.CloudMessaging;
-using CommunityToolkit.Maui.Alerts;
-using System.Runtime.CompilerServices;
+using System.Collections.ObjectModel;
 using System.Globalization;
 using Syncfusion.Maui.Buttons;
 using Syncfusion.Maui.ListView;
@@ -27,7 +17,7 @@ namespace CLUBAPP.Views.FoodOrder.MultiPosOrders;
 public partial class FoodMenu_HomeDelivery_Loc : ContentPage
 {
     #region Declaration
-    HomeDeliveryLocVM _vm;
+    FoodMenuHomeDeliveryLocViewModel _vm;
     /// <summary>
     /// Gates the search handlers. While one delayed search is running, further keystroke events are
     /// dropped rather than queued.
@@ -51,7 +41,7 @@ public partial class FoodMenu_HomeDelivery_Loc : ContentPage
     /// The view model is stored and also set as BindingContext, so the layout's bindings resolve
     /// against it.
     /// </summary>
-    public FoodMenu_HomeDelivery_Loc(HomeDeliveryLocVM _vm)
+    public FoodMenu_HomeDelivery_Loc(FoodMenuHomeDeliveryLocViewModel _vm)
     {
         // The layout is built before BindingContext is set. Its bindings stay unresolved until the
         // next line assigns the view model.
@@ -67,7 +57,7 @@ public partial class FoodMenu_HomeDelivery_Loc : ContentPage
         wishlistPage = this;
 
         var pageResources = new ResourceDictionary();
-        pageResources.MergedDictionaries.Add(new Styles());
+        pageResources.MergedDictionaries.Add(new CLUBAPP.Views.Templates.Styles());
         pageResources.Add("intToThicknessConverter", new IntToThicknessConverter());
         pageResources.Add("inverseBoolConverter", new InverseBoolConverter());
         Resources = pageResources;
@@ -354,6 +344,13 @@ public partial class FoodMenu_HomeDelivery_Loc : ContentPage
     }
 
     /// <summary>
+    /// The list header is the thin bar of the loader below; each row is a food menu item.
+    /// </summary>
+    private object CreateHeaderTemplate() => new rg().LoadDataTemplate();
+
+    private object CreateItemTemplate() => CreateFoodMenuItemTemplate().CreateContent();
+
+    /// <summary>
     /// Looks in page resources first, then application resources. Returns null when the key is in
     /// neither, and callers that cast with "as" then get a null style.
     /// </summary>
@@ -444,10 +441,9 @@ public partial class FoodMenu_HomeDelivery_Loc : ContentPage
             }
             else
             {
-                // Filters the current Products, not the full list, so each search narrows the
-                // previous result. Matching is case-insensitive through ToLower.
-                var result = _vm.Products.Where(x => x.MName.ToLower().Contains(text.ToLower())).ToList();
-                _vm.Products = result;
+                // Filters the whole loaded list. Matching is case-insensitive through ToLower.
+                var result = _vm.SearchItemMenu.Where(x => x.Name.ToLower().Contains(text.ToLower())).ToList();
+                _vm.Products = new ObservableCollection<ProductLoc>(result);
             }
         }
         catch (Exception ex)

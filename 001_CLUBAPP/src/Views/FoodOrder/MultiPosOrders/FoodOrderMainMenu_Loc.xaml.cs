@@ -1,4 +1,8 @@
 using CLUBAPP.Services;
+using CLUBAPP.Controls;
+using CLUBAPP.ViewModels.FoodOrder;
+using CLUBAPP.ViewModels.FoodOrder.ServiceLoc;
+using CLUBAPP.Views.FoodOrder.FoodOrderAccordian;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
@@ -8,6 +12,102 @@ namespace CLUBAPP.Views.FoodOrder.MultiPosOrders;
 
 public partial class FoodOrderMainMenu_Loc : ContentPage
 {
+    FoodOrderMainMenu_Loc foodorderdashboard;
+    AbsoluteLayout mainLayout;
+    Syncfusion.Maui.Popup.SfPopup EventPopup;
+    Syncfusion.Maui.Popup.SfPopup SessionPopup;
+    Syncfusion.Maui.Picker.SfDatePicker BulkOrderDatePicker;
+
+    public FoodOrderMainMenu_Loc()
+    {
+        InitializeComponent();
+        BindingContext = new FoodOrderMainMenuViewModelLoc();
+    }
+
+    FoodOrderMainMenuViewModelLoc vm;
+
+    FoodOrderMainMenuViewModelLoc ViewModel
+    {
+        get { return vm ?? (vm = BindingContext as FoodOrderMainMenuViewModelLoc); }
+    }
+
+    protected override void OnAppearing()
+    {
+        base.OnAppearing();
+        // Setup is only loaded when absent, so returning to this page does not reload it.
+        if (ViewModel.OrderSetup == null)
+        {
+            ViewModel.LoadFoodOrderSetupCommand.Execute(false);
+        }
+    }
+
+    void EventPopup_Closed(object sender, EventArgs e)
+    {
+        ViewModel.CloseEventPopupCommand.Execute(null);
+    }
+
+    void SessionPopup_Closed(object sender, EventArgs e)
+    {
+        ViewModel.CloseSessionPopupCommand.Execute(null);
+    }
+
+    void BulkOrderDatePicker_DateSelected(object sender, EventArgs e)
+    {
+        if (BulkOrderDatePicker.SelectedDate is DateTime date)
+        {
+            ViewModel.CurDate = date.ToString("yyyy-MM-dd");
+        }
+    }
+
+    /// <summary>
+    /// Every tile's tap lands here; the tile is identified by its second child, the Label, being
+    /// compared against the view model's tile texts, so tile layouts keep Image first and Label
+    /// second.
+    /// </summary>
+    async void FoodMenu_Clicked(object sender, TappedEventArgs e)
+    {
+        StackLayout currBtn = sender as StackLayout;
+        if (currBtn != null)
+        {
+            var cuGR = currBtn.Children[1] as Label;
+            string CuGText = cuGR.Text;
+            if (isConnection())
+            {
+                if (CuGText == ViewModel.TakeAwayLoc)
+                {
+                    // Takeaway needs a takeaway location; without one the setup is reloaded rather
+                    // than opening the order screen, so the member must tap again once it arrives.
+                    if (ViewModel.TakeawayLocation != null && !string.IsNullOrEmpty(ViewModel.TakeawayLocation.LocName))
+                    {
+                        ViewModel.LoadFoodOrderAccordionPosCommand.Execute(false);
+                    }
+                    else
+                    {
+                        ViewModel.LoadFoodOrderSetupCommand.Execute(false);
+                    }
+                }
+                else if (CuGText == ViewModel.InCampusLoc)
+                {
+                    await Application.Current.MainPage.Navigation.PushAsync(new TableQrCodeReader_Accordion());
+                }
+                else if (CuGText == ViewModel.PreviousOrder)
+                {
+                    NavigationPage nv = new NavigationPage(new PrevOrderList_Loc());
+                    await Application.Current.MainPage.Navigation.PushModalAsync(nv);
+                }
+            }
+            else
+            {
+                await DisplayAlert("Alert", "Internet connection is not available!", "OK");
+            }
+        }
+    }
+
+    public bool isConnection()
+    {
+        return Connectivity.NetworkAccess == NetworkAccess.Internet;
+    }
+
     /// <summary>
     /// Builds the page in code; the five MemberNotNull fields must all be assigned here, since the
     /// event handlers and bindings reach them after construction.
@@ -22,7 +122,7 @@ public partial class FoodOrderMainMenu_Loc : ContentPage
         foodorderdashboard = this;
 
         var resources = new ResourceDictionary();
-        resources.MergedDictionaries.Add(new CLUBAPP.Styles());
+        resources.MergedDictionaries.Add(new CLUBAPP.Views.Templates.Styles());
         Resources = resources;
 
         SetValue(Microsoft.Maui.Controls.PlatformConfiguration.iOSSpecific.Page.UseSafeAreaProperty, true);
@@ -181,7 +281,7 @@ public partial class FoodOrderMainMenu_Loc : ContentPage
         dineInFrame.SetDynamicResource(BackgroundColorProperty, "Gray-White");
         Grid.SetColumn(dineInFrame, 0);
         Grid.SetRow(dineInFrame, 0);
-        dineInFrame.SetDynamicResource(Frame.BorderColorProperty, "PrimaryDark");
+        dineInFrame.SetDynamicResource(Microsoft.Maui.Controls.Frame.BorderColorProperty, "PrimaryDark");
         var dineInLayout = new StackLayout();
         var dineInTap = new TapGestureRecognizer();
         dineInTap.Tapped += FoodMenu_Clicked;
@@ -218,7 +318,7 @@ public partial class FoodOrderMainMenu_Loc : ContentPage
         takeAwayFrame.SetDynamicResource(BackgroundColorProperty, "Gray-White");
         Grid.SetColumn(takeAwayFrame, 1);
         Grid.SetRow(takeAwayFrame, 0);
-        takeAwayFrame.SetDynamicResource(Frame.BorderColorProperty, "PrimaryDark");
+        takeAwayFrame.SetDynamicResource(Microsoft.Maui.Controls.Frame.BorderColorProperty, "PrimaryDark");
         var takeAwayLayout = new StackLayout();
         var takeAwayTap = new TapGestureRecognizer();
         takeAwayTap.Tapped += FoodMenu_Clicked;
@@ -255,7 +355,7 @@ public partial class FoodOrderMainMenu_Loc : ContentPage
         Grid.SetColumn(previousOrderFrame, 0);
         Grid.SetRow(previousOrderFrame, 1);
         Grid.SetColumnSpan(previousOrderFrame, 2);
-        previousOrderFrame.SetDynamicResource(Frame.BorderColorProperty, "PrimaryDark");
+        previousOrderFrame.SetDynamicResource(Microsoft.Maui.Controls.Frame.BorderColorProperty, "PrimaryDark");
         var previousOrderLayout = new StackLayout();
         var previousOrderTap = new TapGestureRecognizer();
         previousOrderTap.Tapped += FoodMenu_Clicked;
@@ -417,7 +517,7 @@ public partial class FoodOrderMainMenu_Loc : ContentPage
                 HorizontalOptions = LayoutOptions.FillAndExpand,
             };
             menuFrame.SetDynamicResource(BackgroundColorProperty, "Gray-White");
-            menuFrame.SetDynamicResource(Frame.BorderColorProperty, "PrimaryDark");
+            menuFrame.SetDynamicResource(Microsoft.Maui.Controls.Frame.BorderColorProperty, "PrimaryDark");
             Grid.SetColumn(menuFrame, column);
             Grid.SetRow(menuFrame, row);
             Grid.SetColumnSpan(menuFrame, columnSpan);

@@ -1,10 +1,44 @@
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Internals;
+using CLUBAPP.ViewModels.FoodOrder.ServiceLoc;
 
 namespace CLUBAPP.Views.FoodOrder.MultiPosOrders;
 
 public partial class PrevOrderDetailView_Loc : ContentPage
 {
+	PrevOrderDetailViewModelLoc ViewModel => BindingContext as PrevOrderDetailViewModelLoc;
+
+	public PrevOrderDetailView_Loc(int orderNo)
+	{
+		InitializeComponent();
+		// The title bar with the back and layout buttons frames the page content.
+		ControlTemplate = new ControlTemplate(LoadOrderDetailTemplate);
+		BindingContext = new PrevOrderDetailViewModelLoc(orderNo);
+		BindableLayout.SetItemTemplate(PrevOrderLayout, new DataTemplate(LoadDataTemplate));
+		ItemListView.ItemTemplate = new DataTemplate(new si(this).LoadDataTemplate);
+	}
+
+	protected override async void OnAppearing()
+	{
+		base.OnAppearing();
+		if (ViewModel.PrevOrderDet.Count == 0)
+		{
+			await ViewModel.LoadOrderAsync();
+		}
+	}
+
+	void SetItemListLayout(object sender, EventArgs e)
+	{
+		ViewModel.ItemList = true;
+		ViewModel.ItemGrid = false;
+	}
+
+	void SetItemGridLayout(object sender, EventArgs e)
+	{
+		ViewModel.ItemList = false;
+		ViewModel.ItemGrid = true;
+	}
+
 	private object LoadOrderDetailTemplate()
 	{
 		var pageRootOfPrevOrderDetailView_Loc = new StackLayout();

@@ -1,4 +1,0 @@
-namespace CLUBAPP.Views.HomeViews;
-public partial class EventView : ContentPage
-{
-    }
