@@ -22,6 +22,9 @@ public sealed class TestApp : IDisposable
 {
     WebApplication server;
 
+    /// <summary>The club server, for a test that checks what it holds.</summary>
+    public WebApplication Server => server;
+
     /// <summary>The server's address (what the app gets as CLUBAPP_HOST).</summary>
     public string Host { get; }
 
