@@ -95,7 +95,7 @@ public class Club
             return Results.Json(new
             {
                 e.Header, e.Msg, e.EventImage,
-                CombinedDates = from == to ? $"{from:dd MMM yyyy}" : $"{from:dd MMM yyyy} - {to:dd MMM yyyy}",
+                CombinedDates = from.Date == to.Date ? $"{from:dd MMM yyyy}" : $"{from:dd MMM yyyy} - {to:dd MMM yyyy}",
                 CombinedTimes = e.Times,
             });
         }
