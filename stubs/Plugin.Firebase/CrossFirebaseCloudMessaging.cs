@@ -18,7 +18,14 @@ namespace Plugin.Firebase.CloudMessaging
         string token = MakeToken();
 
         public event EventHandler<FCMNotificationReceivedEventArgs> NotificationReceived;
-        public event EventHandler<FCMTokenChangedEventArgs> TokenChanged;
+        EventHandler<FCMTokenChangedEventArgs> tokenChanged;
+
+        /// <summary>As the messaging service does when an app starts listening, a new handler is told the current token.</summary>
+        public event EventHandler<FCMTokenChangedEventArgs> TokenChanged
+        {
+            add { tokenChanged += value; value(this, new FCMTokenChangedEventArgs(token)); }
+            remove { tokenChanged -= value; }
+        }
         public event EventHandler<FCMNotificationTappedEventArgs> NotificationTapped;
 
         /// <summary>The topics subscribed to, for the phone host and tests.</summary>
@@ -57,7 +64,7 @@ namespace Plugin.Firebase.CloudMessaging
         public void ChangeToken(string newToken)
         {
             token = newToken;
-            TokenChanged?.Invoke(this, new FCMTokenChangedEventArgs(newToken));
+            tokenChanged?.Invoke(this, new FCMTokenChangedEventArgs(newToken));
         }
 
         static string MakeToken()

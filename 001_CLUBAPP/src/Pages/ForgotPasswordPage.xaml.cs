@@ -56,7 +56,7 @@ public partial class ForgotPasswordPage : ContentPage
                             if (result.status == "0")
                             {
                                 await DisplayAlert("Success", "Password reset successfull!", "Ok");
-                                await Navigation.PushAsync(new Pages.LoginPage());
+                                await Navigation.PopToRootAsync();
                             }
                             else
                             {

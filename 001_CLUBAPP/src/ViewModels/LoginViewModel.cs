@@ -115,7 +115,7 @@ namespace CLUBAPP.ViewModels
                 }
                 else
                 {
-                    await Shell.Current.DisplayAlert("Alert", "Server not connected, please try again!", "OK");
+                    await Application.Current.MainPage.DisplayAlert("Alert", "Server not connected, please try again!", "OK");
                     return false;
                 }
 
