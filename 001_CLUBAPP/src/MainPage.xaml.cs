@@ -1,5 +1,3 @@
-using Xamarin.Forms;
-
 namespace CLUBAPP
 {
     public partial class MainPage : ContentPage

@@ -169,10 +169,12 @@ public class SignInTests
     public void TappedPushOpensNotificationsAndTheDeviceIsRegistered()
     {
         using var app = TestApp.Start();
+        var registrations = app.Server.Services.GetRequiredService<ClubServer.SignIn>().Registrations;
+        // The token handler sends the messaging token as the app starts.
+        Assert.Contains(registrations, r => r.DevicePlatform == "Android" && !string.IsNullOrEmpty(r.RegId));
         SignIn(app);
         app.Run("push Monthly bill|Your bill is ready");
         Assert.StartsWith("page ApiNotifications", app.Screen());
-        Assert.Contains(app.Server.Services.GetRequiredService<ClubServer.SignIn>().Registrations,
-            r => r.AudienceCode == "A101" && r.DevicePlatform == "Android" && !string.IsNullOrEmpty(r.RegId));
+        Assert.Contains(registrations, r => r.AudienceCode == "A101" && r.DevicePlatform == "Android" && !string.IsNullOrEmpty(r.RegId));
     }
 }

@@ -1,5 +1,3 @@
-using Xamarin.Forms;
-
 namespace CLUBAPP.Controls
 {
     public class NavigationFlyoutItemTemplateSelector : DataTemplateSelector

@@ -1,5 +1,3 @@
-using Xamarin.Forms;
-
 namespace CLUBAPP.Extensions
 {
     public class NoShiftEffect : RoutingEffect

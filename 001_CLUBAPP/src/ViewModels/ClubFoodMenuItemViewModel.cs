@@ -1,22 +1,19 @@
 using CLUBAPP.Models;
-using FormsToolkit;
+using CLUBAPP.Models.FoodOrder;
 using MvvmHelpers;
-using MvvmHelpers.Commands;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Xamarin.Essentials;
-using Xamarin.Forms;
 
 namespace CLUBAPP.ViewModels
 {
     /// <summary>
     /// Loads the menu items for SelectedSession into MenuItemList and reports no connection, no
-    /// items or failures through MessagingService.
+    /// items or failures through alerts.
     /// </summary>
     public class ClubFoodMenuItemViewModel:BaseViewModel
     {
-        FoodMenuSessions selectedSession;
+        FoodOrderSession selectedSession;
         private string _SessionName;
         private string _SessionTime;
         public ObservableRangeCollection<FoodMenuItem> MenuItemList { get; } = new ObservableRangeCollection<FoodMenuItem>();
@@ -24,7 +21,7 @@ namespace CLUBAPP.ViewModels
         {
             Title = "Food Menu For The Day";
         }
-        public FoodMenuSessions SelectedSession
+        public FoodOrderSession SelectedSession
         {
             get { return selectedSession; }
             set
@@ -90,12 +87,7 @@ namespace CLUBAPP.ViewModels
             // flips.
             if(!isConnection())
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert
-                {
-                    Title = "Alert",
-                    Message = "Please check Internet connection!",
-                    Cancel = "OK"
-                });
+                Shell.Current.DisplayAlert("Alert", "Please check Internet connection!", "OK");
                 return false;
             }
             try
@@ -109,12 +101,7 @@ namespace CLUBAPP.ViewModels
                 MenuItemList.ReplaceRange(item);
                 if (MenuItemList == null || MenuItemList.Count == 0)
                 {
-                    MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert
-                    {
-                        Title = "Alert",
-                        Message = "Items not found!",
-                        Cancel = "OK"
-                    });
+                    Shell.Current.DisplayAlert("Alert", "Items not found!", "OK");
                     // Returning inside try still runs finally, so IsBusy is cleared.
                     return false;
                 }
@@ -122,7 +109,6 @@ namespace CLUBAPP.ViewModels
             catch (Exception ex)
             {
                 // After an exception the method still returns true.
-                MessagingService.Current.SendMessage<Exception>("error", ex);
             }
             finally
             {

@@ -1,13 +1,11 @@
 using System;
 using System.Linq;
 using MvvmHelpers;
-using MvvmHelpers.Commands;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using CLUBAPP.Models;
+using CLUBAPP.Models.FoodOrder;
 using CLUBAPP.ViewModels;
-using Xamarin.Essentials;
-using FormsToolkit;
 
 namespace CLUBAPP.ViewModels
 {
@@ -18,7 +16,7 @@ namespace CLUBAPP.ViewModels
     public class ClubFoodMenuSelectionViewModel : BaseViewModel
     {
 
-        public ObservableRangeCollection<FoodMenuSessions> SessionList { get; } = new ObservableRangeCollection<FoodMenuSessions>();
+        public ObservableRangeCollection<FoodOrderSession> SessionList { get; } = new ObservableRangeCollection<FoodOrderSession>();
         public ObservableRangeCollection<FoodMenuItem> MenuItemList { get; } = new ObservableRangeCollection<FoodMenuItem>();
         public ObservableRangeCollection<Grouping<string, FoodMenuItem>> MenuItemsGrouped { get; } = new ObservableRangeCollection<Grouping<string, FoodMenuItem>>();
 
@@ -46,8 +44,8 @@ namespace CLUBAPP.ViewModels
             set { SetProperty(ref _FoodMenuDate, value); }
         }
 
-        FoodMenuSessions selectedSession;
-        public FoodMenuSessions SelectedSession
+        FoodOrderSession selectedSession;
+        public FoodOrderSession SelectedSession
         {
             get { return selectedSession; }
             set { SetProperty(ref selectedSession, value); }
@@ -83,12 +81,7 @@ namespace CLUBAPP.ViewModels
                 return false;
             if (!isConnection())
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert
-                {
-                    Title = "Alert",
-                    Message = "Please check Internet connection!",
-                    Cancel = "OK"
-                });
+                Shell.Current.DisplayAlert("Alert", "Please check Internet connection!", "OK");
                 return false;
             }
             try
@@ -125,7 +118,6 @@ namespace CLUBAPP.ViewModels
             }
             catch (Exception ex)
             {
-                MessagingService.Current.SendMessage("error", ex);
             }
             finally
             {
@@ -141,12 +133,7 @@ namespace CLUBAPP.ViewModels
 
             if (!isConnection())
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert
-                {
-                    Title = "Alert",
-                    Message = "Please check Internet connection!",
-                    Cancel = "OK"
-                });
+                Shell.Current.DisplayAlert("Alert", "Please check Internet connection!", "OK");
                 return false;
             }
 
@@ -154,12 +141,7 @@ namespace CLUBAPP.ViewModels
             // an id is chosen.
             if (SelectedSession == null || string.IsNullOrEmpty(SelectedSession.SessionId))
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert
-                {
-                    Title = "Alert",
-                    Message = "Please select session to view menu items!",
-                    Cancel = "OK"
-                });
+                Shell.Current.DisplayAlert("Alert", "Please select session to view menu items!", "OK");
                 return false;
             }
             try
@@ -178,12 +160,7 @@ namespace CLUBAPP.ViewModels
                 if (MenuItemList == null || MenuItemList.Count == 0)
                 {
                     ItemExists = false;
-                    MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert
-                    {
-                        Title = "Alert",
-                        Message = "Items not found!",
-                        Cancel = "OK"
-                    });
+                    Shell.Current.DisplayAlert("Alert", "Items not found!", "OK");
                     // An empty result returns false like a skipped load, after the user has
                     // already been alerted.
                     return false;
@@ -195,7 +172,6 @@ namespace CLUBAPP.ViewModels
             }
             catch (Exception ex)
             {
-                MessagingService.Current.SendMessage("error", ex);
             }
             finally
             {

@@ -1,12 +1,11 @@
 using System;
 using MvvmHelpers;
-using MvvmHelpers.Commands;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using CLUBAPP.Models;
+using CLUBAPP.Models.FoodOrder;
 using CLUBAPP.ViewModels;
 
-using FormsToolkit;
 
 namespace CLUBAPP.ViewModels
 {
@@ -16,18 +15,18 @@ namespace CLUBAPP.ViewModels
     public class ClubFoodMenuSessionViewModel : BaseViewModel
     {
 
-        public ObservableRangeCollection<FoodMenuSessions> SessionList { get; } = new ObservableRangeCollection<FoodMenuSessions>();
+        public ObservableRangeCollection<FoodOrderSession> SessionList { get; } = new ObservableRangeCollection<FoodOrderSession>();
         
 
         public ClubFoodMenuSessionViewModel()
         {
             Title = "Food Menu For The Day";
         }
-        FoodMenuSessions selectedEvent;
+        FoodOrderSession selectedEvent;
         /// <summary>
         /// Raises the change notice on every set, even when the value is unchanged.
         /// </summary>
-        public FoodMenuSessions SelectedEvent
+        public FoodOrderSession SelectedEvent
         {
             get { return selectedEvent; }
             set { selectedEvent = value; OnPropertyChanged(); }
@@ -60,12 +59,7 @@ namespace CLUBAPP.ViewModels
                 return false;
             if (!isConnection())
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert
-                {
-                    Title = "Alert",
-                    Message = "Please check Internet connection!",
-                    Cancel = "OK"
-                });
+                Shell.Current.DisplayAlert("Alert", "Please check Internet connection!", "OK");
                 return false;
             }
             try
@@ -77,7 +71,6 @@ namespace CLUBAPP.ViewModels
             }
             catch (Exception ex)
             {
-                MessagingService.Current.SendMessage("error", ex);
             }
             finally
             {
@@ -100,7 +93,6 @@ namespace CLUBAPP.ViewModels
             }
             catch (Exception ex)
             {
-                MessagingService.Current.SendMessage("error", ex);
             }
             finally
             {
@@ -112,8 +104,8 @@ namespace CLUBAPP.ViewModels
         /// </summary>
         public bool isConnection()
         {
-            var current = Xamarin.Essentials.Connectivity.NetworkAccess;
-            if (current != Xamarin.Essentials.NetworkAccess.Internet)
+            var current = Connectivity.NetworkAccess;
+            if (current != NetworkAccess.Internet)
             {
                 return false;
             }

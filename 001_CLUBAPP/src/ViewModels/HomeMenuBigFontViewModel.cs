@@ -5,23 +5,19 @@ using System.Windows.Input;
 using CLUBAPP.Controls;
 using CLUBAPP.Helpers;
 using CLUBAPP.Models;
-using CLUBAPP.Models.PopUpMenu;
 using CLUBAPP.Views;
-using CLUBAPP.Views.MyAccount;
-using CLUBAPP.ViewModels.DataManageViewModel;
 using CLUBAPP.Data;
-using CLUBAPP.Models.OnlineOrders;
 using CommunityToolkit.Maui.Core.Extensions;
 using FFImageLoading;
 using CLUBAPP.Views.FoodOrder.FoodMenuAccordion;
-using CLUBAPP.Views.NewComersPages.MemberVerification;
 using CLUBAPP.Models.FoodOrder.FoodMenuAccordion;
 using CLUBAPP.Models.FoodOrder.ServiceLoc;
 using CLUBAPP.Views.SportsBooking;
 using CLUBAPP.ViewModels.SportsBooking;
-using CLUBAPP.ViewModels.SportsBooking.SportsBookingBaseModel;
+using static CLUBAPP.ViewModels.SportsBooking.SportsBookingBaseModel;
 using CLUBAPP.Models.SportsBooking;
-using CLUBAPP.ViewModels.FoodOrder.FoodMenuAccordionBase;
+using static CLUBAPP.ViewModels.FoodOrder.FoodMenuAccordionBase;
+using MvvmHelpers;
 
 
 namespace CLUBAPP.ViewModels {

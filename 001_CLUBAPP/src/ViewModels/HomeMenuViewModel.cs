@@ -4,6 +4,7 @@ using CLUBAPP.Helpers;
 using CLUBAPP.Models;
 using FFImageLoading.Maui;
 using FFImageLoading;
+using MvvmHelpers;
 
 namespace CLUBAPP.ViewModels
 {

@@ -2,7 +2,6 @@ using CLUBAPP.Controls;
 using CLUBAPP.Enums;
 using CLUBAPP.Helpers;
 using CLUBAPP.Models;
-using CLUBAPP.Pages.Profile;
 using System.Linq;
 
 namespace CLUBAPP.ViewModels

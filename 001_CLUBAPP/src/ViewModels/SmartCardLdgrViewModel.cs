@@ -412,10 +412,10 @@ namespace CLUBAPP.ViewModels
                     // shown.
                     if (!string.IsNullOrEmpty(strBillType))
                     {
-                        if (strBillType == "POS BILL")
+                        if (strBillType == "POS BILL" || strBillType == "OPL")
                         {
-                            // Only POS bills are fetched from the server. The total is the sum of
-                            // AMOUNT over the returned lines.
+                            // POS and OPL bills are fetched from the server. The total is the sum
+                            // of AMOUNT over the returned lines.
                             BillDetails.ReplaceRange(await App.ClubService.GetAllTransBillDetailApi(VoucherNo, strBillType, Mcode, UserCardCode));
                             if (BillDetails != null && BillDetails.Count > 0)
                             {

@@ -1,13 +1,9 @@
 using CLUBAPP.Models;
 using CLUBAPP.ViewModels;
-using FormsToolkit;
 using MvvmHelpers;
-using MvvmHelpers.Commands;
 using System;
 using CLUBAPP.Helpers;
 using System.Windows.Input;
-using Xamarin.Essentials;
-using static CLUBAPP.Models.CounterClass;
 
 namespace CLUBAPP.ViewModels
 {

@@ -1,5 +1,3 @@
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 using CLUBAPP;
 
 namespace CLUBAPP.Views.HomeViews

@@ -3,8 +3,8 @@ namespace CLUBAPP.Views.HomeViews;
 /// <summary>
 /// Views shared by the ledger pages that build their UI in code (smart-card ledger, member
 /// ledger, all transactions, current usage). The bill popup binds through the page's view model
-/// (VoucherNo, TotBillAmount, BillDetails); a tap on a ledger row runs the view model's
-/// ViewBillDetailCommand with the row, which opens that popup.
+/// (VoucherNo, TotBillAmount, BillDetails); each page's list runs the view model's
+/// ViewBillDetailCommand with the tapped row (ItemTapped), which opens that popup.
 /// </summary>
 static class LedgerTemplates
 {
@@ -77,11 +77,6 @@ static class LedgerTemplates
         amount.SetBinding(Label.TextProperty, amountPath);
         Grid.SetColumn(amount, 2);
         grid.Children.Add(amount);
-
-        var tap = new TapGestureRecognizer();
-        tap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.ViewBillDetailCommand", source: root));
-        tap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
-        grid.GestureRecognizers.Add(tap);
 
         return new ViewCell { View = grid };
     }

@@ -85,6 +85,8 @@ public partial class MemberAllTrans : global::Microsoft.Maui.Controls.ContentPag
 		BillDetailPopup = new SfPopup();
 		startDatePicker = new BorderlessDatePicker();
 		endDatePicker = new BorderlessDatePicker();
+		startDatePicker.StyleId = "startDatePicker";
+		endDatePicker.StyleId = "endDatePicker";
 		PayModeComboBox = new SfComboBox();
 		loadingGif = new CachedImage();
 
@@ -298,6 +300,7 @@ public partial class MemberAllTrans : global::Microsoft.Maui.Controls.ContentPag
 		var memberAllData = new ListView();
 		memberAllData.SetValue(Grid.RowProperty, 0);
 		memberAllData.SetBinding(ListView.ItemsSourceProperty, "MemLedger");
+		memberAllData.ItemTapped += (s, e) => ViewModel.ViewBillDetailCommand.Execute(e.Item);
 		memberAllData.SetBinding(VisualElement.IsVisibleProperty, "IsNotBusy");
 		memberAllData.VerticalOptions = LayoutOptions.FillAndExpand;
 		memberAllData.HorizontalOptions = LayoutOptions.FillAndExpand;

@@ -231,6 +231,7 @@ public partial class MemberCurrentUsage : ContentPage
         };
         Grid.SetRow(ledgerList, 0);
         ledgerList.SetBinding(ListView.ItemsSourceProperty, "MemLedger");
+        ledgerList.ItemTapped += (s, e) => ViewModel.ViewBillDetailCommand.Execute(e.Item);
         ledgerList.SetBinding(IsVisibleProperty, "IsNotBusy");
         listGrid.Children.Add(ledgerList);
 

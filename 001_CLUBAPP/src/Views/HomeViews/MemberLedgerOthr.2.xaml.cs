@@ -34,6 +34,8 @@ public partial class MemberLedgerOthr : global::Microsoft.Maui.Controls.ContentP
         AmountEntry = new global::CLUBAPP.Controls.BorderlessEntry();
         startDatePicker = new global::CLUBAPP.Controls.BorderlessDatePicker();
         endDatePicker = new global::CLUBAPP.Controls.BorderlessDatePicker();
+        startDatePicker.StyleId = "startDatePicker";
+        endDatePicker.StyleId = "endDatePicker";
         loadingGif = new global::FFImageLoading.Maui.CachedImage();
 
         global::Microsoft.Maui.Controls.StackLayout overlay = new global::Microsoft.Maui.Controls.StackLayout();
@@ -352,6 +354,7 @@ public partial class MemberLedgerOthr : global::Microsoft.Maui.Controls.ContentP
 
         MemLedgerLV.SetValue(global::Microsoft.Maui.Controls.Grid.RowProperty, 0);
         MemLedgerLV.SetBinding(global::Microsoft.Maui.Controls.ItemsView<global::Microsoft.Maui.Controls.Cell>.ItemsSourceProperty, new global::Microsoft.Maui.Controls.Binding("MemLedger"));
+        MemLedgerLV.ItemTapped += (s, e) => ViewModel.ViewBillDetailCommand.Execute(e.Item);
         MemLedgerLV.SetBinding(global::Microsoft.Maui.Controls.VisualElement.IsVisibleProperty, new global::Microsoft.Maui.Controls.Binding("IsNotBusy"));
         MemLedgerLV.SetValue(global::Microsoft.Maui.Controls.View.VerticalOptionsProperty, global::Microsoft.Maui.Controls.LayoutOptions.FillAndExpand);
         MemLedgerLV.SetValue(global::Microsoft.Maui.Controls.View.HorizontalOptionsProperty, global::Microsoft.Maui.Controls.LayoutOptions.FillAndExpand);

@@ -55,6 +55,8 @@ namespace CLUBAPP.Views.HomeViews
             AmountEntry = new CLUBAPP.Controls.BorderlessEntry();
             startDatePicker = new CLUBAPP.Controls.BorderlessDatePicker();
             endDatePicker = new CLUBAPP.Controls.BorderlessDatePicker();
+            startDatePicker.StyleId = "startDatePicker";
+            endDatePicker.StyleId = "endDatePicker";
             loadingGif = new FFImageLoading.Maui.CachedImage();
 
             SetValue(Microsoft.Maui.Controls.PlatformConfiguration.iOSSpecific.Page.UseSafeAreaProperty, true);
@@ -535,6 +537,7 @@ namespace CLUBAPP.Views.HomeViews
             };
             Grid.SetRow(ledgerList, 0);
             ledgerList.SetBinding(ListView.ItemsSourceProperty, "CardLedger");
+            ledgerList.ItemTapped += (s, e) => ViewModel.ViewBillDetailCommand.Execute(e.Item);
             ledgerList.SetBinding(VisualElement.IsVisibleProperty, "IsNotBusy");
             ledgerGrid.Children.Add(ledgerList);
 

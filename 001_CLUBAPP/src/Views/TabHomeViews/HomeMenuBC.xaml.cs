@@ -4,6 +4,10 @@ using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Layouts;
+using CLUBAPP.Helpers;
+using CLUBAPP.Pages;
+using CLUBAPP.ViewModels;
+using CLUBAPP.Views.HomeViews;
 using Syncfusion.Maui.Buttons;
 using Syncfusion.Maui.Popup;
 
@@ -11,6 +15,24 @@ namespace CLUBAPP.Views.TabHomeViews;
 
 public partial class HomeMenuBC : ContentPage
 {
+	static HomeMenuBC homepage;
+	AbsoluteLayout mainLayout;
+	SfPopup ComingSoonPopup;
+	SfButton ButMonthBillView, ButPayBills, ButFoodOrder, ButMyOnlinePayments, ButFeedBack, ButRoomBooking, ButPartyBooking, ButClubDocuments, ButAnnouncements;
+
+	/// <summary>
+	/// Each time the template is inflated it calls CreateComingSoonLabel, so every use gets its own
+	/// Label instead of sharing one.
+	/// </summary>
+	private static readonly DataTemplate ComingSoonLabelTemplate = new DataTemplate(CreateComingSoonLabel);
+
+	public HomeMenuBC()
+	{
+		InitializeComponent();
+		BindingContext = HomeMenuLongBaseModel.MainViewModel;
+		HomeMenuLongBaseModel.MainViewModel.LoadAnnouncementsCommand.Execute(false);
+	}
+
 	/// <summary>
 	/// Builds the page in code; the popup and background are added to mainLayout before rootGrid,
 	/// so rootGrid draws on top of the full-size background image.
@@ -34,8 +56,8 @@ public partial class HomeMenuBC : ContentPage
 			ShowFooter = false,
 			ShowCloseButton = false,
 			AnimationMode = PopupAnimationMode.SlideOnLeft,
-			HeaderTemplate = new DataTemplate(CreatePopupHeader),
-			ContentTemplate = new DataTemplate(CreatePopupContent)
+			HeaderTemplate = new DataTemplate(LoadDataTemplate),
+			ContentTemplate = ComingSoonLabelTemplate
 		};
 		ComingSoonPopup.SetDynamicResource(BackgroundProperty, "PrimaryDark");
 		mainLayout.Children.Add(ComingSoonPopup);
@@ -116,7 +138,7 @@ public partial class HomeMenuBC : ContentPage
 		{
 			HeightRequest = 60,
 			HorizontalOptions = LayoutOptions.FillAndExpand,
-			ItemTemplate = new DataTemplate(CreateCarouselItem)
+			ItemTemplate = CreateAnnouncementTemplate()
 		};
 		carousel.SetBinding(ItemsView.ItemsSourceProperty, "CarouselData");
 		carousel.SetDynamicResource(BackgroundColorProperty, "Gray-White");
@@ -197,5 +219,70 @@ public partial class HomeMenuBC : ContentPage
 		// Dynamic resource, so the style follows later changes to the SfBtnGridMenuNew resource.
 		button.SetDynamicResource(StyleProperty, "SfBtnGridMenuNew");
 		return button;
+	}
+
+	private static object CreateComingSoonLabel()
+	{
+		var label = new Label
+		{
+			FontFamily = "Montserrat-SemiBold",
+			Text = "Coming Soon!",
+			FontSize = 16,
+			VerticalOptions = LayoutOptions.FillAndExpand,
+			HorizontalOptions = LayoutOptions.FillAndExpand,
+			VerticalTextAlignment = TextAlignment.Center,
+			HorizontalTextAlignment = TextAlignment.Center,
+		};
+		// Dynamic resources stay linked to their keys, so a later change to these resources, such
+		// as a theme switch, restyles the label without rebuilding it.
+		label.SetDynamicResource(VisualElement.StyleProperty, "OptionButtonLabelStyle");
+		label.SetDynamicResource(VisualElement.BackgroundColorProperty, "Primary");
+		label.SetDynamicResource(Label.TextColorProperty, "TextOnPrimaryColor");
+		return label;
+	}
+
+	void ImageButton_Clicked(object sender, EventArgs e)
+	{
+		Shell.Current.FlyoutIsPresented = true;
+	}
+
+	async void OpenAnnouncementsPage(object sender, TappedEventArgs e)
+	{
+		await NavigationService.PushAsync(Navigation, new ClubAnnouncements(), true);
+	}
+
+	async void MenuButtonClickAsync(object sender, EventArgs e)
+	{
+		switch (((SfButton)sender).ClassId)
+		{
+			case "MonthBillView":
+				await NavigationService.PushAsync(Navigation, new MonthBillView(), true);
+				return;
+			case "MemberLedger":
+				await NavigationService.PushAsync(Navigation, new MemberLedgerOthr(), true);
+				return;
+			case "FoodOrder":
+				await NavigationService.PushAsync(Navigation, new FoodOrder.MultiPosOrders.FoodOrderMainMenu_Loc(), true);
+				return;
+			case "MyOnlinePayments":
+				await NavigationService.PushAsync(Navigation, new NewWebVeiwPage(GlobalSetting.HostId + "/Mobile/TransHistory/Index", "Payment History"), true);
+				return;
+			case "Feedback":
+				await NavigationService.PushAsync(Navigation, new SendFeedBack(), true);
+				return;
+			case "RoomBooking":
+				await NavigationService.PushAsync(Navigation, new RoomBooking.RoomBooking_Nw(), true);
+				return;
+			case "PartyBooking":
+				await NavigationService.PushAsync(Navigation, new BanquetBookingRequest(), true);
+				return;
+			case "ClubDocument":
+				await NavigationService.PushAsync(Navigation, new ClubDocuments(), true);
+				return;
+			case "Announcements":
+				await NavigationService.PushAsync(Navigation, new ClubAnnouncements(), true);
+				return;
+		}
+		await DisplayAlert("Alert", "Facility not avalilable now!", "Ok");
 	}
 }

@@ -340,7 +340,7 @@ namespace CLUBAPP.Views.TabHomeViews
                     await NavigationService.PushAsync(this.Navigation, new MemberLedgerOthr(), true);
                     return;
                 case "RoomBooking":
-                    await NavigationService.PushAsync(this.Navigation, new RoomBooking(), true);
+                    await NavigationService.PushAsync(this.Navigation, new HomeViews.RoomBooking(), true);
                     return;
                 case "EventBooking":
                     url = GlobalSetting.HostId + "/Event/VIEW";

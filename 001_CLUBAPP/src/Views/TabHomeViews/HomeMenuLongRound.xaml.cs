@@ -43,6 +43,8 @@ public partial class HomeMenuLongRound : ContentPage
         ViewModel.Mcode = UserInfo.GetMcode();
         ViewModel.UserName = UserInfo.GetUserName();
         ViewModel.SelectedCardCode = ViewModel.UserCardCode;
+        // The view model outlives a sign-out: emptied, its lists and balance load again for this member.
+        ViewModel.Contacts.Clear();
 
         if (UserInfo.GetMemRelation().Trim() == "4367")
         {
@@ -466,11 +468,12 @@ public partial class HomeMenuLongRound : ContentPage
                         if (resp.DataKey != "0")
                         {
                             await this.DisplayAlert("Alert", "User account invalidated, please login again!", "Ok");
+                            string logid = App.UserAccount.UserId;
                             App.AccountDb.DeleteUser();
                             App.UserAccount.DeleteCredentials();
                             if (isConnection())
                             {
-                                await App.ClubService.CreateLog(userid);
+                                await App.ClubService.CreateLog(logid);
                             }
                             Application.Current.MainPage = new Pages.LoginPage();
                         }

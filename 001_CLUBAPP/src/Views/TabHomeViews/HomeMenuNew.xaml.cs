@@ -1,16 +1,7 @@
+using CLUBAPP.Helpers;
+using CLUBAPP.Pages;
 using CLUBAPP.ViewModels;
-using CLUBAPP.ViewModels.HomeViewModel;
-using CLUBAPP.Views.BookALessonViews;
-using CLUBAPP.Views.CalendarViews;
 using CLUBAPP.Views.HomeViews;
-using CLUBAPP.Views.LiveTrackViews;
-using CLUBAPP.Views.MyInvoicesViews;
-using CLUBAPP.Views.NotificationViews;
-using CLUBAPP.Views.PackageViews;
-using CLUBAPP.Views.ProfileViews;
-using CLUBAPP.Views.RaceViews;
-using CLUBAPP.Views.SchoolViews;
-using CLUBAPP.Views.SlotViews;
 using Microsoft.Maui.Layouts;
 using Syncfusion.Maui.ListView;
 using System.Linq;
@@ -19,6 +10,9 @@ namespace CLUBAPP.Views.TabHomeViews
 {
     public partial class HomeMenuNew : ContentPage
     {
+        SfListView EventNotificationListView;
+        SfListView InfoGuideListView;
+
         /// <summary>
         /// Builds the whole page in code: a header and banner on top, then payment tiles, event
         /// notices and info guides stacked in a scroll view.
@@ -27,7 +21,7 @@ namespace CLUBAPP.Views.TabHomeViews
         {
             InitializeComponent();
 
-            var masterPageViewModel = HomeViewModel.MenuViewModel;
+            BindingContext = new HomeMenuNewViewModel(Navigation);
         }
 
         private void InitializeComponent()
@@ -129,7 +123,7 @@ namespace CLUBAPP.Views.TabHomeViews
             var bookingMenuView = new CollectionView
             {
                 ItemsLayout = new GridItemsLayout(ItemsLayoutOrientation.Vertical) { Span = 2 },
-                ItemTemplate = new DataTemplate(CreateBookingPaymentItem)
+                ItemTemplate = new DataTemplate(LoadDataTemplate)
             };
             bookingMenuView.SetBinding(ItemsView.ItemsSourceProperty, new Binding("BookingPaymentMenuList"));
 
@@ -170,7 +164,7 @@ namespace CLUBAPP.Views.TabHomeViews
                 VerticalOptions = LayoutOptions.Start
             };
             EventNotificationListView.SetBinding(SfListView.ItemsSourceProperty, new Binding("EventNotifcationMenulist"));
-            EventNotificationListView.ItemTemplate = new DataTemplate(CreateEventNotificationItem);
+            EventNotificationListView.ItemTemplate = new DataTemplate(LoadDataTemplate);
 
             var eventListLayout = new StackLayout
             {
@@ -207,7 +201,7 @@ namespace CLUBAPP.Views.TabHomeViews
                 VerticalOptions = LayoutOptions.Start
             };
             InfoGuideListView.SetBinding(SfListView.ItemsSourceProperty, new Binding("InfoGuideMenulist"));
-            InfoGuideListView.ItemTemplate = new DataTemplate(CreateInfoGuideItem);
+            InfoGuideListView.ItemTemplate = new DataTemplate(LoadDataTemplate);
 
             var infoListLayout = new StackLayout
             {
@@ -275,18 +269,51 @@ namespace CLUBAPP.Views.TabHomeViews
             Content = rootLayout;
         }
 
-        private async void ImageButton_Clicked(object sender, EventArgs e)
+        private void ImageButton_Clicked(object sender, EventArgs e)
         {
-            var masterPageViewModel = HomeViewModel.MenuViewModel;
-            // The menu view model can be null, so the tap then does nothing and the menu stays
-            // closed.
-            if (masterPageViewModel is not null)
+            Shell.Current.FlyoutIsPresented = true;
+        }
+
+        /// <summary>
+        /// A tile's title label (its second child) carries the entry's MenuId as ClassId.
+        /// </summary>
+        private async void MenuItem_Clicked(object sender, TappedEventArgs e)
+        {
+            var label = (Label)((StackLayout)sender).Children[1];
+            switch (label.ClassId)
             {
-                // IsMenuOpen is set before the menu content is built and shown.
-                masterPageViewModel.IsMenuOpen = true;
-                MasterPageContent masterPageContent = new MasterPageContent(masterPageViewModel);
-                await masterPageContent.CustomMenuOpenAsync();
+                case "SmartCard":
+                    await NavigationService.PushAsync(Navigation, new SmartCardRecharge(), true);
+                    return;
+                case "SmartCardLedger":
+                    await NavigationService.PushAsync(Navigation, new SmartCardLedgerNew(), true);
+                    return;
+                case "MemberLedger":
+                    await NavigationService.PushAsync(Navigation, new MemberLedgerOthr(), true);
+                    return;
+                case "RoomBooking":
+                    await NavigationService.PushAsync(Navigation, new RoomBooking.RoomBooking_Nw(), true);
+                    return;
+                case "ClubEvents":
+                    await NavigationService.PushAsync(Navigation, new EventView(), true);
+                    return;
+                case "Offers":
+                    await NavigationService.PushAsync(Navigation, new ClubOfferList(), true);
+                    return;
+                case "Notification":
+                    await NavigationService.PushAsync(Navigation, new ApiNotifications(), true);
+                    return;
+                case "Contacts":
+                    await NavigationService.PushAsync(Navigation, new NewWebVeiwPage(GlobalSetting.HostId + "/Mobile/ClubStaffContact/ViewContacts", "Club Contacts"), true);
+                    return;
+                case "AffiliatedClub":
+                    await NavigationService.PushAsync(Navigation, new AffiliatedClubList(), true);
+                    return;
+                case "FeedBack":
+                    await NavigationService.PushAsync(Navigation, new SendFeedBack(), true);
+                    return;
             }
+            await DisplayAlert("Alert", "Facility not avalilable now!", "Ok");
         }
 
     }

@@ -2,7 +2,6 @@ using CLUBAPP.Pages;
 using System;
 using System.Linq;
 using System.Net;
-using Xamarin.Forms.Xaml;
 
 namespace CLUBAPP.Views.TabHomeViews
 {
@@ -36,7 +35,7 @@ namespace CLUBAPP.Views.TabHomeViews
                 {
                     // With no stored cookies the root page is replaced by login, but the
                     // constructor still finishes and returns an empty container.
-                    Xamarin.Forms.Application.Current.MainPage = new Xamarin.Forms.NavigationPage(new LoginPage());
+                    Application.Current.MainPage = new NavigationPage(new LoginPage());
                 }
             }
             catch (Exception e)
@@ -48,13 +47,13 @@ namespace CLUBAPP.Views.TabHomeViews
             return container;
         }
 
-        void Browser_Navigated(object sender, Xamarin.Forms.WebNavigatedEventArgs e)
+        void Browser_Navigated(object sender, WebNavigatedEventArgs e)
         {
             webviewer.IsVisible = true;
             loader.IsVisible = false;
         }
 
-        void Browser_Navigating(object sender, Xamarin.Forms.WebNavigatingEventArgs e)
+        void Browser_Navigating(object sender, WebNavigatingEventArgs e)
         {
             // Hides the page and shows the loader for every navigation, including links inside the
             // booking site.
