@@ -1,5 +1,6 @@
 // Stand-in for the club's back-end server: the club information area (newsletters, offers, events, facilities,
-// affiliated clubs, waiting-list documents, feedback, member directory, member QR codes).
+// affiliated clubs, waiting-list documents, feedback, member directory, member QR codes, the notifications'
+// food-order actions).
 using System.Security.Cryptography;
 using Microsoft.AspNetCore.Routing.Patterns;
 using System.Text.Json.Nodes;
@@ -58,6 +59,9 @@ public class Club
         app.MapPost("/api/club/GetMemberList", (Club s, JsonObject a) => s.GetMemberList(a.Str("term")));
         app.MapPost("/api/club/GetDirectoryImage", (Club s, JsonObject a) => s.GetDirectoryImage(a.Str("mcode"), a.Str("persontype")));
         app.MapPost("/api/club/getMemberQrcode", (Club s, JsonObject a) => s.GetMemberQrcode(a.Obj<QrRequest>("ar")));
+        // The notifications' food-order actions; the orders are the food area's.
+        app.MapPost("/api/club/CancelFooOrder", (Food f, JsonObject a) => f.CancelOrder(a.Int("orderno"), a.Str("mcode"), a.Str("reason")));
+        app.MapPost("/api/club/GenerateFoodOrderKot", (Club s, Food f, JsonObject a) => s.GenerateKot(f, a.Int("orderno")));
     }
 
     IResult Locked<T>(Func<T> read)
@@ -107,6 +111,23 @@ public class Club
         {
             var f = kind.FirstOrDefault(x => x.ID == id?.Trim());
             return f == null ? Results.NotFound() : Results.Json(f);
+        }
+    }
+
+    /// <summary>Sends a placed food order to the kitchen: it gets the next KOT number and can no longer be changed or cancelled.</summary>
+    public IResult GenerateKot(Food food, int orderno)
+    {
+        lock (data.Sync)
+        {
+            var o = food.Orders.FirstOrDefault(x => x.OrderNo == orderno);
+            if (o == null)
+                return Results.Json(new KeyDesc("failed", "Order not found"));
+            if (o.OrderStatus != "Placed")
+                return Results.Json(new KeyDesc("Not allowed", $"The order is {o.OrderStatus}"));
+            var kot = food.Orders.Max(x => int.TryParse(new string((x.KotDet ?? "").Where(char.IsDigit).ToArray()), out var n) ? n : 0) + 1;
+            o.OrderStatus = "Accepted";
+            o.KotDet = $"KOT No. {kot}";
+            return Results.Json(new KeyDesc("success", $"{o.KotDet} generated for order no. {o.OrderNo}"));
         }
     }
 

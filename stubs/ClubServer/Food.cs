@@ -110,7 +110,8 @@ public class Food
         return Results.Json(filters);
     }
 
-    static object Filter(string type, string code) => new { FILTERTYPE = type, FILTERCODE = code, IsSelected = false };
+    /// <summary>A filter as the app's ItemFilterModel; veg and non-veg come chosen, as the item page's switches start on.</summary>
+    static object Filter(string type, string code) => new { FILTERTYPE = type, FILTERCODE = code, IsSelected = type == "FOOD PREFERENCE" };
 
     /// <summary>
     /// One page of the location's items: a filter type given several times matches any of its codes, different

@@ -11,6 +11,8 @@ namespace Syncfusion.Maui.DataGrid
 
     public enum AutoGenerateColumnsMode { None, Reset, ResetAll, RetainOld }
 
+    public enum DataGridSelectionMode { None, Single, SingleDeselect, Multiple }
+
     public class SfDataGrid : ContentView
     {
         public static readonly BindableProperty ItemsSourceProperty =
@@ -26,6 +28,9 @@ namespace Syncfusion.Maui.DataGrid
         public static readonly BindableProperty AutoGenerateColumnsModeProperty =
             BindableProperty.Create(nameof(AutoGenerateColumnsMode), typeof(AutoGenerateColumnsMode), typeof(SfDataGrid), AutoGenerateColumnsMode.Reset);
 
+        public static readonly BindableProperty SelectionModeProperty =
+            BindableProperty.Create(nameof(SelectionMode), typeof(DataGridSelectionMode), typeof(SfDataGrid), DataGridSelectionMode.None);
+
         readonly VerticalStackLayout table = new VerticalStackLayout();
 
         public SfDataGrid()
@@ -39,6 +44,10 @@ namespace Syncfusion.Maui.DataGrid
         public double RowHeight { get => (double)GetValue(RowHeightProperty); set => SetValue(RowHeightProperty, value); }
         public ColumnWidthMode ColumnWidthMode { get => (ColumnWidthMode)GetValue(ColumnWidthModeProperty); set => SetValue(ColumnWidthModeProperty, value); }
         public AutoGenerateColumnsMode AutoGenerateColumnsMode { get => (AutoGenerateColumnsMode)GetValue(AutoGenerateColumnsModeProperty); set => SetValue(AutoGenerateColumnsModeProperty, value); }
+        public DataGridSelectionMode SelectionMode { get => (DataGridSelectionMode)GetValue(SelectionModeProperty); set => SetValue(SelectionModeProperty, value); }
+
+        /// <summary>Commits the cell being edited; the cells here are not editable, so none is pending.</summary>
+        public void EndEdit() { }
 
         void OnItemsSourceChanged(object oldItems, object newItems)
         {

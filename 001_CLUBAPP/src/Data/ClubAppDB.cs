@@ -27,6 +27,7 @@ namespace CLUBAPP.Data
             database.CreateTableAsync<KeyDescDetails>().Wait();
             database.CreateTableAsync<TeeTimeScoreDtl>().Wait();
             database.CreateTableAsync<HolePars>().Wait();
+            database.CreateTableAsync<UserAndDependentZALNEVEX>().Wait();
         }
 
         #region Hole Par/Yards/Stroke
@@ -267,6 +268,27 @@ namespace CLUBAPP.Data
             return await database.InsertAsync(item);
         }
 
+        #endregion
+
+        #region Member relation
+        public Task<UserAndDependentZALNEVEX> GetUserAndDependentZALNEVEXAsync()
+        {
+            return database.Table<UserAndDependentZALNEVEX>().FirstOrDefaultAsync();
+        }
+
+        public Task<int> DeleteUserAndDependentZALNEVEXAsync()
+        {
+            return database.DeleteAllAsync<UserAndDependentZALNEVEX>();
+        }
+
+        /// <summary>
+        /// Only one relation is kept, so the table is cleared and the new one is inserted.
+        /// </summary>
+        public async Task<int> SaveUserAndDependentZALNEVEXAsync(UserAndDependentZALNEVEX item)
+        {
+            await DeleteUserAndDependentZALNEVEXAsync();
+            return await database.InsertAsync(item);
+        }
         #endregion
 
     }

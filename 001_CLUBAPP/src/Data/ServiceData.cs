@@ -930,6 +930,22 @@ namespace CLUBAPP.Data
         {
              return clubservice.GetOnlineFoodMenuSessions();
         }
+        public Task<FoodMenuSessionsDate> GetOnlineFoodMenuSessionsDate(string date)
+        {
+             return clubservice.GetOnlineFoodMenuSessionsDate(date);
+        }
+        public Task<List<FoodMenuItem>> getOnlineFoodMenuItemsBySession(string sessionid)
+        {
+             return clubservice.getOnlineFoodMenuItemsBySession(sessionid);
+        }
+        public Task<List<FoodMenuItem>> getOnlineFoodMenuItemsBySessionDate(string sessionid, string date)
+        {
+             return clubservice.getOnlineFoodMenuItemsBySessionDate(sessionid, date);
+        }
+        public Task<UserAndDependentZALNEVEX> GetMemberDependentStatusZalnevex(string mcode)
+        {
+             return clubservice.GetMemberDependentStatusZalnevex(mcode);
+        }
         public Task<List<FoodOrderEvent>> GetFoodOrderEvents()
         {
              return clubservice.GetFoodOrderEvents();

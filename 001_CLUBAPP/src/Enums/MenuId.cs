@@ -16,11 +16,13 @@ public enum MenuId
     [KeyName("ClubEvents")] ClubEvents,
     [KeyName("Committee")] Committee,
     [KeyName("Contacts")] Contacts,
+    [KeyName("CourseLayout")] CourseLayout,
     [KeyName("Directory")] Directory,
     [KeyName("Facility")] Facility,
     [KeyName("FeedBack")] FeedBack,
     [KeyName("FoodMenu")] FoodMenu,
     [KeyName("Gallery", "/Mobile/Gallery/Index")] Gallery,
+    [KeyName("HandiCapInfo")] HandiCapInfo,
     [KeyName("Logout")] Logout,
     [KeyName("MemberLedger", "/Mobile/MemLedger/Index")] MemberLedger,
     [KeyName("Notification")] Notification,
@@ -29,6 +31,7 @@ public enum MenuId
     [KeyName("RoomBooking", "/Mobile/RoomBooking/Create")] RoomBooking,
     [KeyName("SmartCard", "/Mobile/SMLedger/Index")] SmartCard,
     [KeyName("SmartCardLedger")] SmartCardLedger,
+    [KeyName("TeeTimeBooking")] TeeTimeBooking,
 }
 
 [AttributeUsage(AttributeTargets.Field)]

@@ -7,7 +7,15 @@ namespace CLUBAPP.Helpers
         /// </summary>
         public static bool AreDeviceNotificationsEnabled()
         {
-            return Permissions.CheckStatusAsync<Permissions.PostNotifications>().GetAwaiter().GetResult() == PermissionStatus.Granted;
+            try
+            {
+                return Permissions.CheckStatusAsync<Permissions.PostNotifications>().GetAwaiter().GetResult() == PermissionStatus.Granted;
+            }
+            catch (NotImplementedException)
+            {
+                // A platform without notification permissions (plain .NET) has none to refuse.
+                return true;
+            }
         }
     }
 }

@@ -328,4 +328,23 @@ namespace CLUBAPP.Models
         public bool HasServeTime { get; set; }
         public string ServingTime { get; set; }
     }
+
+    /// <summary>
+    /// One day's food menu: its sessions (the active one has ActiveYn "Y") and the active
+    /// session's items.
+    /// </summary>
+    public class FoodMenuSessionsDate
+    {
+        public List<FoodOrder.FoodOrderSession> sessions { get; set; }
+        public List<FoodMenuItem> activesesitems { get; set; }
+    }
+
+    /// <summary>
+    /// The member's relation on the account ("SELF" for the member, else a dependent), kept in
+    /// ClubAppDB as a single row.
+    /// </summary>
+    public class UserAndDependentZALNEVEX
+    {
+        public string MemRelation { get; set; }
+    }
 }

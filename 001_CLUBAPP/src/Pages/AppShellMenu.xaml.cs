@@ -9,10 +9,7 @@ using CLUBAPP.Helpers;
 using CLUBAPP.Models;
 using CLUBAPP.ViewModels;
 using CLUBAPP.Views.HomeViews;
-using Plugin.FirebasePushNotification;
-using Xamarin.Essentials;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
+using Plugin.Firebase.CloudMessaging;
 
 namespace CLUBAPP.Pages
 {
@@ -127,7 +124,7 @@ namespace CLUBAPP.Pages
                     // "member", "ab12-00" and "ab12".
                     string akUserId = memId + "-00";
                     string[] updateTags = { "all", "member", akUserId.ToLower(), memId.ToLower() };
-                    string[] tags = CrossFirebasePushNotification.Current.SubscribedTopics;
+                    var tags = CrossFirebaseCloudMessaging.Current.SubscribedTopics;
                     // The flag is set only when all four topics are already subscribed. After a
                     // fresh subscription it stays false, so a later run finds the topics and sets
                     // it there.
@@ -142,16 +139,18 @@ namespace CLUBAPP.Pages
                         var ar = new AudienceRegister();
                         if (Device.RuntimePlatform == Device.Android)
                         {
-                            CrossFirebasePushNotification.Current.Subscribe(updateTags);
-                            ar.RegId = DependencyService.Get<INotificationRegister>().GetDeviceId();
+                            foreach (var tag in updateTags)
+                                await CrossFirebaseCloudMessaging.Current.SubscribeToTopicAsync(tag);
+                            ar.RegId = await CrossFirebaseCloudMessaging.Current.GetTokenAsync();
                             ar.AudienceCode = memId;
                             ar.DevicePlatform = Device.Android;
                             ar.PrimaryTag = "member";
                         }
                         else if (Device.RuntimePlatform == Device.iOS)
                         {
-                            CrossFirebasePushNotification.Current.Subscribe(updateTags);
-                            ar.RegId = DependencyService.Get<IIosNotificationRegister>().GetDeviceId();
+                            foreach (var tag in updateTags)
+                                await CrossFirebaseCloudMessaging.Current.SubscribeToTopicAsync(tag);
+                            ar.RegId = await CrossFirebaseCloudMessaging.Current.GetTokenAsync();
                             ar.AudienceCode = memId;
                             ar.DevicePlatform = Device.iOS;
                             ar.PrimaryTag = "member";
@@ -183,47 +182,47 @@ namespace CLUBAPP.Pages
         {
             routes.Add("newsletters", typeof(ClubNewsLetters));
             routes.Add("clubdocuments", typeof(ClubDocuments));
-            routes.Add("ZalnevexTournament", typeof(WebViewPage));
-            routes.Add("IGUGolfTournament", typeof(WebViewPage));
-            routes.Add("JuniorAndLadiesTorunament", typeof(WebViewPage));
-            routes.Add("PGAandAsianTourCalForTheYear", typeof(WebViewPage));
-            routes.Add("ThisMonthNewsLetter", typeof(WebViewPage));
-            routes.Add("LastMonthNewsLetter", typeof(WebViewPage));
-            routes.Add("NewsLetterArchive", typeof(WebViewPage));
-            routes.Add("RulesAndByLaws", typeof(WebViewPage));
-            routes.Add("RulesAndMemorandum", typeof(WebViewPage));
-            routes.Add("RARules", typeof(WebViewPage));
-            routes.Add("PinSheet", typeof(WebViewPage));
-            routes.Add("Etiquette", typeof(WebViewPage));
-            routes.Add("JuniorGolfProgramSchedule", typeof(WebViewPage));
-            routes.Add("JuniorCoaching", typeof(WebViewPage));
-            routes.Add("ScheduleToJuniorTournaments", typeof(WebViewPage));
-            routes.Add("JuniorPlayersHallOfFame", typeof(WebViewPage));
-            routes.Add("HandicapCard", typeof(WebViewPage));
-            routes.Add("AllMemberHandicap", typeof(WebViewPage));
-            routes.Add("PictureOfScoreCard", typeof(WebViewPage));
-            routes.Add("IndividualLiveScoring", typeof(WebViewPage));
-            routes.Add("IndividualMemberLastScores", typeof(WebViewPage));
+            routes.Add("ZalnevexTournament", typeof(NewWebVeiwPage));
+            routes.Add("IGUGolfTournament", typeof(NewWebVeiwPage));
+            routes.Add("JuniorAndLadiesTorunament", typeof(NewWebVeiwPage));
+            routes.Add("PGAandAsianTourCalForTheYear", typeof(NewWebVeiwPage));
+            routes.Add("ThisMonthNewsLetter", typeof(NewWebVeiwPage));
+            routes.Add("LastMonthNewsLetter", typeof(NewWebVeiwPage));
+            routes.Add("NewsLetterArchive", typeof(NewWebVeiwPage));
+            routes.Add("RulesAndByLaws", typeof(NewWebVeiwPage));
+            routes.Add("RulesAndMemorandum", typeof(NewWebVeiwPage));
+            routes.Add("RARules", typeof(NewWebVeiwPage));
+            routes.Add("PinSheet", typeof(NewWebVeiwPage));
+            routes.Add("Etiquette", typeof(NewWebVeiwPage));
+            routes.Add("JuniorGolfProgramSchedule", typeof(NewWebVeiwPage));
+            routes.Add("JuniorCoaching", typeof(NewWebVeiwPage));
+            routes.Add("ScheduleToJuniorTournaments", typeof(NewWebVeiwPage));
+            routes.Add("JuniorPlayersHallOfFame", typeof(NewWebVeiwPage));
+            routes.Add("HandicapCard", typeof(NewWebVeiwPage));
+            routes.Add("AllMemberHandicap", typeof(NewWebVeiwPage));
+            routes.Add("PictureOfScoreCard", typeof(NewWebVeiwPage));
+            routes.Add("IndividualLiveScoring", typeof(NewWebVeiwPage));
+            routes.Add("IndividualMemberLastScores", typeof(NewWebVeiwPage));
             routes.Add("Notification", typeof(ApiNotifications));
-            routes.Add("ClubRuleNotification", typeof(WebViewPage));
-            routes.Add("UpcomingTournamentNotification", typeof(WebViewPage));
-            routes.Add("UpcomingEventNotification", typeof(WebViewPage));
-            routes.Add("LatestNewsPressNotes", typeof(WebViewPage));
-            routes.Add("AwardsAndAchivements", typeof(WebViewPage));
+            routes.Add("ClubRuleNotification", typeof(NewWebVeiwPage));
+            routes.Add("UpcomingTournamentNotification", typeof(NewWebVeiwPage));
+            routes.Add("UpcomingEventNotification", typeof(NewWebVeiwPage));
+            routes.Add("LatestNewsPressNotes", typeof(NewWebVeiwPage));
+            routes.Add("AwardsAndAchivements", typeof(NewWebVeiwPage));
             routes.Add("MinuteOnMeeting", typeof(Views.Golf.MinuteOfMeetingList));
-            routes.Add("CourseInformation", typeof(WebViewPage));
-            routes.Add("CourseDesign", typeof(WebViewPage));
-            routes.Add("PicturesOfCourse", typeof(WebViewPage));
-            routes.Add("HoleByHolePicture", typeof(WebViewPage));
+            routes.Add("CourseInformation", typeof(NewWebVeiwPage));
+            routes.Add("CourseDesign", typeof(NewWebVeiwPage));
+            routes.Add("PicturesOfCourse", typeof(NewWebVeiwPage));
+            routes.Add("HoleByHolePicture", typeof(NewWebVeiwPage));
             routes.Add("Facility", typeof(ClubFacilityList));
             routes.Add("Offers", typeof(ClubOfferList));
-            routes.Add("ClubHouseDressCode", typeof(WebViewPage));
-            routes.Add("GolfCourseDressCode", typeof(WebViewPage));
+            routes.Add("ClubHouseDressCode", typeof(NewWebVeiwPage));
+            routes.Add("GolfCourseDressCode", typeof(NewWebVeiwPage));
             routes.Add("ClubEvents", typeof(EventView));
             routes.Add("AboutClub", typeof(AboutUs));
             routes.Add("Committee", typeof(ClubManagements));   
             routes.Add("AffiliatedClub", typeof(AffiliatedClubList));
-            routes.Add("Contacts", typeof(WebViewPage));
+            routes.Add("Contacts", typeof(NewWebVeiwPage));
             routes.Add("FeedBack", typeof(SendFeedBack));
             routes.Add("ChangePassword", typeof(ChangePassword));
             routes.Add("logout", typeof(ConfirmLogout)); 

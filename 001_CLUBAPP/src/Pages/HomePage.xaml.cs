@@ -1,12 +1,10 @@
 using CLUBAPP.Helpers;
 using System;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace CLUBAPP.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class HomePage : MasterDetailPage
+    public partial class HomePage : FlyoutPage
     {
         public HomePage()
         {

@@ -4,10 +4,8 @@ using CLUBAPP.Helpers;
 using CLUBAPP.Views;
 using CLUBAPP.Views.HomeViews;
 using CLUBAPP.ViewModels;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 using CLUBAPP.Enums;
-using FFImageLoading.Forms;
+using FFImageLoading.Maui;
 
 namespace CLUBAPP.Pages
 {

@@ -3,8 +3,6 @@ using CLUBAPP.Views.HomeViews;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace CLUBAPP.Pages
 {
@@ -26,7 +24,7 @@ namespace CLUBAPP.Pages
 			ListView = MenuItemsListView;
             // Header values are read once at construction, so a later change to the signed-in
             // member is not shown until a new menu page is created.
-            ProfileImage.Source = UserInfo.GetProfileImage();
+            ProfileImage.ImageSource = UserInfo.GetProfileImage();
             UserName.Text = UserInfo.GetUserName();
         }
 

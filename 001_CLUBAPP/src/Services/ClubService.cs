@@ -180,6 +180,10 @@ namespace CLUBAPP.Services
         public Task<List<FoodOrder.ProductTaxDet>> getItemTaxDet(string itemcode, string poscode, string uom) => Post<List<FoodOrder.ProductTaxDet>>(nameof(getItemTaxDet), new { itemcode, poscode, uom });
         public Task<MemberDetails> GetMemberDetail(string mcode, string cardcode) => Post<MemberDetails>(nameof(GetMemberDetail), new { mcode, cardcode });
         public Task<List<FoodOrder.FoodOrderSession>> GetOnlineFoodMenuSessions() => Post<List<FoodOrder.FoodOrderSession>>(nameof(GetOnlineFoodMenuSessions), new { });
+        public Task<FoodMenuSessionsDate> GetOnlineFoodMenuSessionsDate(string date) => Post<FoodMenuSessionsDate>(nameof(GetOnlineFoodMenuSessionsDate), new { date });
+        public Task<List<FoodMenuItem>> getOnlineFoodMenuItemsBySession(string sessionid) => Post<List<FoodMenuItem>>(nameof(getOnlineFoodMenuItemsBySession), new { sessionid });
+        public Task<List<FoodMenuItem>> getOnlineFoodMenuItemsBySessionDate(string sessionid, string date) => Post<List<FoodMenuItem>>(nameof(getOnlineFoodMenuItemsBySessionDate), new { sessionid, date });
+        public Task<UserAndDependentZALNEVEX> GetMemberDependentStatusZalnevex(string mcode) => Post<UserAndDependentZALNEVEX>(nameof(GetMemberDependentStatusZalnevex), new { mcode });
         public Task<List<FoodOrder.FoodOrderEvent>> GetFoodOrderEvents() => Post<List<FoodOrder.FoodOrderEvent>>(nameof(GetFoodOrderEvents), new { });
         public Task<FoodOrder.ProductPaging> GetFoodItemListEvent(List<KeyDescDetails> kdd) => Post<FoodOrder.ProductPaging>(nameof(GetFoodItemListEvent), new { kdd });
         public Task<KeyDescDetails> PlaceFooOrder_Event(List<FoodOrder.ProductOrderPayment> OrderedItems) => Post<KeyDescDetails>(nameof(PlaceFooOrder_Event), new { OrderedItems });

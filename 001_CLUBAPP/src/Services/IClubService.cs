@@ -226,6 +226,10 @@ namespace CLUBAPP.Services
         Task<List<FoodOrder.ProductTaxDet>> getItemTaxDet(string itemcode, string poscode, string uom);
         Task<MemberDetails> GetMemberDetail(string mcode, string cardcode);
         Task<List<FoodOrder.FoodOrderSession>> GetOnlineFoodMenuSessions();
+        Task<FoodMenuSessionsDate> GetOnlineFoodMenuSessionsDate(string date);
+        Task<List<FoodMenuItem>> getOnlineFoodMenuItemsBySession(string sessionid);
+        Task<List<FoodMenuItem>> getOnlineFoodMenuItemsBySessionDate(string sessionid, string date);
+        Task<UserAndDependentZALNEVEX> GetMemberDependentStatusZalnevex(string mcode);
         Task<List<FoodOrder.FoodOrderEvent>> GetFoodOrderEvents();
         Task<FoodOrder.ProductPaging> GetFoodItemListEvent(List<KeyDescDetails> kdd);
         Task<KeyDescDetails> PlaceFooOrder_Event(List<FoodOrder.ProductOrderPayment> OrderedItems);

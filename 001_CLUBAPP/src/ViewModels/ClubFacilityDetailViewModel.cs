@@ -14,6 +14,8 @@ namespace CLUBAPP.ViewModels
 
         string facilityId;
 
+        bool isSports;
+
         ClubFacility _Facility;
 
         ICommand loadEventDetailsCommand;
@@ -22,10 +24,12 @@ namespace CLUBAPP.ViewModels
 
         #region Constructors
 
-        public ClubFacilityDetailViewModel(string id)
+        /// <summary>A sports facility (sports true) is fetched with the sports facilities' own call.</summary>
+        public ClubFacilityDetailViewModel(string id, bool sports = false)
         {
             Title = "Facility Details";
             FacilityId = id;
+            isSports = sports;
 
             // Starts with an empty facility so bindings have a non-null object before the load
             // finishes.
@@ -71,7 +75,7 @@ namespace CLUBAPP.ViewModels
 
                 // Replaces the whole Facility object, so bound views refresh through this
                 // property's notification.
-                Facility = await App.ClubService.GetClubFacilityDet(FacilityId);
+                Facility = isSports ? await App.ClubService.GetSportsFacilityDetail(FacilityId) : await App.ClubService.GetClubFacilityDet(FacilityId);
             }
             catch (Exception)
             {

@@ -28,6 +28,15 @@ namespace CLUBAPP.ViewModels
             get { return _ClubContacts; }
             set { SetProperty(ref _ClubContacts, value); }
         }
+        bool _IsMember;
+        /// <summary>
+        /// True when the signed-in user is the member (relation "SELF"), false for a dependent.
+        /// </summary>
+        public bool IsMember
+        {
+            get { return _IsMember; }
+            set { SetProperty(ref _IsMember, value); }
+        }
 
         public TabbedHomeViewModel(INavigation navigation)
         {

@@ -1,11 +1,11 @@
-using FENBENOR.Controls;
-using FENBENOR.Enums;
-using FENBENOR.Helpers;
-using FENBENOR.Models;
+using CLUBAPP.Controls;
+using CLUBAPP.Enums;
+using CLUBAPP.Helpers;
+using CLUBAPP.Models;
 using System.Diagnostics;
 using System.Windows.Input;
 
-namespace FENBENOR.ViewModels
+namespace CLUBAPP.ViewModels
 {
     /// <summary>
     /// Builds the golf section menu and the golf phone list; both are rebuilt from local storage on

@@ -1,6 +1,6 @@
-using FENBENOR.Models;
+using CLUBAPP.Models;
 
-namespace FENBENOR.ViewModels
+namespace CLUBAPP.ViewModels
 {
     public static class UtilityClass
     {

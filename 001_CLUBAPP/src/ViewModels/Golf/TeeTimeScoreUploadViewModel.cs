@@ -1,13 +1,10 @@
 using CLUBAPP.Models;
-using FormsToolkit;
-using Syncfusion.SfDataGrid.XForms;
+using Syncfusion.Maui.DataGrid;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
-using Xamarin.Forms;
-using Xamarin.Essentials;
 
 namespace CLUBAPP.ViewModels.Golf
 {
@@ -292,7 +289,7 @@ namespace CLUBAPP.ViewModels.Golf
         /// </summary>
         private void ClearGridSelection(object obj)
         {
-            (obj as SfDataGrid).SelectionMode = SelectionMode.Multiple;
+            (obj as SfDataGrid).SelectionMode = DataGridSelectionMode.Multiple;
         }
         /// <summary>
         /// Writes the current grid rows to the local database so edits survive until they are
@@ -323,21 +320,21 @@ namespace CLUBAPP.ViewModels.Golf
                         // The confirmation shows only when the save reports more than zero rows; a
                         // zero result gives no message.
                         if (await App.Database.SaveScoresAsync(scorehole) > 0)
-                            MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Changes Saved", Message = "Changes saved loacally!", Cancel = "OK" });
+                            Shell.Current.DisplayAlert("Changes Saved", "Changes saved loacally!", "OK");
                     }
                     else
                     {
-                        MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Not Allowed!", Message = "Unable to save changes!", Cancel = "OK" });
+                        Shell.Current.DisplayAlert("Not Allowed!", "Unable to save changes!", "OK");
                     }
                 }
                 else
                 {
-                    MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Failed", Message = "Failed to save changes!", Cancel = "OK" });
+                    Shell.Current.DisplayAlert("Failed", "Failed to save changes!", "OK");
                 }
             }
             catch (Exception e)
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Error", Message = e.Message, Cancel = "OK" });
+                Shell.Current.DisplayAlert("Error", e.Message, "OK");
             }
             finally
             {
@@ -362,17 +359,17 @@ namespace CLUBAPP.ViewModels.Golf
                 return false;
             if (BookingNo == null || string.IsNullOrEmpty(BookingNo))
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Alert", Message = "Booking No. not found!", Cancel = "OK" });
+                Shell.Current.DisplayAlert("Alert", "Booking No. not found!", "OK");
                 return false;
             }
             if (CourseId == null || string.IsNullOrEmpty(CourseId))
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Alert", Message = "Course ID not found!", Cancel = "OK" });
+                Shell.Current.DisplayAlert("Alert", "Course ID not found!", "OK");
                 return false;
             }
             if (!isConnection())
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Alert", Message = "Please check Internet connection!", Cancel = "OK" });
+                Shell.Current.DisplayAlert("Alert", "Please check Internet connection!", "OK");
                 return false;
             }
             try
@@ -397,7 +394,7 @@ namespace CLUBAPP.ViewModels.Golf
                     // awaits.
                     if (!isConnection())
                     {
-                        MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Alert", Message = "Please check Internet connection!", Cancel = "OK" });
+                        Shell.Current.DisplayAlert("Alert", "Please check Internet connection!", "OK");
                         return false;
                     }
                     var scorebymember = await App.ClubService.GetMemberScoreByBooking(BookingNo, CourseId);
@@ -409,7 +406,7 @@ namespace CLUBAPP.ViewModels.Golf
                 }
                 if (Score == null || Score.Count == 0)
                 {
-                    MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Record not found!", Message = "Record does not exist or server may not be reachable at this time!", Cancel = "OK" });
+                    Shell.Current.DisplayAlert("Record not found!", "Record does not exist or server may not be reachable at this time!", "OK");
                     return false;
                 }
                 // The booking header is taken from the first player's row, which assumes all rows
@@ -434,7 +431,7 @@ namespace CLUBAPP.ViewModels.Golf
             }
             catch (Exception)
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Connection Issue", Message = "There was some issue while connecting to server!", Cancel = "OK" });
+                Shell.Current.DisplayAlert("Connection Issue", "There was some issue while connecting to server!", "OK");
                 return false;
             }
             finally
@@ -453,12 +450,12 @@ namespace CLUBAPP.ViewModels.Golf
                 return false;
             if (BookingNo == null || string.IsNullOrEmpty(BookingNo))
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Alert", Message = "Booking No. not found!", Cancel = "OK" });
+                Shell.Current.DisplayAlert("Alert", "Booking No. not found!", "OK");
                 return false;
             }
             if (CourseId == null || string.IsNullOrEmpty(CourseId))
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Alert", Message = "Course ID not found!", Cancel = "OK" });
+                Shell.Current.DisplayAlert("Alert", "Course ID not found!", "OK");
                 return false;
             }
             try
@@ -468,7 +465,7 @@ namespace CLUBAPP.ViewModels.Golf
                 // finally block still clears it when this returns early.
                 if (!isConnection())
                 {
-                    MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Alert", Message = "Please check Internet connection!", Cancel = "OK" });
+                    Shell.Current.DisplayAlert("Alert", "Please check Internet connection!", "OK");
                     return false;
                 }
                 var memberpars = await App.ClubService.GetHoleParYards(CourseId, "");
@@ -485,7 +482,7 @@ namespace CLUBAPP.ViewModels.Golf
                 Score = new ObservableCollection<TeeTimeScoreDtl>(scorebymember);
                 if (Score == null || Score.Count == 0)
                 {
-                    MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Record not found!", Message = "Record does not exist or server may not be reachable at this time!", Cancel = "OK" });
+                    Shell.Current.DisplayAlert("Record not found!", "Record does not exist or server may not be reachable at this time!", "OK");
                     return false;
                 }
                 BookingNo = Score[0].BOOKINGNO;
@@ -505,7 +502,7 @@ namespace CLUBAPP.ViewModels.Golf
             }
             catch (Exception)
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Connection Issue", Message = "There was some issue while connecting to server!", Cancel = "OK" });
+                Shell.Current.DisplayAlert("Connection Issue", "There was some issue while connecting to server!", "OK");
                 return false;
             }
             finally
@@ -526,42 +523,42 @@ namespace CLUBAPP.ViewModels.Golf
                 return;
             if (CourseId == null || string.IsNullOrEmpty(CourseId))
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Alert", Message = "Course ID not found!", Cancel = "OK" });
+                Shell.Current.DisplayAlert("Alert", "Course ID not found!", "OK");
                 return;
             }
             if (StarterPoint == null || string.IsNullOrEmpty(StarterPoint))
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Alert", Message = "Starter Point not found!", Cancel = "OK" });
+                Shell.Current.DisplayAlert("Alert", "Starter Point not found!", "OK");
                 return;
             }
             if (BookingDate == null || string.IsNullOrEmpty(BookingDate))
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Alert", Message = "Booking Date not found!", Cancel = "OK" });
+                Shell.Current.DisplayAlert("Alert", "Booking Date not found!", "OK");
                 return;
             }
             if (SlotTime == null || string.IsNullOrEmpty(SlotTime))
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Alert", Message = "Booking Time not found!", Cancel = "OK" });
+                Shell.Current.DisplayAlert("Alert", "Booking Time not found!", "OK");
                 return;
             }
             if (Holes == null || string.IsNullOrEmpty(Holes))
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Alert", Message = "Total holes to play not found!", Cancel = "OK" });
+                Shell.Current.DisplayAlert("Alert", "Total holes to play not found!", "OK");
                 return;
             }
             if (BookingNo == null || string.IsNullOrEmpty(BookingNo))
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Alert", Message = "Booking no. not found!", Cancel = "OK" });
+                Shell.Current.DisplayAlert("Alert", "Booking no. not found!", "OK");
                 return;
             }
             if (Score == null || Score.Count <= 0)
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Alert", Message = "Score details not found!", Cancel = "OK" });
+                Shell.Current.DisplayAlert("Alert", "Score details not found!", "OK");
                 return;
             }
             if (!IsEditable)
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Alert", Message = "Score upload not allowed!", Cancel = "OK" });
+                Shell.Current.DisplayAlert("Alert", "Score upload not allowed!", "OK");
                 return;
             }
             var sfdatagrid = obj as SfDataGrid;
@@ -593,26 +590,26 @@ namespace CLUBAPP.ViewModels.Golf
                             // Command.Execute starts the async refresh without waiting for it, so
                             // the success alert may appear before the reload finishes.
                             LoadScoreRefreshCommand.Execute(false);
-                            MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = res.DataKey, Message = res.DataDet, Cancel = "OK" });
+                            Shell.Current.DisplayAlert(res.DataKey, res.DataDet, "OK");
                         }
                         else
                         {
-                            MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = res.DataKey, Message = res.DataDet, Cancel = "OK" });
+                            Shell.Current.DisplayAlert(res.DataKey, res.DataDet, "OK");
                         }
                     }
                     else
                     {
-                        MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Alert", Message = "Something went wrong!", Cancel = "OK" });
+                        Shell.Current.DisplayAlert("Alert", "Something went wrong!", "OK");
                     }
                 }
                 else
                 {
-                    MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Alert", Message = "Please check Internet connection!", Cancel = "OK" });
+                    Shell.Current.DisplayAlert("Alert", "Please check Internet connection!", "OK");
                 }
             }
             catch (Exception e)
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Error", Message = e.Message, Cancel = "OK" });
+                Shell.Current.DisplayAlert("Error", e.Message, "OK");
             }
             finally
             {
@@ -627,7 +624,7 @@ namespace CLUBAPP.ViewModels.Golf
         {
             if (Score == null || Score.Count <= 0)
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Alert", Message = "Score details not found!", Cancel = "OK" });
+                Shell.Current.DisplayAlert("Alert", "Score details not found!", "OK");
                 return false;
             }
             bool hasscores = false;
@@ -641,7 +638,7 @@ namespace CLUBAPP.ViewModels.Golf
             }
             if (!hasscores)
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert { Title = "Alert", Message = "Please provide score of players to upload", Cancel = "OK" });
+                Shell.Current.DisplayAlert("Alert", "Please provide score of players to upload", "OK");
                 return false;
             }
             return true;

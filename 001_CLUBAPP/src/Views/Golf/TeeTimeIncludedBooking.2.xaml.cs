@@ -1,16 +1,17 @@
 using System;
-using Syncfusion.XForms.Buttons;
-using Syncfusion.XForms.Expander;
-using Xamarin.Forms;
-using Xamarin.Forms.Internals;
-using Xamarin.Forms.Xaml;
+using Syncfusion.Maui.Buttons;
+using Syncfusion.Maui.Expander;
+using Microsoft.Maui.Controls.Internals;
 
 namespace CLUBAPP.Views.Golf
 {
 	public partial class TeeTimeIncludedBooking : ContentPage
 	{
-		private sealed partial class cx
+		private sealed partial class BookingHistoryTemplateLoader
 		{
+			internal object[] parentValues = new object[0];
+			internal TeeTimeIncludedBooking root;
+
 			internal object LoadDataTemplate()
 			{
 				var cell = new ViewCell();
@@ -33,9 +34,9 @@ namespace CLUBAPP.Views.Golf
 				layout.Spacing = 0;
 
 				expander.Margin = new Thickness(16, 0);
-				expander.HeaderIconPosition = IconPosition.End;
-				expander.SetDynamicResource(SfExpander.IconColorProperty, "Gray-600");
-				expander.SetDynamicResource(SfExpander.HeaderBackgroundColorProperty, "Gray-White");
+				expander.HeaderIconPosition = ExpanderIconPosition.End;
+				expander.SetDynamicResource(SfExpander.HeaderIconColorProperty, "Gray-600");
+				expander.SetDynamicResource(SfExpander.HeaderBackgroundProperty, "Gray-White");
 
 				var header = new Grid
 				{
@@ -114,7 +115,7 @@ namespace CLUBAPP.Views.Golf
 				// The button appears only while the row's CanUploadScore is true.
 				uploadButton.SetBinding(VisualElement.IsVisibleProperty, "CanUploadScore");
 				uploadButton.SetDynamicResource(SfButton.TextColorProperty, "WebLinkColor");
-				uploadButton.Style = (Xamarin.Forms.Style)FindStaticResource("SfButtonStyle");
+				uploadButton.Style = (Style)FindStaticResource("SfButtonStyle");
 				// Each row's BindingContext is a booking, so the command is taken from the list
 				// view's BindingContext instead. That makes the list view's context the owner of
 				// UploadScoreCommand.
@@ -152,7 +153,7 @@ namespace CLUBAPP.Views.Golf
 				// The separator sits outside the expander, so it stays visible whether the row is
 				// collapsed or expanded.
 				var separator = new BoxView();
-				separator.Style = (Xamarin.Forms.Style)FindStaticResource("SeparatorStyle");
+				separator.Style = (Style)FindStaticResource("SeparatorStyle");
 				layout.Children.Add(separator);
 
 				cell.View = layout;
@@ -208,7 +209,7 @@ namespace CLUBAPP.Views.Golf
 			/// </summary>
 			private void ApplyLabelStyle(Label label)
 			{
-				label.Style = (Xamarin.Forms.Style)FindStaticResource("CommonLabelStyle");
+				label.Style = (Style)FindStaticResource("CommonLabelStyle");
 				label.VerticalOptions = LayoutOptions.Center;
 			}
 
@@ -227,7 +228,7 @@ namespace CLUBAPP.Views.Golf
 						return value;
 					}
 				}
-				return Xamarin.Forms.Application.Current.Resources[key];
+				return Application.Current.Resources[key];
 			}
 
 			/// <summary>
@@ -242,6 +243,32 @@ namespace CLUBAPP.Views.Golf
 				elements.CopyTo(result, 0);
 				parents.CopyTo(result, elements.Length);
 				return result;
+			}
+		}
+
+		/// <summary>
+		/// Builds one line of a booking's player list (the expander's body): the player's text in
+		/// the common label style, looked up along parentValues first, as the row loader does.
+		/// </summary>
+		private sealed class cy
+		{
+			internal object[] parentValues;
+			internal TeeTimeIncludedBooking root;
+
+			internal object LoadDataTemplate()
+			{
+				var label = new Label { Margin = new Thickness(16, 0) };
+				label.SetBinding(Label.TextProperty, ".");
+				foreach (var parent in parentValues)
+				{
+					if (parent is VisualElement element && element.Resources != null && element.Resources.TryGetValue("CommonLabelStyle", out var style))
+					{
+						label.Style = (Style)style;
+						return label;
+					}
+				}
+				label.Style = (Style)Application.Current.Resources["CommonLabelStyle"];
+				return label;
 			}
 		}
 	}

@@ -1,19 +1,20 @@
-using CLUBAPP.Models.Matchpoint.General;
 using CLUBAPP.ViewModels.Golf;
-using FFImageLoading.Forms;
-using FormsToolkit;
-using Syncfusion.ListView.XForms;
+using FFImageLoading.Maui;
+using Syncfusion.Maui.ListView;
 using System;
 using System.Linq;
 using System.Reflection;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace CLUBAPP.Views.Golf
 {
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class TeeTimeIncludedBooking : ContentPage
 	{
+		TeeTimeIncludedBooking includedbooking;
+		SfListView TeeTimeBookingHistoryListView;
+		CachedImage loadingGif;
+		AbsoluteLayout mainLayout;
+
 		public TeeTimeIncludedBooking()
 		{
 			InitializeComponent();
@@ -53,10 +54,9 @@ namespace CLUBAPP.Views.Golf
 			TeeTimeBookingHistoryListView = new SfListView
 			{
 				VerticalOptions = LayoutOptions.FillAndExpand,
-				FocusBorderThickness = new Thickness(0),
-				IsScrollBarVisible = false,
+				ScrollBarVisibility = ScrollBarVisibility.Never,
 				ItemSpacing = new Thickness(0),
-				SelectionMode = Syncfusion.ListView.XForms.SelectionMode.Multiple,
+				SelectionMode = Syncfusion.Maui.ListView.SelectionMode.Multiple,
 				AutoFitMode = AutoFitMode.DynamicHeight,
 				ItemTemplate = new DataTemplate(new BookingHistoryTemplateLoader { root = this }.LoadDataTemplate)
 			};
@@ -73,7 +73,7 @@ namespace CLUBAPP.Views.Golf
 			};
 			contentLayout.SetBinding(IsEnabledProperty, "IsNotLoadingItems");
 			AbsoluteLayout.SetLayoutFlags(contentLayout, AbsoluteLayoutFlags.All);
-			AbsoluteLayout.SetLayoutBounds(contentLayout, new Rectangle(0, 0, 1, 1));
+			AbsoluteLayout.SetLayoutBounds(contentLayout, new Rect(0, 0, 1, 1));
 			contentLayout.Children.Add(titleLabel);
 			contentLayout.Children.Add(TeeTimeBookingHistoryListView);
 
@@ -105,7 +105,7 @@ namespace CLUBAPP.Views.Golf
 			};
 			indicator.SetBinding(IsVisibleProperty, visibilityPath);
 			AbsoluteLayout.SetLayoutFlags(indicator, AbsoluteLayoutFlags.PositionProportional);
-			AbsoluteLayout.SetLayoutBounds(indicator, new Rectangle(0.5, 0.5, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
+			AbsoluteLayout.SetLayoutBounds(indicator, new Rect(0.5, 0.5, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
 			image = new CachedImage
 			{

@@ -9,10 +9,10 @@ public partial class ClubFacilityDetail
     ClubFacilityDetailViewModel? vm;
     private ClubFacilityDetailViewModel ViewModel => vm ?? (vm = BindingContext as ClubFacilityDetailViewModel);
 
-    public ClubFacilityDetail(string id)
+    public ClubFacilityDetail(string id, bool sports = false)
     {
         InitializeComponent();
-        BindingContext = new ClubFacilityDetailViewModel(id);
+        BindingContext = new ClubFacilityDetailViewModel(id, sports);
     }
 
     protected override void OnAppearing()

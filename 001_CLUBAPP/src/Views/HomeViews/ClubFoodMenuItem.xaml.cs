@@ -1,5 +1,3 @@
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 using CLUBAPP.ViewModels;
 
 namespace CLUBAPP.Views.HomeViews
@@ -14,7 +12,7 @@ namespace CLUBAPP.Views.HomeViews
         /// </summary>
         ClubFoodMenuItemViewModel ViewModel => vm ?? (vm = BindingContext as ClubFoodMenuItemViewModel);
 
-        public ClubFoodMenuItem(Models.FoodMenuSessions sess)
+        public ClubFoodMenuItem(Models.FoodOrder.FoodOrderSession sess)
         {
             InitializeComponent();
             // Must be set before ViewModel is read below, or ViewModel returns null.

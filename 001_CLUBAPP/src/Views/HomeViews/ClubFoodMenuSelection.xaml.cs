@@ -1,8 +1,6 @@
 using CLUBAPP.Models;
-using CLUBAPP.Utils;
+using CLUBAPP.Models.FoodOrder;
 using System;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 using CLUBAPP.ViewModels;
 
@@ -34,7 +32,7 @@ namespace CLUBAPP.Views.HomeViews
                 // The index is -1 when the selection is cleared, and no refresh is run then.
                 if (PickerFoodSessions.SelectedIndex != -1)
                 {
-                    var foodMenuSession = PickerFoodSessions.SelectedItem as FoodMenuSessions;
+                    var foodMenuSession = PickerFoodSessions.SelectedItem as FoodOrderSession;
 
                     if (foodMenuSession == null)
                     {

@@ -2,9 +2,8 @@ using CLUBAPP.Cells;
 using CLUBAPP.Helpers;
 using CLUBAPP.Models;
 using CLUBAPP.ViewModels;
+using CLUBAPP.Models.FoodOrder;
 using System;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace CLUBAPP.Views.HomeViews
 {
@@ -32,7 +31,7 @@ namespace CLUBAPP.Views.HomeViews
                };
             ListViewSessions.ItemSelected += async (sender, e) =>
             {
-                var menu = ListViewSessions.SelectedItem as FoodMenuSessions;
+                var menu = ListViewSessions.SelectedItem as FoodOrderSession;
                 // Clearing SelectedItem raises ItemSelected again with no item, which ends here.
                 if (menu == null)
                     return;

@@ -71,7 +71,7 @@ public partial class MemberAllTrans : global::Microsoft.Maui.Controls.ContentPag
 	class MemberLedgerItemTemplateLoader
 	{
 		public MemberAllTrans root;
-		public object LoadDataTemplate() => LedgerTemplates.LedgerRow(root, "DESCRIPTION", "VOUCHERDATE", "DispAmountString");
+		public object LoadDataTemplate() => LedgerTemplates.LedgerRow(root, "DESCRIPTION", "DispVoucherDate", "DispAmountString");
 	}
 
 	/// <summary>

@@ -30,7 +30,7 @@ public partial class SportsFacilityList : ContentPage
 
             if(Settings.Current.IsConnected)
             {
-                ClubFacilityDetail Detailpage = new ClubFacilityDetail(item.ID);
+                ClubFacilityDetail Detailpage = new ClubFacilityDetail(item.ID, true);
                 await NavigationService.PushAsync(this.Navigation, Detailpage, true);
                 ListViewFacility.SelectedItem = null;
             }

@@ -1607,7 +1607,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
                         pop.ItemPosCode = item.ItemPosCode;
                         pop.Qty = item.TotalQuantity;
                         // Rates and amounts are rounded to two places per line. TotalAmount
-                        // repeats the whole cart total on every row.
+                        // repeats the whole cart total (with the delivery charge) on every row.
                         pop.BaseRate = Math.Round(item.DiscountPrice, 2);
                         pop.TableNo = TableNo;
                         pop.Uom = item.Uom;
@@ -1619,7 +1619,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
                         {
                             pop.PaymentMode = "";
                         }
-                        pop.TotalAmount = Math.Round(TotalPrice, 2);
+                        pop.TotalAmount = Math.Round(TotalPrice + (isFoodDelivery ? DeliveryCharge.DeliveryCharge : 0), 2);
                         pop.Amount = Math.Round(item.DiscountPrice * item.TotalQuantity, 2);
                         pop.TaxAmount = Math.Round(item.TaxAmount, 2);
                         // A pickup time is sent only when the member picked a custom one,
@@ -1678,7 +1678,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
                                     {
                                         CryptoClass cr = new CryptoClass();
                                         string mc = cr.encrypt(MCode, "YOUR_ENCRYPTION_KEY", "YOUR_ENCRYPTION_IV");
-                                        string am = cr.encrypt(TotalPrice.ToString(), "YOUR_ENCRYPTION_KEY", "YOUR_ENCRYPTION_IV");
+                                        string am = cr.encrypt((TotalPrice + (isFoodDelivery ? DeliveryCharge.DeliveryCharge : 0)).ToString(), "YOUR_ENCRYPTION_KEY", "YOUR_ENCRYPTION_IV");
                                         string os = cr.encrypt(order.DataDet.Trim(), "YOUR_ENCRYPTION_KEY", "YOUR_ENCRYPTION_IV");
                                         // The member code, amount and order reference are
                                         // encrypted and URL-escaped, because the encrypted text
@@ -1973,6 +1973,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
                 return;
             }
             double taxAmount = 0;
+            double oneQtyTaxAmount = 0;
             bool ItemExists = false;
             var product = obj as ProductLoc;
             if (product != null)
@@ -2008,6 +2009,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
                             taxAmount = 0;
                             product.OneQtyTaxAmount = taxAmount;
                         }
+                        oneQtyTaxAmount = taxAmount;
                         // The promo tax and promo rate start at their non-promo values, so an item
                         // with an unrecognised PromoType still has usable numbers when UpdatePrice
                         // applies a promotion.
@@ -2020,7 +2022,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
                             // Example: Rate 200 at 10% gives discAmt 20 and a net rate of 180.
                             if (product.PromoType.Trim().ToUpper() == "0")
                             {
-                                var totRate = itemTax[0].Rate;
+                                var totRate = itemTax.Count > 0 ? itemTax[0].Rate : product.ActualPrice;
                                 var discAmt = Math.Round((totRate * product.PromoDiscPercent / 100), 2);
 
                                 var netrate = totRate - discAmt;
@@ -2031,7 +2033,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
                                     // discounted rate.
                                     itemTax[i].Rate = netrate;
                                 }
-                                taxAmount = Math.Round(GetTaxOnAmount(itemTax), 2); //1 quantity tax amount calculation
+                                taxAmount = itemTax.Count > 0 ? Math.Round(GetTaxOnAmount(itemTax), 2) : 0; //1 quantity tax amount calculation
                                 product.OneQtyPromoTaxAmount = taxAmount;
                                 product.PromoRate = netrate;
                             }
@@ -2043,7 +2045,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
                                 {
                                     itemTax[i].Rate = promoprice;
                                 }
-                                taxAmount = Math.Round(GetTaxOnAmount(itemTax), 2);
+                                taxAmount = itemTax.Count > 0 ? Math.Round(GetTaxOnAmount(itemTax), 2) : 0;
                                 product.OneQtyPromoTaxAmount = taxAmount;
                                 product.PromoRate = promoprice;
                             }
@@ -2080,7 +2082,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
                             data.TotalQuantity = product.TotalQuantity;
                             // Only the one-unit tax is copied to the existing entry. That entry
                             // keeps its earlier PromoRate and OneQtyPromoTaxAmount.
-                            data.OneQtyTaxAmount = taxAmount;
+                            data.OneQtyTaxAmount = oneQtyTaxAmount;
                         }
                     }
                     if (!ItemExists)

@@ -53,14 +53,12 @@ public partial class FoodMenu : ContentPage
     /// </summary>
     private View CreateCategoryChip()
     {
-        var chipLabel = new Label
-        {
-            Padding = new Thickness(12, 6),
-            VerticalTextAlignment = TextAlignment.Center
-        };
+        var chip = new StackLayout { Padding = new Thickness(12, 6) };
+        var chipLabel = new Label { VerticalTextAlignment = TextAlignment.Center };
         chipLabel.SetBinding(Label.TextProperty, new Binding("PosDesc"));
         chipLabel.SetDynamicResource(Label.TextColorProperty, "Gray-900");
-        return chipLabel;
+        chip.Children.Add(chipLabel);
+        return chip;
     }
 
     /// <summary>
@@ -378,7 +376,7 @@ public partial class FoodMenu : ContentPage
         Grid.SetColumn(toggleStack, column);
 
         // Starts on, so both dish kinds are shown until the guest turns one off.
-        var preferenceSwitch = new Syncfusion.Maui.Buttons.SfSwitch { IsOn = true };
+        var preferenceSwitch = new Syncfusion.Maui.Buttons.SfSwitch { IsOn = true, StyleId = text.Replace("-", "") + "SfSwitch" };
         preferenceSwitch.StateChanged += stateChanged;
         preferenceSwitch.HorizontalOptions = LayoutOptions.Start;
 

@@ -14,4 +14,11 @@ public partial class WishlistItemFilterLoc : ContentPage
         BindingContext = FoodOrderBaseModelLoc.MainViewModel;
         NavigationPage.SetHasNavigationBar(this, false);
     }
+
+    /// <summary>Tapping a filter's row ticks or unticks it.</summary>
+    void Filter_Tapped(object sender, TappedEventArgs e)
+    {
+        if (((BindableObject)sender).BindingContext is Models.FoodOrder.ServiceLoc.ItemFilterModel filter)
+            filter.IsSelected = !filter.IsSelected;
+    }
 }
