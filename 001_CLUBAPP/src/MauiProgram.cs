@@ -31,6 +31,8 @@ public static class MauiProgram
 
         // The home page that Shell builds asks for it in its constructor.
         builder.Services.AddSingleton<ILatestVersion, LatestVersion>();
+        // The home page's WhatsApp button asks DependencyService for it.
+        DependencyService.Register<ILanunchExternalApp, LaunchExternalApp>();
 
         return builder.Build();
     }

@@ -570,14 +570,14 @@ public class Golf
         }
     }
 
-    /// <summary>"1" when the member of this device (its push registration) has since signed in on another device.</summary>
+    /// <summary>"1" when the member of this device session (the login cookie's id) has since signed in again elsewhere.</summary>
     public IResult CheckDeviceLogin(string usersession)
     {
         lock (data.Sync)
         {
-            var mine = signIn.Registrations.LastOrDefault(r => r.RegId == usersession?.Trim());
-            var latest = mine == null ? null : signIn.Registrations.LastOrDefault(r => r.AudienceCode == mine.AudienceCode);
-            return Results.Json(latest != null && latest.RegId != mine.RegId
+            var mine = signIn.Sessions.LastOrDefault(x => x.Id == usersession?.Trim());
+            var latest = mine.Member == null ? default : signIn.Sessions.LastOrDefault(x => x.Member == mine.Member);
+            return Results.Json(latest.Id != mine.Id
                 ? new KeyDesc("1", "Logged in from another device")
                 : new KeyDesc("0", "Device login is active"));
         }

@@ -22,6 +22,8 @@ public class SignIn
     public List<AudienceRegister> Registrations { get; } = new();
     /// <summary>The OTP last issued to each member, with its expiry.</summary>
     public Dictionary<Member, (string Otp, DateTime Expires)> Otps { get; } = new();
+    /// <summary>Each sign-in's device session id and its member, oldest first (the login cookie "chs.rm.mod" carries the id).</summary>
+    public List<(string Id, Member Member)> Sessions { get; } = new();
 
     public SignIn(ClubData data)
     {
@@ -33,7 +35,7 @@ public class SignIn
 
     public static void Map(WebApplication app)
     {
-        app.MapPost("/api/login/Login", (SignIn s, JsonObject a) => s.Login(a.Str("userid"), a.Str("pwd")));
+        app.MapPost("/api/login/Login", (SignIn s, JsonObject a, HttpResponse r) => s.Login(a.Str("userid"), a.Str("pwd"), r));
         app.MapPost("/api/login/ForgotPasswordService", (SignIn s, JsonObject a) => s.ForgotPassword(a.Str("mcode"), a.Str("email"), a.Str("mobile")));
         app.MapPost("/api/login/ApiForgotChangePassword", (SignIn s, JsonObject a) => s.ResetPassword(a.Str("userid"), a.Str("otp"), a.Str("newpass")));
         app.MapPost("/api/login/ApiChangePassword", (SignIn s, JsonObject a) => s.ChangePassword(a.Str("userid"), a.Str("oldpass"), a.Str("newpass")));
@@ -47,7 +49,7 @@ public class SignIn
 
     static bool IsActive(Member m) => string.Equals(m.Status, "Active", StringComparison.OrdinalIgnoreCase);
 
-    public IResult Login(string userid, string pwd)
+    public IResult Login(string userid, string pwd, HttpResponse response)
     {
         lock (data.Sync)
         {
@@ -56,6 +58,10 @@ public class SignIn
                 return Results.Json(new { status = "1", msg = "Invalid Credentials" });
             if (!IsActive(m))
                 return Results.Json(new { status = "2", msg = "Account is not active" });
+            var session = Guid.NewGuid().ToString("N");
+            Sessions.Add((session, m));
+            // Written as is: Cookies.Append would escape the '=' the app splits the value on.
+            response.Headers.Append("Set-Cookie", "chs.rm.mod=DeviceId=" + session + "; path=/; httponly");
             return Results.Json(new
             {
                 status = "0",

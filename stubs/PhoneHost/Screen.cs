@@ -107,7 +107,9 @@ public sealed partial class Phone
                 return;
             case Picker picker:
                 var chosen = picker.SelectedIndex >= 0 ? picker.Items.ElementAtOrDefault(picker.SelectedIndex) : "";
-                Add("pick", $"{Named("picker", picker)} \"{picker.Title}\": {chosen} [{string.Join(" | ", picker.Items)}]", picker.Title);
+                // A picker also answers to #N, its place among the pickers on screen (for one without a name).
+                var place = "#" + (nodes.Count(n => n.Element is Picker) + 1).ToString(CultureInfo.InvariantCulture);
+                Add("pick", $"{Named("picker", picker)} \"{picker.Title}\": {chosen} [{string.Join(" | ", picker.Items)}]", picker.Title, place);
                 return;
             case DatePicker date:
                 Add("pick", $"{Named("date", date)}: {date.Date:yyyy-MM-dd}");
@@ -349,7 +351,11 @@ public sealed partial class Phone
 
     string Tap(string what)
     {
-        var node = Walk().FirstOrDefault(n => n.Kind is "button" or "tap" or "toolbar" or "toggle" && n.Matches(what));
+        var matches = Walk().Where(n => n.Kind is "button" or "tap" or "toolbar" or "toggle" && n.Matches(what)).ToList();
+        var node = matches.FirstOrDefault();
+        // A button inside a tappable view (a row's or an expander's header) takes the finger itself.
+        if (node?.Kind == "tap" && matches.FirstOrDefault(n => n.Kind is "button" or "toggle" && Inside(n.Element, node.Element)) is { } inner)
+            node = inner;
         if (node == null)
         {
             if (Window.Page is Shell shell && FlyoutItems(shell).FirstOrDefault(e => Alerts.Same(FlyoutText(e), what)) is { } item)
@@ -382,6 +388,13 @@ public sealed partial class Phone
                 break;
         }
         return null;
+    }
+
+    static bool Inside(Element e, Element container)
+    {
+        for (var p = e.Parent; p != null; p = p.Parent)
+            if (p == container) return true;
+        return false;
     }
 
     static void FireTap(View view)

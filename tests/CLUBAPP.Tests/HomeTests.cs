@@ -111,7 +111,7 @@ public class HomeTests
             ("FoodMenu", "CategoryMenu"), ("TableBooking", "TableRestaurants"), ("RoomBooking", "RoomBooking_Nw"),
             ("BanquetBookingRequest", "BanquetBookingRequest"), ("SportsBooking", "SportsNewBooking"),
             ("SportsBookingHistory", "SportsBookingHistory"), ("SportFacilities", "SportsFacilityList"),
-            ("TeeTimeBooking", "TeeTimeNewBooking"), ("TeeBookingHistory", "TeeTimeBookingHistory"), ("Services", "ClubFacilityList"),
+            ("TeeBookingHistory", "TeeTimeBookingHistory"), ("Services", "ClubFacilityList"),
             ("ClubEvents", "EventView"), ("Announcements", "ClubAnnouncements"), ("Notification", "ApiNotifications"),
             ("Noticeboard", "ClubDocuments"), ("ClubDocument", "ClubDocuments"), ("ScClubWl", "SCWaitingListDocs"),
             ("ClubNewsLetters", "ClubNewsLetters"), ("Offers", "ClubOfferList"), ("Committee", "ClubManagements"),

@@ -1,4 +1,10 @@
+using CLUBAPP.DbModels;
+using CLUBAPP.Helpers;
 using CLUBAPP.Models;
+using Newtonsoft.Json;
+using System.Net;
+using System.Net.Http;
+using System.Text;
 
 namespace CLUBAPP.Services
 {
@@ -8,7 +14,31 @@ namespace CLUBAPP.Services
     /// </summary>
     public static class LoginService
     {
-        public static Task<LoginResponse> Login(string userid, string pwd) => ClubService.Post<LoginResponse>(nameof(Login), new { userid, pwd }, "login");
+        static readonly CookieContainer cookies = new CookieContainer();
+        static readonly HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = cookies });
+
+        /// <summary>
+        /// On success, stores the session cookies the server sets (the login cookie "chs.rm.mod" among them) for
+        /// the device-login check and the web pages. A failed request gives null.
+        /// </summary>
+        public static async Task<LoginResponse> Login(string userid, string pwd)
+        {
+            var uri = new Uri($"{GlobalSetting.HostId}/api/login/{nameof(Login)}");
+            try
+            {
+                using var response = await client.PostAsync(uri, new StringContent(JsonConvert.SerializeObject(new { userid, pwd }), Encoding.UTF8, "application/json"));
+                if (!response.IsSuccessStatusCode)
+                    return null;
+                var result = JsonConvert.DeserializeObject<LoginResponse>(await response.Content.ReadAsStringAsync());
+                if (result?.status == "0")
+                    App.AccountDb.SaveUserCookie(cookies.GetCookies(uri).Select(c => new UserCookie { Uri = GlobalSetting.HostId, key = c.Name, Value = c.Value, Path = c.Path, Domain = c.Domain }).ToList());
+                return result;
+            }
+            catch (HttpRequestException)
+            {
+                return null;
+            }
+        }
 
         /// <summary>
         /// Checks the member code, e-mail and mobile number together and has the server issue an OTP.

@@ -144,7 +144,7 @@ namespace CLUBAPP.Views.Golf
 				// this loader's chain.
 				playerTemplateLoader.parentValues = WithParents(parentValues, playerTemplate, players, expander, layout, cell);
 				playerTemplateLoader.root = root;
-				((IDataTemplate)playerTemplate).LoadTemplate = new Func<object>(playerTemplateLoader.LoadDataTemplate);
+				playerTemplate.LoadTemplate = new Func<object>(playerTemplateLoader.LoadDataTemplate);
 				BindableLayout.SetItemTemplate(players, playerTemplate);
 
 				expander.Content = players;

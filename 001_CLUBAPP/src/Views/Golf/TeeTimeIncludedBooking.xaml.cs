@@ -1,6 +1,7 @@
 using CLUBAPP.ViewModels.Golf;
 using FFImageLoading.Maui;
 using Syncfusion.Maui.ListView;
+using Microsoft.Maui.Layouts;
 using System;
 using System.Linq;
 using System.Reflection;
@@ -60,7 +61,7 @@ namespace CLUBAPP.Views.Golf
 				AutoFitMode = AutoFitMode.DynamicHeight,
 				ItemTemplate = new DataTemplate(new BookingHistoryTemplateLoader { root = this }.LoadDataTemplate)
 			};
-			TeeTimeBookingHistoryListView.SetValue(Layout.PaddingProperty, new Thickness(0));
+			TeeTimeBookingHistoryListView.SetValue(Microsoft.Maui.Controls.Layout.PaddingProperty, new Thickness(0));
 			TeeTimeBookingHistoryListView.SetBinding(SfListView.ItemsSourceProperty, "BookingHistory");
 
 			var contentLayout = new StackLayout

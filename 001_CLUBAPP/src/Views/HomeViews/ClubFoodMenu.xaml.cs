@@ -54,9 +54,9 @@ public partial class ClubFoodMenu : ContentPage
         {
             base.OnAppearing();  
            
-            // Loads only while CarouselData is empty, so coming back from the full-screen image
+            // Loads only while FoodMenuList is empty, so coming back from the full-screen image
             // keeps the loaded menu.
-            if (ViewModel.CarouselData.Count == 0)
+            if (ViewModel.FoodMenuList.Count == 0)
             {
                 ViewModel.LoadEventsCommand.Execute(false);
             }

@@ -48,11 +48,8 @@ public partial class MemberLedgerOthr : ContentPage
     /// </summary>
     private void OnDateSelected(object sender, DateChangedEventArgs args)
     {
-        if (ViewModel.MemLedger.Count > 0)
-        {
-            ViewModel.MemLedger.Clear();
-            ViewModel.LoadMemberLedgerCommand.Execute(false);
-        }
+        ViewModel.MemLedger.Clear();
+        ViewModel.LoadMemberLedgerCommand.Execute(false);
     }
 
 

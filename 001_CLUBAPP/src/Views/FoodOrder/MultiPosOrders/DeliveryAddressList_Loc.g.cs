@@ -98,7 +98,7 @@ public partial class DeliveryAddressList_Loc : ContentPage
     listView.SetValue(global::Syncfusion.Maui.ListView.SfListView.SelectionBackgroundProperty, Brush.Transparent);
     listView.SetValue(global::Syncfusion.Maui.ListView.SfListView.SelectionGestureProperty, global::Syncfusion.Maui.ListView.TouchGesture.Tap);
     listView.SetBinding(global::Syncfusion.Maui.ListView.SfListView.SelectedItemProperty, new Binding("SelectedDeliveryAddress", BindingMode.TwoWay));
-    listView.SetValue(global::Syncfusion.Maui.ListView.SfListView.SelectionModeProperty, global::Syncfusion.Maui.ListView.SelectionMode.None);
+    listView.SetValue(global::Syncfusion.Maui.ListView.SfListView.SelectionModeProperty, global::Syncfusion.Maui.ListView.SelectionMode.Single);
 
     var itemTemplate = new DataTemplate();
     var itemTemplateLoader = new DeliveryAddressList_Loc.rb { parentValues = new object[] { itemTemplate, listView, contentGrid, rootGrid, this }, root = this };
