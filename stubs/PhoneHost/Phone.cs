@@ -149,13 +149,21 @@ public sealed partial class Phone : IDisposable
         catch (TimeoutException e) { Print("ERROR " + e.Message); }
     }
 
+    /// <summary>Work the app runs on the thread pool (database calls, Task.Run) counts as the app's work too.</summary>
+    static bool PoolBusy()
+    {
+        ThreadPool.GetMaxThreads(out var max, out _);
+        ThreadPool.GetAvailableThreads(out var available, out _);
+        return ThreadPool.PendingWorkItemCount > 0 || max - available > 0;
+    }
+
     void SettleOrHang()
     {
         var deadline = DateTime.UtcNow + MaxSettle;
         var quietSince = DateTime.UtcNow;
         while (DateTime.UtcNow < deadline)
         {
-            if (App.IsBusy || App.HasDelayed || HttpWatch.Pending > 0)
+            if (App.IsBusy || App.HasDelayed || HttpWatch.Pending > 0 || PoolBusy())
                 quietSince = DateTime.UtcNow;
             else if (DateTime.UtcNow - quietSince >= Quiet)
             {

@@ -248,6 +248,8 @@ public sealed partial class Phone
             foreach (var child in Children(list)) Descend(child);
             return;
         }
+        // A ListView shows the view of its Header (made from HeaderTemplate) above the rows and its Footer's below.
+        if (list is ListView { HeaderElement: { } header }) Walk(header, depth + 1, nodes, printed);
         var number = 0;
         var live = new HashSet<object>(ReferenceEqualityComparer.Instance);
         foreach (var (group, item) in ListItems(list))
@@ -263,6 +265,7 @@ public sealed partial class Phone
         }
         if (rows.TryGetValue(list, out var cache))
             foreach (var gone in cache.Keys.Where(k => !live.Contains(k)).ToList()) cache.Remove(gone);
+        if (list is ListView { FooterElement: { } footer }) Walk(footer, depth + 1, nodes, printed);
     }
 
     /// <summary>A numbered row: one line of its texts; its parts stay findable for `tap` and `type`.</summary>

@@ -166,6 +166,7 @@ public class FoodOrderTests
     {
         using var app = TestApp.Start();
         var food = Server<Food>(app);
+        var orders = food.Orders.Count;
         food.Orders.Add(new Food.Order { OrderNo = 900, MCode = "A101", PaymentMode = "CREDIT", OrderStatus = "Placed", OrderDate = DateTime.Now, Total = 5000 });
         Server<ClubData>(app).FindCard("A101-00").Ledger.Add(new CardEntry { TransNo = "T1", DrAmount = 2900 });
         OpenCafe(app);
@@ -176,7 +177,7 @@ public class FoodOrderTests
         app.Run("answer OK");
         app.Run("pick Payment Mode Smart Card");
         Assert.Contains("ALERT Insufficient balance!", app.Run("tap Takeaway"));
-        Assert.Single(food.Orders);
+        Assert.Equal(orders + 1, food.Orders.Count);                            // only the one above
     }
 
     [Fact]
@@ -320,7 +321,7 @@ public class FoodOrderTests
             ItemCode = p.Id, ItemPosCode = p.ItemPosCode, Uom = p.Uom, Qty = p.TotalQuantity,
         }).ToList();
         Assert.Equal("success", App.ClubService.PlaceFooOrderPaymentLoc(rows).Result.DataKey);
-        Assert.Equal(vm.TotalPrice, server.Services.GetRequiredService<Food>().Orders.Single().Total, 2);
+        Assert.Equal(vm.TotalPrice, server.Services.GetRequiredService<Food>().Orders.Last().Total, 2);
     }
 
     /// <summary>

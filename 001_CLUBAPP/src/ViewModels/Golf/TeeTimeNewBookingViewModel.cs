@@ -477,15 +477,26 @@ namespace CLUBAPP.ViewModels.Golf
         }
 
         /// <summary>
-        /// Takes the first added item of a Syncfusion selection event and copies its id and name.
-        /// It does not reload config, starter points or dates for the new course.
+        /// Takes the first added item of a Syncfusion selection event, makes it the current course
+        /// and reloads its config, starter points and dates (clearing date and time).
         /// </summary>
-        public void CourseSelectionChanged(object obj)
+        public async void CourseSelectionChanged(object obj)
         {
             var cs = obj as Syncfusion.Maui.Inputs.SelectionChangedEventArgs;
-            var SelectedCourse = cs.AddedItems[0] as TeeBookingCourseMaster;
+            SelectedCourse = cs.AddedItems[0] as TeeBookingCourseMaster;
             CourseId = SelectedCourse.CourseId;
             CourseName = SelectedCourse.CourseName;
+            ResetCourseSelection();
+            BookingDay = "";
+            var cres = await App.ClubService.TeeBookingCourseConfigAsync(CourseId);
+            if (cres != null)
+            {
+                Coursedet = cres.coursedet;
+                StarterPoints = new ObservableCollection<KeyDescDetails>(cres.startergpoints);
+                BookingDates = new ObservableCollection<TeeBookingDates>(cres.bookingdates);
+                if (StarterPoints.Count > 0)
+                    SelectedStarterPoint = StarterPoints[0];
+            }
         }
 
         /// <summary>
