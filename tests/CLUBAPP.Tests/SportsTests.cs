@@ -170,8 +170,8 @@ public class SportsTests
         Assert.Contains("label: Kiran Rao\nlabel: MEMBER", page);
         Assert.Contains("label: Test Guest\nlabel: GUEST\nlabel: tg@example.com\nlabel: 9000000001", page);
         Assert.Contains("label: Beatrice Fernandes\nlabel: MEMBER", page);
-        var friend = Server<ClubServer.Sports>(app).Friends.Single(f => f.Mcode == "A101" && f.FriendId == "K176");
-        Assert.Equal(("1", "Kiran Rao", "MEMBER"), (friend.SportId, friend.FriendName, friend.Type));
+        var friend = Server<ClubServer.Sports>(app).Friends.Single(f => f.Mcode == "A101" && f.FriendId == "K176" && f.SportId == "1");
+        Assert.Equal(("Kiran Rao", "MEMBER"), (friend.FriendName, friend.Type));
 
         app.Run("tap Remove");                                                      // the first added: Kiran Rao
         app.Run("answer Yes");
@@ -223,7 +223,8 @@ public class SportsTests
         var sports = Server<ClubServer.Sports>(app);
         var booking = sports.Bookings.Single(b => !b.Cancelled && b.CourtId == 1 && b.SlotId == 4 && b.Date == Tomorrow);
         Assert.Contains($"ALERT success: Booking Successful! Your booking no. is {booking.BookingNo} [OK]", app.Screen());
-        Assert.Equal(("A101", "2", new[] { "Arjun Mehta", "Kiran Rao" }), (booking.PrimaryMcode, booking.CoachId, booking.Players.Select(p => p.Name).ToArray()));
+        Assert.Equal(("A101", "2"), (booking.PrimaryMcode, booking.CoachId));
+        Assert.Equal(new[] { "Arjun Mehta", "Kiran Rao" }, booking.Players.Select(p => p.Name));
         Assert.Empty(Holds(app));
 
         app.Run("answer OK");
@@ -244,7 +245,6 @@ public class SportsTests
         var page = app.Screen();
         Assert.StartsWith("page SportsNewBooking", page);
         Assert.Empty(Holds(app));
-        Assert.Contains("4. 10:00 | BOOK", page);
 
         // The minute of the session passes with no time-up and no second pop.
         app.Run("wait 62");

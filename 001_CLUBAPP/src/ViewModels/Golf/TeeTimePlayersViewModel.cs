@@ -722,9 +722,10 @@ namespace CLUBAPP.ViewModels.Golf
             finally
             {
                 IsBusy = false;
-                // This sits in finally, so it runs on every exit after the input checks.
-                // StartSessionTimer itself does nothing unless the form is a new booking.
-                StartSessionTimer();
+                // The countdown runs once a hold is taken, whatever failed after it, so that it
+                // releases the hold. StartSessionTimer itself does nothing unless the form is a new booking.
+                if (!string.IsNullOrEmpty(this.TempBookingNo))
+                    StartSessionTimer();
             }
 
             return true;
@@ -1378,6 +1379,7 @@ namespace CLUBAPP.ViewModels.Golf
                     PRIMARYMOBILE = this.MemDet.CellNo,
                     ADDUSER = this.MemDet.Mcode,
                     UDF3 = friend.Mcode,
+                    IsPartialEditable = true,
                 };
                 // New rows are collected separately so they can be added together once the limits
                 // pass.
@@ -1633,6 +1635,7 @@ namespace CLUBAPP.ViewModels.Golf
                     PRIMARYMOBILE = this.MemDet.CellNo,
                     ADDUSER = this.MemDet.Mcode,
                     UDF3 = SelectedPlayer.Mcode,
+                    IsPartialEditable = true,
                 };
                 total.AddRange(BookingDet);
                 total.Add(det);

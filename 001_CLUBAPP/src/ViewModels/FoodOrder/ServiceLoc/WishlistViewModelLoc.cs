@@ -1678,7 +1678,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
                                     {
                                         CryptoClass cr = new CryptoClass();
                                         string mc = cr.encrypt(MCode, "YOUR_ENCRYPTION_KEY", "YOUR_ENCRYPTION_IV");
-                                        string am = cr.encrypt(TotalPrice.ToString(), "YOUR_ENCRYPTION_KEY", "YOUR_ENCRYPTION_IV");
+                                        string am = cr.encrypt((TotalPrice + (isFoodDelivery ? DeliveryCharge.DeliveryCharge : 0)).ToString(), "YOUR_ENCRYPTION_KEY", "YOUR_ENCRYPTION_IV");
                                         string os = cr.encrypt(order.DataDet.Trim(), "YOUR_ENCRYPTION_KEY", "YOUR_ENCRYPTION_IV");
                                         // The member code, amount and order reference are
                                         // encrypted and URL-escaped, because the encrypted text
@@ -2082,7 +2082,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
                             data.TotalQuantity = product.TotalQuantity;
                             // Only the one-unit tax is copied to the existing entry. That entry
                             // keeps its earlier PromoRate and OneQtyPromoTaxAmount.
-                            data.OneQtyTaxAmount = taxAmount;
+                            data.OneQtyTaxAmount = oneQtyTaxAmount;
                         }
                     }
                     if (!ItemExists)
