@@ -174,11 +174,10 @@ public class TableBookingViewModel : BaseViewModel
     public void SetPaymentAmount()
     {
         var Rate = SelectedRestaurant.Rate;
-        var TaxAmt = SelectedRestaurant.TaxAmt;
-        // Each figure is rounded to 2 places on its own; e.g. a rate of 250.50 with tax 45.09 for
-        // 3 guests gives 751.50 + 135.27 = 886.77.
+        // Each figure is rounded to 2 places on its own. The tax is the sum of the tax lines that
+        // BookTableAsync sends, each worked out the same way, so the header and the lines agree.
         BasicAmt = Math.Round(Rate * Pax, 2);
-        TotTax = Math.Round(TaxAmt * Pax, 2);
+        TotTax = Math.Round(TaxList.Sum(bt => Math.Round(((Rate * bt.TaxPerCentage) / 100) * Pax, 2)), 2);
         PayableAmt = Math.Round(BasicAmt + TotTax, 2);
     }
     private List<KeyDescDetails> _Totpax;

@@ -247,13 +247,12 @@ public partial class RoomBooking_Nw : ContentPage
                     int totBookedRooms = ViewModel.TotBookedRooms;
                     string paymode = ViewModel.SelectedPaymentType;
 
-                    // Values are concatenated into the query string as typed, without URL
-                    // encoding; a guest name or city containing '&', '#' or spaces changes how the
-                    // server splits the parameters.
+                    // The guest's typed values are escaped, so a name or city containing '&', '#'
+                    // or spaces does not change how the server splits the parameters.
                     var URL = GlobalSetting.HostId +
                               "/Mobile/RoomBookingApp/CreatePay?cardcode=" + cardcode + "&mcode=" + mcode +
-                              "&guestType=" + GuestTypeCode + "&guestname=" + GuestName + "&guestcity=" + GuestCity +
-                              "&guestcontact=" + GuestCellNo + "&roomtypecode=" + RoomTypeCode +
+                              "&guestType=" + GuestTypeCode + "&guestname=" + Uri.EscapeDataString(GuestName ?? "") + "&guestcity=" + Uri.EscapeDataString(GuestCity ?? "") +
+                              "&guestcontact=" + Uri.EscapeDataString(GuestCellNo ?? "") + "&roomtypecode=" + RoomTypeCode +
                               "&fromdate=" + strFromDate + "&todate=" + strtoDate + "&totbookedrooms=" + totBookedRooms + "&paymode=" + paymode;
 
                     // The search view is restored after the payment page is pushed, so returning
@@ -391,6 +390,8 @@ public partial class RoomBooking_Nw : ContentPage
             ViewModel.GuestBooking = false;
             ViewModel.GuestTypeCode = "MEM";
         }
+        // Availability and rates are loaded for the guest type chosen.
+        ViewModel.LoadRoomStatusCommand.Execute(false);
     }
 
 
