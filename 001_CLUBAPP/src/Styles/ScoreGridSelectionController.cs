@@ -1,14 +1,13 @@
 using CLUBAPP.Models;
-using Syncfusion.SfDataGrid.XForms;
+using Syncfusion.Maui.DataGrid;
 using System;
-using Xamarin.Forms;
 
 namespace CLUBAPP.Styles
 {
     /// <summary>
     /// Grid selection controller that colours a selected row by that player's tee marker.
     /// </summary>
-    public class ScoreGridSelectionController : GridSelectionController
+    public class ScoreGridSelectionController : DataGridRowSelectionController
     {
         public Color[] SelectionColors { get; set; }
         public ScoreGridSelectionController(SfDataGrid datagrid) : base(datagrid)
@@ -22,27 +21,27 @@ namespace CLUBAPP.Styles
         {
             var record = rowData as TeeTimeScoreDtl;
             if (record == null)
-                return Color.White;
+                return Colors.White;
             switch (record.TEEMARKER.ToUpper())
             {
                 case "BLACK":
-                    return Color.Black;
+                    return Colors.Black;
                 case "RED":
-                    return Color.Red;
+                    return Colors.Red;
                 case "WHITE":
-                    return Color.White;
+                    return Colors.White;
                 case "YELLOW":
-                    return Color.Yellow;
+                    return Colors.Yellow;
                 case "BLUE":
-                    return Color.Blue;
+                    return Colors.Blue;
                 case "SILVER":
-                    return Color.Silver;
+                    return Colors.Silver;
                 // Gold has no matching colour here and is shown as yellow, the same as the yellow
                 // tee.
                 case "GOLD":
-                    return Color.Yellow;
+                    return Colors.Yellow;
             }
-            return Color.White;
+            return Colors.White;
         }
     }
 }

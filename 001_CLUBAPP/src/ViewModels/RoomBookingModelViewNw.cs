@@ -441,12 +441,12 @@ namespace CLUBAPP.ViewModels
                     }
 
                     // When both occupancies are offered, the user must choose one, so the code is
-                    // cleared. Otherwise the only offered occupancy is set automatically, with
+                    // cleared (null, which also clears the occupancy buttons). Otherwise the only offered occupancy is set automatically, with
                     // single as the default when neither flag is set.
                     if (SelectedRoomType.IsSingleOccupancy && SelectedRoomType.IsDoubleOccupancy)
                     {
                         ViewOCSelection = true;
-                        OCTypeCode = "";
+                        OCTypeCode = null;
                     }
                     else
                     {

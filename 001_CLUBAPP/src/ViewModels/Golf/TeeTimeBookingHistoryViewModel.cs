@@ -515,9 +515,14 @@ public class TeeTimeBookingHistoryViewModel : BaseViewModelNew
 
     }
 
+    /// <summary>
+    /// Opens the score sheet of the booking row; any other parameter does nothing.
+    /// </summary>
     void UploadScore(object obj)
     {
-
+        if (obj is not TeeBookingHistoryList teeBookingHistoryObj)
+            return;
+        Application.Current.MainPage.Navigation.PushAsync(new TeeTimeScoreUpload(teeBookingHistoryObj.BOOKINGNO, teeBookingHistoryObj.COURSEID));
     }
     public bool isConnection()
     {

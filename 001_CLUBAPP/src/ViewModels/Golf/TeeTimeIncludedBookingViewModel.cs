@@ -1,13 +1,10 @@
 using CLUBAPP.Models;
 using CLUBAPP.Views.Golf;
-using FormsToolkit;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
-using Xamarin.Essentials;
-using Xamarin.Forms;
 
 namespace CLUBAPP.ViewModels.Golf
 {
@@ -170,12 +167,7 @@ namespace CLUBAPP.ViewModels.Golf
 
             if (isConnection() == false)
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                {
-                    Title = "Alert",
-                    Message = "Please check Internet connection!",
-                    Cancel = "OK"
-                });
+                Shell.Current.DisplayAlert("Alert", "Please check Internet connection!", "OK");
                 return false;
             }
 
@@ -192,24 +184,14 @@ namespace CLUBAPP.ViewModels.Golf
 
                 if (BookingHistory == null || BookingHistory.Count == 0)
                 {
-                    MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                    {
-                        Title = "Record not found!",
-                        Message = "Previous bookings does not exist or server may not be reachable at this time!",
-                        Cancel = "OK"
-                    });
+                    Shell.Current.DisplayAlert("Record not found!", "Previous bookings does not exist or server may not be reachable at this time!", "OK");
                     return false;
                 }
                         
             }
             catch (Exception ex)
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                {
-                    Title = "Connection Issue",
-                    Message = "There was some issue while connecting to server!",
-                    Cancel = "OK"
-                });
+                Shell.Current.DisplayAlert("Connection Issue", "There was some issue while connecting to server!", "OK");
                 return false;
             }
             finally
@@ -235,35 +217,20 @@ namespace CLUBAPP.ViewModels.Golf
 
             if (isConnection() == false)
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                {
-                    Title = "Alert",
-                    Message = "Please check Internet connection!",
-                    Cancel = "OK"
-                });
+                Shell.Current.DisplayAlert("Alert", "Please check Internet connection!", "OK");
                 return false;
             }
 
             // Null and empty booking numbers both stop here with an alert.
             if (BookingNo == null || string.IsNullOrEmpty(BookingNo))
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                {
-                    Title = "Alert",
-                    Message = "Booking No. not found!",
-                    Cancel = "OK"
-                });
+                Shell.Current.DisplayAlert("Alert", "Booking No. not found!", "OK");
                 return false;
             }
 
             if (CourseId == null || string.IsNullOrEmpty(CourseId))
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                {
-                    Title = "Alert",
-                    Message = "Course ID not found!",
-                    Cancel = "OK"
-                });
+                Shell.Current.DisplayAlert("Alert", "Course ID not found!", "OK");
                 return false;
             }
 
@@ -311,35 +278,20 @@ namespace CLUBAPP.ViewModels.Golf
                     }
                     else
                     {
-                        MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                        {
-                            Title = "Details not found!",
-                            Message = "Booking details not found!",
-                            Cancel = "OK"
-                        });
+                        Shell.Current.DisplayAlert("Details not found!", "Booking details not found!", "OK");
                         return false;
                     }
                 }
                 else
                 {
-                    MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                    {
-                        Title = "Record not found!",
-                        Message = "Booking details not found!",
-                        Cancel = "OK"
-                    });
+                    Shell.Current.DisplayAlert("Record not found!", "Booking details not found!", "OK");
                     return false;
                 }
                 
             }
             catch (Exception ex)
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                {
-                    Title = "Connection Issue",
-                    Message = "There was some issue while connecting to server!",
-                    Cancel = "OK"
-                });
+                Shell.Current.DisplayAlert("Connection Issue", "There was some issue while connecting to server!", "OK");
                 return false;
             }
             finally
@@ -397,34 +349,19 @@ namespace CLUBAPP.ViewModels.Golf
 
                 if (isConnection() == false)
                 {
-                    MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                    {
-                        Title = "Alert",
-                        Message = "Please check Internet connection!",
-                        Cancel = "OK"
-                    });
+                    Shell.Current.DisplayAlert("Alert", "Please check Internet connection!", "OK");
                     return;
                 }
 
                 if (bookingNo == null || string.IsNullOrEmpty(bookingNo))
                 {
-                    MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                    {
-                        Title = "Alert",
-                        Message = "Booking No. not found!",
-                        Cancel = "OK"
-                    });
+                    Shell.Current.DisplayAlert("Alert", "Booking No. not found!", "OK");
                     return;
                 }
 
                 if (courseID == null || string.IsNullOrEmpty(courseID))
                 {
-                    MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                    {
-                        Title = "Alert",
-                        Message = "Course ID not found!",
-                        Cancel = "OK"
-                    });
+                    Shell.Current.DisplayAlert("Alert", "Course ID not found!", "OK");
                     return;
                 }
 
@@ -477,34 +414,19 @@ namespace CLUBAPP.ViewModels.Golf
                     }    
                     else
                     {
-                        MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                        {
-                            Title = "Record Not Found!",
-                            Message = "Booking detail is not available!",
-                            Cancel = "OK"
-                        });
+                        Shell.Current.DisplayAlert("Record Not Found!", "Booking detail is not available!", "OK");
                         return;
                     }
                 }
                 else
                 {
-                    MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                    {
-                        Title = "Not Reachable!",
-                        Message = "Server is not reachable at present, please try after some time!",
-                        Cancel = "OK"
-                    });
+                    Shell.Current.DisplayAlert("Not Reachable!", "Server is not reachable at present, please try after some time!", "OK");
                     return;
                 }
             }
             catch (Exception ex)
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                {
-                    Title = "Connection Error",
-                    Message = "There was some issue while connecting to server!",
-                    Cancel = "OK"
-                });
+                Shell.Current.DisplayAlert("Connection Error", "There was some issue while connecting to server!", "OK");
                 return;
             }
             finally
@@ -529,12 +451,7 @@ namespace CLUBAPP.ViewModels.Golf
             {
                 if (isConnection() == false)
                 {
-                    MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                    {
-                        Title = "Alert",
-                        Message = "Please check Internet connection!",
-                        Cancel = "OK"
-                    });
+                    Shell.Current.DisplayAlert("Alert", "Please check Internet connection!", "OK");
                     return;
                 }
 
@@ -577,12 +494,7 @@ namespace CLUBAPP.ViewModels.Golf
                                 // message.
                                 if (objCnclResult.DataKey == "success")
                                 {
-                                    MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                                    {
-                                        Title = objCnclResult.DataKey,
-                                        Message = objCnclResult.DataDet,
-                                        Cancel = "OK"
-                                    });
+                                    Shell.Current.DisplayAlert(objCnclResult.DataKey, objCnclResult.DataDet, "OK");
                                     // The popup closes and the list reloads only on success.
                                     // TeePlayerSelection keeps its rows until CloseCancelPopup or
                                     // the next confirm resets it.
@@ -594,67 +506,37 @@ namespace CLUBAPP.ViewModels.Golf
                                 }
                                 else
                                 {
-                                    MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                                    {
-                                        Title = objCnclResult.DataKey,
-                                        Message = objCnclResult.DataDet,
-                                        Cancel = "OK"
-                                    });
+                                    Shell.Current.DisplayAlert(objCnclResult.DataKey, objCnclResult.DataDet, "OK");
                                     return;
                                 }
                             }
                             else
                             {
-                                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                                {
-                                    Title = "Communication Issue",
-                                    Message = "There was some issue while communicating with server!",
-                                    Cancel = "OK"
-                                });
+                                Shell.Current.DisplayAlert("Communication Issue", "There was some issue while communicating with server!", "OK");
                                 return;
                             }
                         }
                         else
                         {
-                            MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                            {
-                                Title = "Alert",
-                                Message = "Please select user to cancel booking!",
-                                Cancel = "OK"
-                            });
+                            Shell.Current.DisplayAlert("Alert", "Please select user to cancel booking!", "OK");
                             return;
                         }
                     }
                     else
                     {
-                        MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                        {
-                            Title = "Alert",
-                            Message = "Booking details not found!",
-                            Cancel = "OK"
-                        });
+                        Shell.Current.DisplayAlert("Alert", "Booking details not found!", "OK");
                         return;
                     }
                 }
                 else
                 {
-                    MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                    {
-                        Title = "Alert",
-                        Message = "Player details not found!",
-                        Cancel = "OK"
-                    });
+                    Shell.Current.DisplayAlert("Alert", "Player details not found!", "OK");
                     return;
                 }
             }
             catch (Exception ex)
             {
-                MessagingService.Current.SendMessage<MessagingServiceAlert>("message", new MessagingServiceAlert()
-                {
-                    Title = "Connection Error",
-                    Message = "There was some issue while connecting to server!",
-                    Cancel = "OK"
-                });
+                Shell.Current.DisplayAlert("Connection Error", "There was some issue while connecting to server!", "OK");
                 return;
             }
             finally { 

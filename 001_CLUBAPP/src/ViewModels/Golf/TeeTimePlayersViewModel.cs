@@ -1069,7 +1069,7 @@ namespace CLUBAPP.ViewModels.Golf
                 string userid = App.UserAccount.UserId;
                 TeeBookingCourseSetup coursesetup = await App.ClubService.TeeBookingCourseConfigAsync(this.CourseId);
                 // An edit loads details only. It takes no temporary hold and starts no countdown.
-                this.MemDet = await App.ClubService.GetTeeBookingMemDet_HGA(userid); //for displaying member details in the page.
+                this.MemDet = await App.ClubService.GetTeeBookingMemDet_ZALNEVEX(userid); //for displaying member details in the page.
                 List<KeyDescDetails> coluraccesslist = await App.ClubService.GetColorList();
                 this.ColurList = new ObservableCollection<KeyDescDetails>(coluraccesslist);  //for player type
                 if (ColurList != null && ColurList.Count > 0)

@@ -1,10 +1,7 @@
 using CLUBAPP.ViewModels.Golf;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace CLUBAPP.Views.Golf
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TeeTimeScoreUpload : ContentPage
     {
         private DataTemplate CreateHole8HeaderTemplate()

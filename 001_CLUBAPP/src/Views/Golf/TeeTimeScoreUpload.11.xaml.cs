@@ -1,25 +1,8 @@
 using System.Net.Http;
-using Syncfusion.XForms.Buttons;
-using Syncfusion.XForms.TabView;
-using Syncfusion.XForms.PopupLayout;
-using Syncfusion.SfGridConverter;
-using Syncfusion.Data;
-using Syncfusion.Data.Extensions;
-using Syncfusion.DataSource;
-using Syncfusion.DataSource.Extensions;
 using Syncfusion.Pdf.Grid;
 using Syncfusion.Pdf;
-using Syncfusion.SfDataGrid.XForms;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using CLUBAPP.API;
 using CLUBAPP.Helpers;
 using CLUBAPP.ViewModels.Golf;
-using CLUBAPP.Views.Masters;
-using CLUBAPP.Models.Golf;
-using CLUBAPP.Models.Generic;
-using Xamarin.Essentials;
-using FormsToolkit;
 
 namespace CLUBAPP.Views.Golf
 {

@@ -1,12 +1,8 @@
 #pragma warning disable CS0618 
 using MvvmHelpers;
-using Syncfusion.DataSource.Extensions;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace CLUBAPP.Views.Golf
 {   
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TeeTimeScoreUpload : ContentPage
     {
         private DataTemplate CreateOutHeaderTemplate()
@@ -41,16 +37,6 @@ namespace CLUBAPP.Views.Golf
 
             layout.Children.Add(label);
             return layout;
-        }
-
-        private Style FindStyle(string key)
-        {
-            // The page's own resources take precedence over the application-wide ones. An unknown
-            // key throws KeyNotFoundException from Application.Current.Resources, and a value that
-            // is not a Style fails the cast.
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return (Style)value;
-            return (Style)Application.Current.Resources[key];
         }
     }
 }

@@ -1,11 +1,6 @@
-using Syncfusion.SfDataGrid.XForms;
-using Syncfusion.XForms.Buttons;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace CLUBAPP.Views.Golf
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TeeTimeScoreUpload : ContentPage
     {
         private DataTemplate CreateHole12HeaderTemplate()

@@ -1,27 +1,10 @@
 using CLUBAPP.Helpers;
-using CLUBAPP.Models.SQLite;
 using CLUBAPP.ViewModels.Golf;
-using FormsToolkit;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using ZXing.Mobile;
-using ZXing.Net.Mobile.Forms;
 
 namespace CLUBAPP.Views.Golf
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class TeeTimeScoreUpload : ContentPage
 	{
-		#region Constructors
-
-		#region Views
-		public TeeTimeScoreUpload()
-		{
-			InitializeComponent ();
-		}
-		#endregion Views
-		#endregion Constructors
-
 		#region Templates
 
 		// Header cell for hole 13: the hole number above its par.

@@ -1,31 +1,10 @@
-using FFImageLoading;
-using Xamarin.Essentials;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using ALBEMEX.Common.Models;
 using CLUBAPP.Models;
 using CLUBAPP.ViewModels;
-using CLUBAPP.Common.ViewModels;
-using CLUBAPP.Common.Models;
-using CLUBAPP.Common.Utils;
-using static Xamarin.Forms.GridExtensions;
-using CLUBAPP.Common.Mobile.ViewModels;
-using CLUBAPP.Common.MobileUtils;
-using CLUBAPP.Common.DbHelpers;
 
 namespace CLUBAPP.Views.Golf  
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TeeTimeScoreUpload : ContentPage
     {
-        public int StrokeTypeSelected = 0;
-        public int TeeTimeTagSelected = 0;
-
-        public TeeTimeScoreUpload()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateHole14HeaderTemplate()
         {
             // The factory runs once per header built, so each header gets its own pair of labels.

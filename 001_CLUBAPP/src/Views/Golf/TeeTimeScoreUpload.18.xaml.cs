@@ -1,6 +1,3 @@
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-
 namespace CLUBAPP.Views.Golf
 {
     public partial class TeeTimeScoreUpload : ContentPage

@@ -1,9 +1,4 @@
 using CLUBAPP.ViewModels.Golf;
-using CLUBAPP.ViewModels.Utilities;
-using Plugin.FirebasePushNotification;
-using Xamarin.Essentials;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace CLUBAPP.Views.Golf
 {

@@ -4,22 +4,10 @@ using CLUBAPP.Styles;
 
 using CLUBAPP.ViewModels.Golf;
 
-using Syncfusion.ListView.XForms.Helpers;
-
-
-
-
 using System.Runtime.CompilerServices;
-
-
-
-using Xamarin.Forms;
-
-using Xamarin.Forms.Xaml;
 
 namespace CLUBAPP.Views.Golf
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class TeeTimeScoreUpload: ContentPage
 	{
 		/// <summary>

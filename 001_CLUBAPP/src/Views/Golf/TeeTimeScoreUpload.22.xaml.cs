@@ -1,17 +1,9 @@
 using CLUBAPP.ViewModels.Golf;
 
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-
 namespace CLUBAPP.Views.Golf
 { 
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TeeTimeScoreUpload : ContentPage
 	{
-		public TeeTimeScoreUpload ()
-		{	
-		}
-
 		private DataTemplate CreateInHeaderTemplate ()
 		{
 			// The factory runs once per templated item, so each gets its own layout and label.

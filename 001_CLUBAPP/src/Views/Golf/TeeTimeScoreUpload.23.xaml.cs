@@ -1,26 +1,15 @@
-using FormsToolkit;
 using System.Net.Http;
-using Syncfusion.XlsIO;
-using Syncfusion.XForms.ComboBox;
 using CLUBAPP.ViewModels.Golf;
 using CLUBAPP.Models;
-using Syncfusion.Compression;
 
 using Syncfusion.Pdf;
-using Syncfusion.Pdf.Parsing;
 using Syncfusion.Pdf.Grid;
 using Syncfusion.Pdf.Graphics;
 using Syncfusion.Drawing;
-using Syncfusion.Pdf.Security;
-using Syncfusion.XForms.PdfViewer;
 using Newtonsoft.Json;
 using System.Runtime.Serialization.Json;
-using CarouselView.FormsPlugin.Abstractions;
-using Xamarin.Forms;
 using CLUBAPP.Styles;
 using ImageCircle.Forms.Plugin.Abstractions;
-using Xamarin.Essentials;
-using CLUBAPP.Repository;
 
 namespace CLUBAPP.Views.Golf
 {
@@ -28,6 +17,8 @@ namespace CLUBAPP.Views.Golf
     {
         private sealed partial class ff
         {
+            internal object[] parentValues;
+
             /// <summary>
             /// Builds the header cell for the total column: a centred vertical stack holding one
             /// "TOT" label, returned as object so it can serve as template content.
@@ -66,7 +57,7 @@ namespace CLUBAPP.Views.Golf
             /// Looks up a style by key in each parent's resources in the order parentValues yields
             /// them, and the first match wins.
             /// </summary>
-            private Xamarin.Forms.Style FindStyle(string key)
+            private Style FindStyle(string key)
             {
                 if (parentValues != null)
                 {
@@ -74,12 +65,12 @@ namespace CLUBAPP.Views.Golf
                     {
                         // A match that is not a Style throws InvalidCastException on the cast.
                         if (parent is VisualElement element && element.Resources != null && element.Resources.TryGetValue(key, out var value))
-                            return (Xamarin.Forms.Style)value;
+                            return (Style)value;
                     }
                 }
                 // Fallback to application resources; this indexer throws KeyNotFoundException when
                 // the key is absent everywhere.
-                return (Xamarin.Forms.Style)Application.Current.Resources[key];
+                return (Style)Application.Current.Resources[key];
             }
         }
     }

@@ -4,31 +4,13 @@ using CLUBAPP.ViewModels.Golf;
 using CLUBAPP.Helpers;
 using CLUBAPP.ViewModels;
 
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-
-using Syncfusion.SfNumericUpDown.XForms;
-using Syncfusion.XlsIO;
-using FFImageLoading.Forms;
-using FFImageLoading.Transformations;
 using ImageCircle.Forms.Plugin.Abstractions;
 
 
 namespace CLUBAPP.Views.Golf
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TeeTimeScoreUpload : ContentPage
     {
-        protected override void OnAppearing()
-        {
-            GC.Collect();
-        }
-
-        protected override void OnDisappearing()
-        {
-            GC.Collect();
-        }
-
         /// <summary>
         /// Page resources are checked before application resources, so a page-level key with the
         /// same name shadows the app-wide one. Returns null when neither has the key, so callers

@@ -1,5 +1,3 @@
-using Xamarin.Forms;
-
 namespace CLUBAPP.Views.Golf
 {
     public partial class TeeTimeScoreUpload : ContentPage

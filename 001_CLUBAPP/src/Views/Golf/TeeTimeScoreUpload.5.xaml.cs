@@ -1,14 +1,7 @@
-using CLUBAPP.Models.Golf;
 using CLUBAPP.ViewModels.Golf;
-using Syncfusion.ListView.XForms;
-using Syncfusion.SfAutoComplete.XForms;
-using Syncfusion.SfDataGrid.XForms;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace CLUBAPP.Views.Golf
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TeeTimeScoreUpload : ContentPage
     {
         public TeeTimeScoreUpload()

@@ -2,11 +2,6 @@ namespace CLUBAPP.Views.Golf
 {
     using System.Net.Http;
     using CLUBAPP.Services;
-    using FormsToolkit;
-    using FormsToolkit.Controls;
-    using Xamarin.Forms;
-    using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
-    using Xamarin.Forms.Xaml;
 
     public partial class TeeTimeScoreUpload : ContentPage
     {

@@ -1,23 +1,10 @@
-using CLUBAPP.Dependencies;
-using CLUBAPP.Models.Golf;
 using CLUBAPP.Styles;
 using CLUBAPP.ViewModels.Golf;
-using FormsToolkit;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using ZXing.Net.Mobile.Forms;
-using static CLUBAPP.Models.Golf.PlayerCourseHandicap;
 
 namespace CLUBAPP.Views.Golf
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class TeeTimeScoreUpload : ContentPage
 	{
-		public TeeTimeScoreUpload()
-		{
-			InitializeComponent();
-		}
-
 		private DataTemplate CreateHoleSevenHeaderTemplate()
 		{
 			// The factory lambda runs once for each header cell the grid creates, so every cell

@@ -3,21 +3,18 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using CLUBAPP.ViewModels.Golf;
-using Syncfusion.ListView.XForms;
 using Syncfusion.Pdf;
 using Syncfusion.Pdf.Graphics;
-using Syncfusion.SfDataGrid.XForms;
-using Syncfusion.SfDataGrid.XForms.Exporting;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
+using Syncfusion.Maui.DataGrid;
+using Syncfusion.Maui.DataGrid.Exporting;
 using static CLUBAPP.Services.ReminderService;
 using System.IO;
 using CLUBAPP.Dependency;
 using Syncfusion.Pdf.Grid;
-using Syncfusion.Pdf.Tables;
 using Syncfusion.Drawing;
 using CLUBAPP.Models;
 using CLUBAPP.Styles;
+using CommunityToolkit.Mvvm.Messaging;
 
 namespace CLUBAPP.Views.Golf
 {
@@ -50,13 +47,44 @@ namespace CLUBAPP.Views.Golf
             submitItem .Clicked += OnToolBarItemClicked;
             dataGrid.SelectionController = new ScoreGridSelectionController(dataGrid);
             dataGrid.CurrentCellBeginEdit += DataGrid_CurrentCellBeginEdit;
+
+            ColorPopup.HeaderTemplate = new DataTemplate(CreateColorPopupHeader);
+            ColorPopup.ContentTemplate = new DataTemplate(CreateColorPopupContent);
+
+            // Each column's header (its hole over the hole's par) is built by a template method of a piece.
+            var headers = new Dictionary<string, DataTemplate>
+            {
+                ["PLAYERNAME"] = CreateGolferHeaderTemplate(),
+                ["HOLE1"] = new DataTemplate(LoadHoleOneTemplate),
+                ["HOLE3"] = CreateParThreeHeaderTemplate(),
+                ["HOLE5"] = CreateHoleFiveHeaderTemplate(),
+                ["HOLE6"] = new DataTemplate(CreateParSixTemplate),
+                ["HOLE7"] = CreateHoleSevenHeaderTemplate(),
+                ["HOLE8"] = CreateHole8HeaderTemplate(),
+                ["HOLE9"] = CreateHole9HeaderTemplate(),
+                ["OUT_VAL"] = CreateOutHeaderTemplate(),
+                ["HOLE10"] = CreateHoleTenParTemplate(),
+                ["HOLE11"] = new DataTemplate(LoadHole11ParTemplate),
+                ["HOLE12"] = CreateHole12HeaderTemplate(),
+                ["HOLE13"] = Hole13HeaderTemplate,
+                ["HOLE14"] = CreateHole14HeaderTemplate(),
+                ["HOLE15"] = new DataTemplate(LoadDataTemplate),
+                ["HOLE16"] = CreateHole16HeaderTemplate(),
+                ["HOLE17"] = CreateHole17Template(),
+                ["HOLE18"] = CreateHole18HeaderTemplate(),
+                ["IN_VAL"] = CreateInHeaderTemplate(),
+                ["TOTAL"] = new DataTemplate(new ff { parentValues = new object[] { this } }.LoadDataTemplate),
+            };
+            foreach (var column in dataGrid.Columns)
+                if (headers.TryGetValue(column.MappingName, out var header))
+                    column.HeaderTemplate = header;
         }
 
         /// <summary>
         /// Starting to edit a cell marks the scores as unsubmitted, but only when the booking is
         /// editable.
         /// </summary>
-        void DataGrid_CurrentCellBeginEdit(object sender, GridCurrentCellBeginEditEventArgs args)
+        void DataGrid_CurrentCellBeginEdit(object sender, DataGridCurrentCellBeginEditEventArgs args)
         {
             if (ViewModel.IsEditable)
             {
@@ -64,7 +92,7 @@ namespace CLUBAPP.Views.Golf
             }
         }
 
-        void PdfExport_HeaderAndFooterExporting(object sender, PdfHeaderFooterEventArgs e)
+        void PdfExport_HeaderAndFooterExporting(object sender, DataGridPdfHeaderFooterEventArgs e)
         {
             string username = App.AccountDb.GetLoginUser().Username;
             PdfFont font = new PdfStandardFont(PdfFontFamily.Courier, 8, PdfFontStyle.Regular);
@@ -81,7 +109,7 @@ namespace CLUBAPP.Views.Golf
 
         void pdfExport_RowExporting(object sender, DataGridRowPdfExportingEventArgs e)
         {
-            if (e.RowType == ExportRowType.RecordRow)
+            if (e.RowType == DataGridExportRowType.RecordRow)
             {
                 // Rows are coloured by the trimmed, upper-cased TEEMARKER, so " gold" and "GOLD"
                 // match the same case. A null TEEMARKER throws here. Any marker not listed falls
@@ -143,7 +171,7 @@ namespace CLUBAPP.Views.Golf
             pdfDocument.PageSettings.Size = PdfPageSize.A4;
             PdfPage pdfPage = pdfDocument.Pages.Add();
 
-            var options = new DataGridPdfExportOption();
+            var options = new DataGridPdfExportingOption();
             options.AutoFitRowHeight = true;
             options.ExportColumnWidth = true;
             options.GridLineType = GridLineType.None;
@@ -167,7 +195,7 @@ namespace CLUBAPP.Views.Golf
 
             // The grid is drawn 80 points down so it starts below the 80-point header template
             // added afterwards. The offset and the header height must change together.
-            pdfExport.ExportToPdfGrid(dataGrid, dataGrid.View, options,pdfDocument).Draw(pdfPage, new PointF(10, 80));
+            pdfExport.ExportToPdfGrid(dataGrid, dataGrid.View, options,pdfDocument).Draw(pdfPage, new Syncfusion.Drawing.PointF(10, 80));
             string username = App.AccountDb.GetLoginUser().Username;
             float width = pdfDocument.Pages[0].GetClientSize().Width;
             //Insert Header content. 
@@ -202,12 +230,12 @@ namespace CLUBAPP.Views.Golf
         /// </summary>
         void pdfExport_CellExporting(object sender, DataGridCellPdfExportingEventArgs e)
         {
-            if (e.CellType == ExportCellType.HeaderCell)
+            if (e.CellType == DataGridExportCellType.HeaderCell)
             {
                 e.PdfGridCell.Style.BackgroundBrush = PdfBrushes.DarkGreen;
                 e.PdfGridCell.Style.TextBrush = PdfBrushes.White;
             }
-            if (e.CellType == ExportCellType.RecordCell && e.ColumnName == "PLAYERNAME")
+            if (e.CellType == DataGridExportCellType.RecordCell && e.ColumnName == "PLAYERNAME")
             {
                 // This uses the same trimmed, upper-cased match as row exporting, but GOLD maps to
                 // Gold and SILVER to WhiteSmoke text, so the colours differ from the on-screen
@@ -250,7 +278,7 @@ namespace CLUBAPP.Views.Golf
             }
         }
 
-        private void DataGrid_GridTapped(object sender, GridTappedEventArgs e)
+        private void DataGrid_GridTapped(object sender, DataGridCellTappedEventArgs e)
         {
             // Only a tap in the first column opens the tee colour popup. ColorRowId records which
             // row the chosen colour will apply to.
@@ -276,9 +304,9 @@ namespace CLUBAPP.Views.Golf
             ViewModel.PopupColorsCloseCommand.Execute(null);
         }
 
-        public void Set_TeeColor(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
+        public void Set_TeeColor(object sender, Syncfusion.Maui.ListView.ItemTappedEventArgs e)
         {
-            var item = e.ItemData as KeyDescDetails;
+            var item = e.DataItem as KeyDescDetails;
             if (item != null)
             {
                 // AUTOID values of zero or less are treated as no row chosen, so the tap is
@@ -323,7 +351,7 @@ namespace CLUBAPP.Views.Golf
         /// The on-screen row colour comes from TEEMARKER upper-cased without trimming, so a padded
         /// value falls to the default white. A null marker throws. GOLD is shown as yellow here.
         /// </summary>
-        void DataGrid_QueryRowStyle(object sender, Syncfusion.SfDataGrid.XForms.QueryRowStyleEventArgs e)
+        void DataGrid_QueryRowStyle(object sender, QueryRowStyleEventArgs e)
         {
             var item = e.RowData as TeeTimeScoreDtl;
             if (item == null)
@@ -335,36 +363,36 @@ namespace CLUBAPP.Views.Golf
                     switch (item.TEEMARKER.ToUpper())
                     {
                         case "BLACK":
-                            e.Style.BackgroundColor = Xamarin.Forms.Color.Black;
-                            e.Style.ForegroundColor = Xamarin.Forms.Color.WhiteSmoke;
+                            e.Style.BackgroundColor = Colors.Black;
+                            e.Style.ForegroundColor = Colors.WhiteSmoke;
                             break;
                         case "RED":
-                            e.Style.BackgroundColor = Xamarin.Forms.Color.Red;
-                            e.Style.ForegroundColor = Xamarin.Forms.Color.WhiteSmoke;
+                            e.Style.BackgroundColor = Colors.Red;
+                            e.Style.ForegroundColor = Colors.WhiteSmoke;
                             break;
                         case "WHITE":
-                            e.Style.BackgroundColor = Xamarin.Forms.Color.White;
-                            e.Style.ForegroundColor = Xamarin.Forms.Color.Black;
+                            e.Style.BackgroundColor = Colors.White;
+                            e.Style.ForegroundColor = Colors.Black;
                             break;
                         case "YELLOW":
-                            e.Style.BackgroundColor = Xamarin.Forms.Color.Yellow;
-                            e.Style.ForegroundColor = Xamarin.Forms.Color.Black;
+                            e.Style.BackgroundColor = Colors.Yellow;
+                            e.Style.ForegroundColor = Colors.Black;
                             break;
                         case "BLUE":
-                            e.Style.BackgroundColor = Xamarin.Forms.Color.Blue;
-                            e.Style.ForegroundColor = Xamarin.Forms.Color.White;
+                            e.Style.BackgroundColor = Colors.Blue;
+                            e.Style.ForegroundColor = Colors.White;
                             break;
                         case "SILVER":
-                            e.Style.BackgroundColor = Xamarin.Forms.Color.Silver;
-                            e.Style.ForegroundColor = Xamarin.Forms.Color.White;
+                            e.Style.BackgroundColor = Colors.Silver;
+                            e.Style.ForegroundColor = Colors.White;
                             break;
                         case "GOLD":
-                            e.Style.BackgroundColor = Xamarin.Forms.Color.Yellow;
-                            e.Style.ForegroundColor = Xamarin.Forms.Color.Black;
+                            e.Style.BackgroundColor = Colors.Yellow;
+                            e.Style.ForegroundColor = Colors.Black;
                             break;
                         default:
-                            e.Style.BackgroundColor = Xamarin.Forms.Color.White;
-                            e.Style.ForegroundColor = Xamarin.Forms.Color.Black;
+                            e.Style.BackgroundColor = Colors.White;
+                            e.Style.ForegroundColor = Colors.Black;
                             break;
                     }
 
@@ -379,7 +407,7 @@ namespace CLUBAPP.Views.Golf
             base.OnAppearing();
             // Asks for landscape orientation while the page is shown. OnDisappearing sends the
             // matching message to restore the default.
-            MessagingCenter.Send(this, "setLandscapeOrientation");
+            WeakReferenceMessenger.Default.Send("setLandscapeOrientation");
             // Scores are loaded only when none are held yet, so returning to the page keeps any
             // edits that have not been submitted.
             if (ViewModel.Score == null || ViewModel.Score.Count == 0)
@@ -391,7 +419,7 @@ namespace CLUBAPP.Views.Golf
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
-            MessagingCenter.Send(this, "setOrientationDefault");
+            WeakReferenceMessenger.Default.Send("setOrientationDefault");
 
 
         }

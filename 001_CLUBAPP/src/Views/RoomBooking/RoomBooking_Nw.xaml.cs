@@ -330,7 +330,7 @@ public partial class RoomBooking_Nw : ContentPage
         // The tariff and occupancy follow the chosen type, as the first type's do on loading.
         ViewModel.SelectedRoomType = selectedItem;
         ViewModel.ViewOCSelection = selectedItem.IsSingleOccupancy && selectedItem.IsDoubleOccupancy;
-        ViewModel.OCTypeCode = ViewModel.ViewOCSelection ? "" : selectedItem.IsDoubleOccupancy ? RoomBookingModelViewNw.OCDOUBLECODE : RoomBookingModelViewNw.OCSINGLECODE;
+        ViewModel.OCTypeCode = ViewModel.ViewOCSelection ? null : selectedItem.IsDoubleOccupancy ? RoomBookingModelViewNw.OCDOUBLECODE : RoomBookingModelViewNw.OCSINGLECODE;
         // The upper bound offered is the smaller of Available and BookingAllowed when a cap
         // exists. For example, Available 4 and BookingAllowed 2 gives 2, and Available 1 and
         // BookingAllowed 2 gives 1.
