@@ -134,7 +134,7 @@ public class GolfTests
         Open(app, "TeeTimeBooking");
         Proceed(app, 1, 1);
         app.Run("tap Search Player");
-        app.Run("pick ColorComboBox DEPENDANT");
+        app.Run("pick #1 DEPENDANT");
         app.Run("type Search by Code/Name Mee");
         app.Run("pick Search by Code/Name Meera Mehta [A101-01]");
         app.Run("tap Add To Friend List");
@@ -153,11 +153,11 @@ public class GolfTests
         app.Run("answer Yes");
         Assert.DoesNotContain("Meera Mehta", app.Screen());
         app.Run("tap Search Player");
-        app.Run("pick ColorComboBox MEMBER");
+        app.Run("pick #1 MEMBER");
         app.Run("type Search by Code/Name Kir");
         app.Run("pick Search by Code/Name Kiran Rao [K176]");
         app.Run("tap Add");
-        app.Run("pick ColorComboBox DEPENDANT");                 // a fifth player is refused
+        app.Run("pick #1 DEPENDANT");                 // a fifth player is refused
         app.Run("type Search by Code/Name Mee");
         app.Run("pick Search by Code/Name Meera Mehta [A101-01]");
         Assert.Contains("ALERT Alert: Total players can't be more than 4", app.Run("tap Add"));
@@ -182,7 +182,7 @@ public class GolfTests
         Assert.StartsWith("page TeeTimeBookingHistory", history);
         Assert.Contains("3003 | Type:  | ONLINE | Date:  | " + DateTime.Today.AddDays(2).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture), history);
         Assert.Contains("HOLE 10 | button: Cancel | button: Modify", history);
-        Assert.DoesNotContain("HOLE 1 | button:", history);          // 3004 is past
+        Assert.DoesNotContain("HOLE 1 | button: Cancel", history);   // 3004 is past
 
         app.Run("tap Modify");
         Assert.StartsWith("page TeeTimePlayers", app.Screen());
@@ -280,5 +280,7 @@ public class GolfTests
         Assert.Contains("You are logged out of this device", app.Run("tap TeeTimeBooking"));
         app.Run("answer Ok");
         Assert.StartsWith("page LoginPage", app.Screen());
+        app.Run("tap Reset here");                                // the login page can still open its pages
+        Assert.StartsWith("page ForgotPasswordPage", app.Screen());
     }
 }

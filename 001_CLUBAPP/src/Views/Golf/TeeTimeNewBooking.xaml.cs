@@ -78,7 +78,7 @@ public partial class TeeTimeNewBooking : ContentPage
                         await this.DisplayAlert("Alert", "You are logged out of this device, as user has login from different device.\nLogin session of this device is deactivated!", "Ok");
                         App.AccountDb.DeleteUser();
                         App.UserAccount.DeleteCredentials();
-                        Application.Current.MainPage = new LoginPage();
+                        Application.Current.MainPage = new NavigationPage(new LoginPage());
                         return;
                     }
                 }

@@ -62,7 +62,6 @@ namespace CLUBAPP.Views.Golf
 
             var colorComboBox = new SfComboBox();
             names.RegisterName("ColorComboBox", colorComboBox);
-            colorComboBox.StyleId = "ColorComboBox";
             colorComboBox.SetDynamicResource(SfDropdownEntry.StrokeProperty, "Gray-600");
             colorComboBox.SetBinding(DropDownListBase.ItemsSourceProperty, new Binding("ColurList"));
             colorComboBox.HorizontalOptions = LayoutOptions.FillAndExpand;
