@@ -280,13 +280,6 @@ namespace CLUBAPP.Data
             return clubservice.GetTeeBookingMemDet_ZALNEVEX(userid);
         }
         /// <summary>
-        /// The edit flow's name for the member lookup; the service has one, GetTeeBookingMemDet.
-        /// </summary>
-        public Task<TeeBookingMemberObj> GetTeeBookingMemDet_HGA(string userid)
-        {
-            return clubservice.GetTeeBookingMemDet(userid);
-        }
-        /// <summary>
         /// All five arguments are strings; cellno comes first and courseid sits between name and
         /// bookingdate.
         /// </summary>
