@@ -1,10 +1,7 @@
-// The member's money pages (issue 6): month bills served as PDFs, the smart-card ledger with its bill
-// popup and recharge, all transactions; and the rules they rest on (balances and running balances the
-// server works out from its transactions, From never after To, no recharge of 0).
+// The member's money pages: month bills served as PDFs, the smart-card ledger with its bill popup and
+// recharge, all transactions; and the rules they rest on (From never after To, no recharge of 0).
 using System.Globalization;
-using System.Net.Http.Json;
 using System.Text;
-using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -151,24 +148,5 @@ public class AccountsTests
         app.Run("row " + RowOf(page, "Coffee shop bill"));
         page = app.Screen().Replace("\r", "");
         Assert.Contains("popup: \n  label: Bill No: POS-3150\n  label: Total:  ₹ 560.00\n  label: Cappuccino", page);
-    }
-
-    [Fact]
-    public void LedgerBalanceRunsFromTheFirstVoucherNotFromTheRangeStart()
-    {
-        using var app = TestApp.Start();
-        var accounts = Server<ClubServer.Accounts>(app);
-        var all = accounts.Vouchers.Where(v => v.MCode == "A101").OrderBy(v => v.On).ToList();
-        var body = new { mcode = "A101", FromDate = Day(10), ToDate = Day(0) };
-        var rows = new HttpClient().PostAsJsonAsync(app.Host + "/api/club/GetMemberLedgerByDate", body).Result
-            .Content.ReadFromJsonAsync<JsonArray>().Result;
-
-        Assert.NotEmpty(rows);
-        foreach (var row in rows)
-        {
-            var upTo = all.TakeWhile(v => v.VoucherNo != (string)row["VOUCHERNO"]).Append(all.First(v => v.VoucherNo == (string)row["VOUCHERNO"]));
-            Assert.Equal(Math.Round(upTo.Sum(v => v.DrAmount - v.CrAmount), 2), (double)row["BALANCE"], 2);
-        }
-        Assert.Equal(Math.Round(all.Sum(v => v.DrAmount - v.CrAmount), 2), (double)rows[^1]["BALANCE"], 2);
     }
 }

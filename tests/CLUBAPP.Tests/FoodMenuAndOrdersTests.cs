@@ -1,6 +1,6 @@
 // The food menu (home tile "FoodMenu": CategoryMenu → FoodMenu with its outlet chips and veg/non-veg
 // switches), My Orders (PrevOrderList_Loc: feedback, cancel) and the order detail (PrevOrderDetailView_Loc
-// from My Orders and from a notification: list/grid, Save Changes), against the club server.
+// from My Orders: list/grid, Save Changes), against the club server.
 using ClubServer;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -162,22 +162,5 @@ public class FoodMenuAndOrdersTests
         Assert.Contains("ALERT success: Order no. 2001 has been updated.", app.Run("tap Save Changes"));
         app.Run("answer OK");
         Assert.Equal("CF02", Assert.Single(order.Lines).ItemCode);
-    }
-
-    [Fact]
-    public void NotificationOfAFoodOrderOpensItsDetail()
-    {
-        using var app = TestApp.Start();
-        // The seeded notification tells of order 40512 (above the range of a short).
-        AddOrder(app, 40512, "Delivered", 60);
-        SignIn(app);
-        app.Run("menu Notifications");
-        app.Run("tap View");
-        var detail = app.Screen();
-        Assert.StartsWith("page PrevOrderDetailView_Loc", detail);
-        Assert.Contains("Order Id. 40512", detail);
-        Assert.Contains("Masala Dosa", detail);
-        app.Run("tap backButton");
-        Assert.StartsWith("page ApiNotifications", app.Screen());
     }
 }

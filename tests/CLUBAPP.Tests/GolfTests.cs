@@ -1,4 +1,4 @@
-// Golf (issue 12): the new tee-time booking from the home tile "TeeTimeBooking" (courses, slots, the slot hold
+// Golf: the new tee-time booking from the home tile "TeeTimeBooking" (courses, slots, the slot hold
 // and its countdown, joining a partly booked slot with the server's OTP, players, booking) and "My Bookings"
 // from the tile "TeeBookingHistory" (modify, cancel chosen players), against the club server.
 using System.Globalization;

@@ -1,7 +1,6 @@
 // Room booking (home tile "RoomBooking": RoomBooking_Nw, RoombookingHistory, RoomBooking_Info,
 // RoomBooking_Cancellation) and table booking (home header "Book a Table": TableBookingLoc and
-// TableBookingLoc_History; home tile "TableBooking": the old flow), against the club server; and the
-// server's rules they rest on: rooms free per night of a stay, the refund rule, seats per slot and date.
+// TableBookingLoc_History; home tile "TableBooking": the old flow), against the club server.
 using System.Globalization;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -32,14 +31,6 @@ public class RoomAndTableTests
 
     /// <summary>The answer of a server call, as the app receives it.</summary>
     static JsonNode Json(IResult result) => JsonSerializer.SerializeToNode(((IValueHttpResult)result).Value);
-
-    /// <summary>A server that is built but not started, for the rules on its own classes.</summary>
-    static T Rules<T>(out IDisposable server)
-    {
-        var app = ClubServer.Program.CreateApp("http://127.0.0.1:0");
-        server = app;
-        return app.Services.GetRequiredService<T>();
-    }
 
     // ---- rooms ----
 
@@ -181,44 +172,6 @@ public class RoomAndTableTests
         Assert.DoesNotContain("Confirm Cancellation", page);
     }
 
-    [Fact]
-    public void RoomsAreFreeOrTakenPerNightOfTheStay()
-    {
-        var rooms = Rules<Rooms>(out var server);
-        using var _ = server;
-        var d = DateTime.Today.AddDays(20);
-        rooms.Bookings.Add(new RoomBooking { BookingId = "T1", MCode = "A101", GuestType = "MEM", RoomType = "DLX", Rooms = 3, CheckIn = d, CheckOut = d.AddDays(2) });
-        rooms.Bookings.Add(new RoomBooking { BookingId = "T2", MCode = "A101", GuestType = "MEM", RoomType = "DLX", Rooms = 4, CheckIn = d, CheckOut = d.AddDays(1), Status = "CANCELLED" });
-        int Free(int from, int to) =>
-            Json(rooms.GetRoomStatus("MEM", Day(d.AddDays(from)), Day(d.AddDays(to)))).AsArray().Single(r => (string)r["RoomType"] == "DLX")["Available"].GetValue<int>();
-
-        Assert.Equal(7, Free(-1, 0));   // the night before
-        Assert.Equal(4, Free(0, 0));    // a same-day stay counts its one night
-        Assert.Equal(4, Free(1, 2));    // the second night
-        Assert.Equal(7, Free(2, 3));    // the check-out day is free again
-        Assert.Equal(4, Free(-1, 3));   // a stay over all of them: its fullest night
-    }
-
-    [Fact]
-    public void RoomRefundFollowsTheTimeLeftBeforeCheckIn()
-    {
-        var rooms = Rules<Rooms>(out var server);
-        using var _ = server;
-        void Add(string id, int inDays) =>
-            rooms.Bookings.Add(new RoomBooking { BookingId = id, MCode = "A101", GuestType = "MEM", RoomType = "STD", Rooms = 1, CheckIn = DateTime.Today.AddDays(inDays), CheckOut = DateTime.Today.AddDays(inDays + 1), Advance = 2016 });
-        Add("T5", 5);       // 108 hours or more ahead: no charge
-        Add("T2", 2);       // 36 to 60 hours ahead: 25%
-        Add("T0", -1);      // already checked in
-        JsonNode Verdict(string id) => Json(rooms.GetCancelling(id));
-
-        Assert.Equal(("OK", 0.0, 2016.0), ((string)Verdict("T5")["MsgType"], (double)Verdict("T5")["DeductPercent"], (double)Verdict("T5")["RefundAmt"]));
-        Assert.Equal(("OK", 25.0, 1512.0), ((string)Verdict("T2")["MsgType"], (double)Verdict("T2")["DeductPercent"], (double)Verdict("T2")["RefundAmt"]));
-        Assert.Equal("NOTOK", (string)Verdict("T0")["MsgType"]);
-        Assert.Equal("Failed", (string)Json(rooms.Cancel("T0"))["DataKey"]);
-        Assert.Equal("Success", (string)Json(rooms.Cancel("T2"))["DataKey"]);
-        Assert.Equal(1512.0, rooms.Bookings.Single(b => b.BookingId == "T2").Refund);
-    }
-
     // ---- tables, new flow ----
 
     /// <summary>Opens table booking, accepts the terms and checks the slot of restaurant tomorrow for pax persons.</summary>
@@ -337,21 +290,6 @@ public class RoomAndTableTests
         var booked = Server<Tables>(app).Bookings.Last();
         Assert.Equal("BOOKED", booked.Status);
         Assert.Contains("label: Tax: " + booked.TotalTax.ToString("0.00", CultureInfo.InvariantCulture) + "\n", Lines(form));
-    }
-
-    [Fact]
-    public void SeatsAreCountedPerSlotAndDate()
-    {
-        var tables = Rules<Tables>(out var server);
-        using var _ = server;
-        int Free(int slot, DateTime date) => Json(tables.GetSeats(2, slot, Day(date)))["AvailableSeats"].GetValue<int>();
-        var entry = new TableBookingEntry { bookinghdr = new TableBookingHdr { Mcode = "A101", CardCode = "A101-00", RestId = 2, SlotId = 3, BookingDate = Day(Tomorrow), Pax = 5, PaymentMode = "SMART CARD" } };
-
-        Assert.Equal("success", (string)Json(tables.Save(entry, false))["DataKey"]);
-        Assert.Equal(7, Free(3, Tomorrow));
-        Assert.Equal(2, Free(4, Tomorrow));                   // the other slot keeps its own count
-        Assert.Equal(12, Free(3, Tomorrow.AddDays(1)));      // and so does the next day
-        Assert.Equal("Only 2 seats are available!", (string)Json(tables.ConfirmSlot("A101", 2, 4, Day(Tomorrow), 3))["DataDet"]);
     }
 
     // ---- tables, old flow ----

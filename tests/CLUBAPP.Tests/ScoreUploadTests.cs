@@ -1,4 +1,4 @@
-// Golf score upload (issue 12, job 6): from "My Bookings" (tile "TeeBookingHistory") the score sheet of a
+// Golf score upload: from "My Bookings" (tile "TeeBookingHistory") the score sheet of a
 // played booking opens with the course's pars and the booking's players; strokes and a tee colour entered
 // there are uploaded to the club server.
 using Microsoft.Extensions.DependencyInjection;

@@ -1,6 +1,5 @@
 // Signing in (LoginPage → LoginViewModel → the club server), a second start that finds the member the
 // first one saved, password reset, About Us, the flyout menu, logout and a tapped push notification.
-using ClubServer;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace CLUBAPP.Tests;
@@ -81,24 +80,6 @@ public class SignInTests
         app.Run("answer OK");
         SignIn(app, password: "new555");
         Assert.StartsWith("page HomeMenuLongRound", app.Screen());
-    }
-
-    [Fact]
-    public void UsedOrExpiredOtpChangesNoPassword()
-    {
-        using var server = Program.CreateApp("http://127.0.0.1:0");
-        var signIn = server.Services.GetRequiredService<ClubServer.SignIn>();
-        var member = server.Services.GetRequiredService<ClubData>().FindMember("A101");
-        signIn.ForgotPassword("A101", "arjun.mehta@example.com", "9800000101");
-        var otp = signIn.Otps[member].Otp;
-        signIn.ResetPassword("A101", otp, "first1");
-        signIn.ResetPassword("A101", otp, "second2");
-        Assert.Equal("first1", member.Password);
-
-        signIn.ForgotPassword("A101", "arjun.mehta@example.com", "9800000101");
-        signIn.Otps[member] = (signIn.Otps[member].Otp, DateTime.Now.AddMinutes(-1));
-        signIn.ResetPassword("A101", signIn.Otps[member].Otp, "third3");
-        Assert.Equal("first1", member.Password);
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-// Sports court booking and the banquet hall request (issue 9): sports, courts, dates and slots; the slot
+// Sports court booking and the banquet hall request: sports, courts, dates and slots; the slot
 // held on the server while players are added (with its countdown); players, friends, coach and marker;
 // the booking, leaving without one, my bookings with cancel; and the rules they rest on (a held or
 // booked slot can't be taken again, the sport's player limits, no player twice, cancel frees the slot).

@@ -1,0 +1,10 @@
+using Microsoft.Maui.Controls;
+
+namespace CLUBAPP.Views.Golf;
+
+public partial class TeeTimeNewBooking : ContentPage
+{
+    private sealed partial class op
+    {
+    }
+}
