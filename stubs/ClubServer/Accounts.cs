@@ -1,5 +1,6 @@
 // Stand-in for the club's back-end server: the member accounts area (smart cards and their ledgers, the member's
-// account ledger, all transactions, current usage, month bills served as PDF, and the recharge and payment pages).
+// account ledger, all transactions, current usage, month bills served as PDF, the payment history and ledger pages,
+// and the recharge and payment pages, which pay through Payment).
 using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
@@ -22,6 +23,7 @@ public class Accounts
     static readonly (string Key, string Iv)[] AppKeys =
     {
         ("<ENCRYPTION_KEY>", "<ENCRYPTION_IV>"), ("YOUR_ENCRYPTION_KEY", "YOUR_ENCRYPTION_IV"), ("YOUR_ENCRYPTION_KEY", "YOUR_INIT_VECTOR"),
+        ("YOUR_PAYMENT_ENCRYPTION_KEY", "YOUR_PAYMENT_IV"),
     };
 
     readonly ClubData data;
@@ -88,10 +90,13 @@ public class Accounts
         app.MapPost("/api/club/GetBillFileLink", (Accounts s, JsonObject a, HttpRequest r) => s.GetBillLink(a.Str("mcode"), a.Str("monthyear"), "ALL", Home.Base(r)));
         app.MapPost("/api/club/GetCurrentMonthBillDues", (Accounts s, JsonObject a) => s.GetCurrentMonthBillDues(a.Str("mcode"), a.Str("billdate")));
         app.MapGet("/Bills/{file}", (Accounts s, string file) => s.GetBillPdf(file));
-        app.MapGet("/Mobile/SmartRecharge/IndexAmt", (Accounts s, string zx, string zc, string xa) => s.Recharge(zx, zc, xa, false));
-        app.MapPost("/Mobile/SmartRecharge/IndexAmt", (Accounts s, string zx, string zc, string xa) => s.Recharge(zx, zc, xa, true));
-        app.MapGet("/Mobile/MemberOutstandingApp/Index", (Accounts s, string zx, string zc) => s.PayOutstanding(zx, zc, false));
-        app.MapPost("/Mobile/MemberOutstandingApp/Index", (Accounts s, string zx, string zc) => s.PayOutstanding(zx, zc, true));
+        app.MapGet("/Mobile/SmartRecharge/IndexAmt", (Accounts s, string zx, string zc, string xa) => s.Recharge(zx, zc, xa, null));
+        app.MapPost("/Mobile/SmartRecharge/IndexAmt", (Accounts s, Payment p, string zx, string zc, string xa) => s.Recharge(zx, zc, xa, p));
+        app.MapGet("/Mobile/MemberOutstandingApp/Index", (Accounts s, string zx, string zc) => s.PayOutstanding(zx, zc, null));
+        app.MapPost("/Mobile/MemberOutstandingApp/Index", (Accounts s, Payment p, string zx, string zc) => s.PayOutstanding(zx, zc, p));
+        app.MapGet("/Mobile/TransHistory/Index", (Accounts s, SignIn i, HttpRequest r) => s.TransHistory(i.MemberOf(r)));
+        app.MapGet("/Mobile/MemLedger/Index", (Accounts s, SignIn i, HttpRequest r) => s.LedgerPage(i.MemberOf(r), null));
+        app.MapPost("/Mobile/MemLedger/Index", (Accounts s, Payment p, SignIn i, HttpRequest r) => s.LedgerPage(i.MemberOf(r), p));
     }
 
     Bill FindBill(string billno) => Bills.FirstOrDefault(b => string.Equals(b.BillNo, billno?.Trim(), StringComparison.OrdinalIgnoreCase));
@@ -180,17 +185,53 @@ public class Accounts
             var m = data.FindMemberByCode(mcode);
             if (m == null || !TryDay(from, "yyyy-MM-dd", out var f) || !TryDay(to, "yyyy-MM-dd", out var t))
                 return Results.Json(new List<object>());
-            var account = Vouchers.Where(v => v.MCode == m.MCode).Select(v => (Date: v.On, No: v.VoucherNo, Desc: v.Description,
-                Dr: v.DrAmount, Cr: v.CrAmount, Account: m.MCode, Mode: v.PayMode, Type: v.Type));
-            var cards = CardsOf(m.MCode).SelectMany(c => c.Ledger.Select(e => (Date: CardDay(e), No: e.TransNo, Desc: e.Remarks,
-                Dr: e.DrAmount, Cr: e.CrAmount, Account: c.CardCode, Mode: "SMART CARD",
-                Type: FindBill(e.TransNo)?.Type ?? (e.CrAmount > 0 ? "CARD RECHARGE" : "OTHER"))));
-            return Results.Json(account.Concat(cards).Where(x => x.Date.Date >= f && x.Date.Date <= t).OrderBy(x => x.Date)
+            return Results.Json(AllTrans(m).Where(x => x.Date.Date >= f && x.Date.Date <= t)
                 .Select((x, i) => new
                 {
                     ROWID = i + 1, VOUCHERNO = x.No, VOUCHERDATE = x.Date, DESCRIPTION = x.Desc, SLCODE = m.MCode, DRAMOUNT = x.Dr, CRAMOUNT = x.Cr,
                     ACCOUNTCODE = x.Account, PAYMENTMODE = x.Mode, TRANSTYPE = x.Type,
                 }).ToList());
+        }
+    }
+
+    /// <summary>Every transaction of the member, oldest first: account vouchers and the entries of all the member's cards.</summary>
+    IEnumerable<(DateTime Date, string No, string Desc, double Dr, double Cr, string Account, string Mode, string Type)> AllTrans(Member m)
+    {
+        var account = Vouchers.Where(v => v.MCode == m.MCode).Select(v => (Date: v.On, No: v.VoucherNo, Desc: v.Description,
+            Dr: v.DrAmount, Cr: v.CrAmount, Account: m.MCode, Mode: v.PayMode, Type: v.Type));
+        var cards = CardsOf(m.MCode).SelectMany(c => c.Ledger.Select(e => (Date: CardDay(e), No: e.TransNo, Desc: e.Remarks,
+            Dr: e.DrAmount, Cr: e.CrAmount, Account: c.CardCode, Mode: "SMART CARD",
+            Type: FindBill(e.TransNo)?.Type ?? (e.CrAmount > 0 ? "CARD RECHARGE" : "OTHER"))));
+        return account.Concat(cards).OrderBy(x => x.Date);
+    }
+
+    static string Day(DateTime d) => d.ToString("dd-MMM-yyyy", Inv);
+
+    static string DrCr(double dr, double cr) => dr > 0 ? $"Dr {dr.ToString("0.00", Inv)}" : $"Cr {cr.ToString("0.00", Inv)}";
+
+    /// <summary>The payment history page: every transaction of the signed-in member (as GetMemberAllTransByDate gives them).</summary>
+    public IResult TransHistory(Member m)
+    {
+        if (m == null)
+            return WebPages.Html("Payment History", "Please sign in to the app again.");
+        lock (data.Sync)
+            return WebPages.Html("Payment History", AllTrans(m).Select(x => $"{Day(x.Date)}  {x.No}  {x.Desc}  {DrCr(x.Dr, x.Cr)}  ({x.Account}, {x.Mode})")
+                .Prepend($"Member {m.MCode} ({m.Name})").ToList());
+    }
+
+    /// <summary>The ledger page: the member's account ledger (as GetMemberLedgerByDate gives it) and a Pay button for the outstanding.</summary>
+    public IResult LedgerPage(Member m, Payment payment)
+    {
+        if (m == null)
+            return WebPages.Html("Ledger & Payments", "Please sign in to the app again.");
+        lock (data.Sync)
+        {
+            var owed = Outstanding(m.MCode);
+            if (payment != null && owed > 0)
+                return Receive(m, owed, payment);
+            return WebPages.Html("Ledger & Payments", LedgerOf(m.MCode)
+                .Select(x => $"{Day(x.V.On)}  {x.V.VoucherNo}  {x.V.Description}  {DrCr(x.V.DrAmount, x.V.CrAmount)}  Balance {x.Balance.ToString("0.00", Inv)}")
+                .Prepend($"Member {m.MCode} ({m.Name})").Append($"Outstanding Rs. {owed.ToString("0.00", Inv)}").ToList(), owed > 0 ? new[] { "Pay" } : null);
         }
     }
 
@@ -361,7 +402,7 @@ public class Accounts
     }
 
     /// <summary>The app's encrypted parameter in plain text (CryptoClass.encrypt with one of the app's key pairs), or null.</summary>
-    static string Decrypt(string value)
+    public static string Decrypt(string value)
     {
         foreach (var (key, iv) in AppKeys)
             try
@@ -377,16 +418,13 @@ public class Accounts
         return null;
     }
 
-    static IResult Page(string title, string body, string form = null) => Results.Content(
-        $"<html><head><title>{title}</title></head><body><h3>{title}</h3><p>{body}</p>" +
-        (form == null ? "" : $"<form method=\"post\" action=\"{form}\"><button type=\"submit\">Pay</button></form>") + "</body></html>",
-        "text/html");
+    static IResult Page(string title, string body, bool form = false) => form ? WebPages.Html(title, body, "Pay") : WebPages.Html(title, body);
 
     /// <summary>
-    /// The recharge page (the payment gateway's stand-in): GET shows the card, member and amount with a Pay
-    /// button; POST (the button) credits the card with a recharge entry.
+    /// The recharge page: GET (no payment) shows the card, member and amount with a Pay button; POST (the button)
+    /// pays through payment, which credits the card with a recharge entry when approved.
     /// </summary>
-    public IResult Recharge(string zx, string zc, string xa, bool pay)
+    public IResult Recharge(string zx, string zc, string xa, Payment payment)
     {
         lock (data.Sync)
         {
@@ -395,20 +433,22 @@ public class Accounts
             if (card == null || !string.Equals(card.MCode, mcode, StringComparison.OrdinalIgnoreCase)
                 || !double.TryParse(Decrypt(xa), NumberStyles.Number, Inv, out var amount) || amount <= 0)
                 return Page("Smart Card Recharge", "Invalid recharge request.");
-            if (!pay)
-                return Page("Smart Card Recharge", $"Card {card.CardCode} ({card.Name}), amount Rs. {amount:0.00}",
-                    $"IndexAmt?zx={Uri.EscapeDataString(zx)}&zc={Uri.EscapeDataString(zc)}&xa={Uri.EscapeDataString(xa)}");
-            card.Ledger.Add(new CardEntry
+            if (payment == null)
+                return Page("Smart Card Recharge", $"Card {card.CardCode} ({card.Name}), amount Rs. {amount:0.00}", true);
+            return payment.Pay("Smart Card Recharge", amount, () =>
             {
-                TransDate = DateTime.Today.ToString("yyyy-MM-dd", Inv), TransNo = $"RC-{data.Cards.Sum(c => c.Ledger.Count) + 1}",
-                Remarks = "Card recharge", CrAmount = amount,
+                card.Ledger.Add(new CardEntry
+                {
+                    TransDate = DateTime.Today.ToString("yyyy-MM-dd", Inv), TransNo = $"RC-{data.Cards.Sum(c => c.Ledger.Count) + 1}",
+                    Remarks = "Card recharge", CrAmount = amount,
+                });
+                return $"Rs. {amount:0.00} added to card {card.CardCode}. Balance Rs. {card.Balance:0.00}";
             });
-            return Page("Smart Card Recharge", $"Rs. {amount:0.00} added to card {card.CardCode}. Balance Rs. {card.Balance:0.00}");
         }
     }
 
-    /// <summary>The outstanding-payment page: GET shows the member and amount; POST records the receipt on the account.</summary>
-    public IResult PayOutstanding(string zx, string zc, bool pay)
+    /// <summary>The outstanding-payment page: GET (no payment) shows the member and amount; POST pays through payment.</summary>
+    public IResult PayOutstanding(string zx, string zc, Payment payment)
     {
         lock (data.Sync)
         {
@@ -416,16 +456,24 @@ public class Accounts
             var m = data.FindMemberByCode(Decrypt(zx)?.Split('@')[0]);
             if (m == null || !double.TryParse(Decrypt(zc), NumberStyles.Number, Inv, out var amount) || amount <= 0)
                 return Page("Ledger & Payments", "Invalid payment request.");
-            if (!pay)
-                return Page("Ledger & Payments", $"Member {m.MCode} ({m.Name}), amount Rs. {amount:0.00}, outstanding Rs. {Outstanding(m.MCode):0.00}",
-                    $"Index?zx={Uri.EscapeDataString(zx)}&zc={Uri.EscapeDataString(zc)}");
+            return Receive(m, amount, payment);
+        }
+    }
+
+    /// <summary>Without a payment, the member and amount with a Pay button; with one, the receipt is recorded on the account when it is approved.</summary>
+    IResult Receive(Member m, double amount, Payment payment)
+    {
+        if (payment == null)
+            return Page("Ledger & Payments", $"Member {m.MCode} ({m.Name}), amount Rs. {amount:0.00}, outstanding Rs. {Outstanding(m.MCode):0.00}", true);
+        return payment.Pay("Ledger & Payments", amount, () =>
+        {
             Vouchers.Add(new Voucher
             {
                 MCode = m.MCode, VoucherNo = $"RCPT-{Vouchers.Count + 1}", On = SeedDate.Parse("today"), Type = "RECEIPT", PayMode = "ONLINE",
                 Description = "Online payment received", CrAmount = amount,
             });
-            return Page("Ledger & Payments", $"Rs. {amount:0.00} received. Outstanding Rs. {Outstanding(m.MCode):0.00}");
-        }
+            return $"Rs. {amount:0.00} received. Outstanding Rs. {Outstanding(m.MCode):0.00}";
+        });
     }
 }
 

@@ -1,5 +1,6 @@
 // Stand-in for the club's back-end server: the food area (order setup, outlets, menus, items with prices, taxes and
-// promotions, delivery addresses and charges, placing, changing, cancelling and rating food orders).
+// promotions, delivery addresses and charges, placing, changing, cancelling and rating food orders, and the online order's
+// payment page, which pays through Payment).
 using System.Globalization;
 using System.Text.Json.Nodes;
 
@@ -63,6 +64,8 @@ public class Food
         app.MapPost("/api/club/GetFoodOrderEvents", (Food f) => f.GetEvents());
         app.MapPost("/api/club/GetOnlineFoodMenuSessions", (Food f) => f.GetSessions());
         app.MapPost("/api/club/GetClubFoodMenuListFull", (Food f) => Results.Json(f.seed.MenuImages));
+        app.MapGet("/Mobile/FoodOrderPayment/Index", (Food f, string zm, string zo) => f.PayOnline(zm, zo, null));
+        app.MapPost("/Mobile/FoodOrderPayment/Index", (Food f, Payment p, string zm, string zo) => f.PayOnline(zm, zo, p));
     }
 
     static double Num(JsonObject a, string name) =>
@@ -401,6 +404,31 @@ public class Food
                 Debit(order, order.Total, $"Food order {order.OrderNo}");
             Orders.Add(order);
             return Results.Json(new KeyDesc("success", $"Your order no. {order.OrderNo} has been placed. Amount: {Money(order.Total)}"));
+        }
+    }
+
+    /// <summary>
+    /// The payment page of an order kept for online payment (the app's encrypted member code and order reference): GET
+    /// (no payment) shows the order and its total with a Pay button; POST pays through payment, which places the
+    /// order when approved.
+    /// </summary>
+    public IResult PayOnline(string zm, string zo, Payment payment)
+    {
+        lock (data.Sync)
+        {
+            var o = PendingOnline.FirstOrDefault(x => Is(x.TempRef, Accounts.Decrypt(zo)) && Is(x.MCode, Accounts.Decrypt(zm)));
+            if (o == null)
+                return WebPages.Html("Food Order", "Invalid payment request.");
+            if (payment == null)
+                return WebPages.Html("Food Order", o.Lines.Select(l => $"{l.Name} x {l.Qty}").Prepend($"Order {o.TempRef}, {FindLocation(o.LocCode)?.LocName}")
+                    .Append($"Amount Rs. {Money(o.Total)}").ToList(), new[] { "Pay" });
+            return payment.Pay("Food Order", o.Total, () =>
+            {
+                PendingOnline.Remove(o);
+                (o.OrderNo, o.OrderStatus, o.OrderDate) = (nextOrderNo++, "Placed", DateTime.Now);
+                Orders.Add(o);
+                return $"Your order no. {o.OrderNo} has been placed. Amount: {Money(o.Total)}";
+            });
         }
     }
 

@@ -25,6 +25,7 @@ public static class Program
         builder.Services.AddSingleton<Food>();
         builder.Services.AddSingleton<Home>().AddSingleton<Club>().AddSingleton<Accounts>();
         builder.Services.AddSingleton<Sports>().AddSingleton<Rooms>().AddSingleton<Tables>();
+        builder.Services.AddSingleton<Payment>();
 
         var app = builder.Build();
         SignIn.Map(app);
@@ -32,6 +33,7 @@ public static class Program
         Food.Map(app);
         Home.Map(app); Club.Map(app); Accounts.Map(app);
         Sports.Map(app); Rooms.Map(app); Tables.Map(app);
+        WebPages.Map(app);
         return app;
     }
 

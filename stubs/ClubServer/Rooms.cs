@@ -1,4 +1,5 @@
-// Stand-in for the club's back-end server: the room booking area (room types, rates, availability, bookings, cancellation and refund) and the booking requests members send (room, banquet hall).
+// Stand-in for the club's back-end server: the room booking area (room types, rates, availability, bookings, cancellation and refund,
+// the booking's payment page, which pays through Payment) and the booking requests members send (room, banquet hall, web pages).
 using System.Globalization;
 using System.Text.Json.Nodes;
 
@@ -46,6 +47,8 @@ public class Rooms
         app.MapPost("/api/club/GetRoomCancellingDet", (Rooms r, JsonObject a) => r.GetCancelling(a.Str("BookingId")));
         app.MapPost("/api/club/CancelRoomBooking", (Rooms r, JsonObject a) => r.Cancel(a.Str("BookingId")));
         app.MapPost("/api/club/SendMemberRequest", (Rooms r, JsonObject a) => r.SendRequest(a.Obj<MemberRequest>("ar")));
+        app.MapGet("/Mobile/RoomBookingApp/CreatePay", (Rooms r, HttpRequest q) => r.CreatePay(q.Query, null));
+        app.MapPost("/Mobile/RoomBookingApp/CreatePay", (Rooms r, Payment p, HttpRequest q) => r.CreatePay(q.Query, p));
     }
 
     static bool IsGuest(string guestType) => string.Equals(guestType?.Trim(), "GUEST", StringComparison.OrdinalIgnoreCase);
@@ -109,6 +112,46 @@ public class Rooms
     }
 
     /// <summary>
+    /// The booking's payment page, from the values in its address: GET (no payment) shows the stay and its amount (the
+    /// single rate where there is one, as the app's total) with a Pay button; POST pays through payment, which makes
+    /// the booking when approved.
+    /// </summary>
+    public IResult CreatePay(IQueryCollection q, Payment payment)
+    {
+        lock (data.Sync)
+        {
+            var m = FindMember(q["mcode"]);
+            var t = Types.FirstOrDefault(x => x.RoomType == q["roomtypecode"]);
+            if (m == null || t == null || !DayText.TryParse(q["fromdate"], out var from) || !DayText.TryParse(q["todate"], out var to) || to < from
+                || from < DateTime.Today || !int.TryParse(q["totbookedrooms"], out var rooms) || rooms < 1)
+                return WebPages.Html("Room Booking", "Invalid booking request.");
+            var nights = Nights(from, to).ToList();
+            var free = Math.Min(t.MaxPerBooking, nights.Min(n => t.Total - t.Blocked - BookedOn(t, n)));
+            if (rooms > free)
+                return WebPages.Html("Room Booking", $"Only {Math.Max(0, free)} rooms of {t.RoomTypeDesc} can be booked for these dates.");
+            string guestType = q["guestType"], guest = IsGuest(guestType) ? (string)q["guestname"] : m.Name;
+            bool dbl = Rate(t, guestType, false) <= 0;
+            var amount = Math.Round(Rent(t, guestType, dbl) * rooms * nights.Count, 2);
+            if (payment == null)
+                return WebPages.Html("Room Booking", new[]
+                {
+                    $"{t.RoomTypeDesc}, {rooms} room(s), {DayText.Show(from)} to {DayText.Show(nights[^1].AddDays(1))} ({nights.Count} night(s))",
+                    IsGuest(guestType) ? $"Guest: {guest}, {q["guestcity"]}, {q["guestcontact"]}" : $"Member: {guest}", $"Amount Rs. {amount.ToString("0.00", CultureInfo.InvariantCulture)}",
+                }, new[] { "Pay" });
+            return payment.Pay("Room Booking", amount, () =>
+            {
+                var id = "RB" + (Bookings.Select(b => int.TryParse(b.BookingId?[2..], out var n) ? n : 0).DefaultIfEmpty(3000).Max() + 1);
+                Bookings.Add(new RoomBooking
+                {
+                    BookingId = id, MCode = m.MCode, GuestType = guestType, Guest = guest, RoomType = t.RoomType, DoubleOccupancy = dbl, Rooms = rooms,
+                    CheckIn = from, CheckOut = nights[^1].AddDays(1), BookedOn = DateTime.Today, Advance = amount, PaymentMode = q["paymode"],
+                });
+                return $"Your booking {id} is confirmed: {t.RoomTypeDesc}, {rooms} room(s) from {DayText.Show(from)}.";
+            });
+        }
+    }
+
+    /// <summary>
     /// The refund rule: a booking can be cancelled until check-in; the charge is the DeductPercent of the first rule
     /// whose HoursBefore the time left to check-in reaches, and the rest of the advance is refunded.
     /// </summary>
@@ -162,26 +205,28 @@ public class Rooms
         }
     }
 
-    /// <summary>Stores a member's request; the answer is "ok", or what is missing.</summary>
-    public IResult SendRequest(MemberRequest ar)
+    public IResult SendRequest(MemberRequest ar) => Results.Json(Request(ar));
+
+    /// <summary>Stores a member's request (from the app or a web page); the answer is "ok", or what is missing.</summary>
+    public string Request(MemberRequest ar)
     {
         if (ar == null)
-            return Results.Json("Request is empty");
+            return "Request is empty";
         lock (data.Sync)
         {
             if (FindMember(ar.Mcode) == null)
-                return Results.Json("Member not found");
+                return "Member not found";
             if (string.IsNullOrWhiteSpace(ar.RequestType) || string.IsNullOrWhiteSpace(ar.Msg))
-                return Results.Json("Request type and message are required");
+                return "Request type and message are required";
             if (ar.ToDate.Date < ar.FromDate.Date)
-                return Results.Json("To date can't be before from date");
+                return "To date can't be before from date";
             if (ar.RequestType == "Banquet Hall Booking" && ar.TotPax <= 0)
-                return Results.Json("Total pax is required");
+                return "Total pax is required";
             ar.Id = Requests.Count + 1;
             ar.Status = "OPEN";
             ar.SentAt = DateTime.Now;
             Requests.Add(ar);
-            return Results.Json("ok");
+            return "ok";
         }
     }
 }

@@ -47,6 +47,14 @@ public class SignIn
         app.MapPost("/api/club/GetSmartBal", (SignIn s, JsonObject a) => s.GetSmartBal(a.Str("cardcode")));
     }
 
+    /// <summary>The member signed in on the device whose login cookie the request carries (the app's web views send it), or null.</summary>
+    public Member MemberOf(HttpRequest r)
+    {
+        var id = r.Cookies["chs.rm.mod"]?.Split('=', 2) is [_, var session] ? session : null;
+        lock (data.Sync)
+            return Sessions.LastOrDefault(x => x.Id == id).Member;
+    }
+
     static bool IsActive(Member m) => string.Equals(m.Status, "Active", StringComparison.OrdinalIgnoreCase);
 
     public IResult Login(string userid, string pwd, HttpResponse response)

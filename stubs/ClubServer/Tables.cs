@@ -1,4 +1,4 @@
-// Stand-in for the club's back-end server: the table booking area, new flow (paid, with taxes) and old flow (the *Old calls): restaurants, slots, seats, taxes, member credit, bookings and cancellations.
+// Stand-in for the club's back-end server: the table booking area, new flow (paid, with taxes) and old flow (the *Old calls): restaurants, slots, seats, taxes, member credit, bookings and cancellations, and the online booking's payment page (through Payment).
 using System.Globalization;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -63,6 +63,8 @@ public class Tables
         app.MapPost("/api/club/SaveTableBookingOld", (Tables t, JsonObject a) => t.SaveOld(a.Obj<TableBookingEntry>("ar")));
         app.MapPost("/api/club/GetMemberTableBookingListOld", (Tables t, JsonObject a) => t.GetHistoryOld(a.Str("mcode")));
         app.MapPost("/api/club/TableBookingCancellationOld", (Tables t, JsonObject a) => t.Cancel(a.Obj<TableBookingHdr>("ar"), true));
+        app.MapGet("/Mobile/TableBookingPayment/Index", (Tables t, string zm, string za, string zo) => t.PayOnline(zm, zo, null));
+        app.MapPost("/Mobile/TableBookingPayment/Index", (Tables t, Payment p, string zm, string za, string zo) => t.PayOnline(zm, zo, p));
     }
 
     Restaurant FindRest(int restId) => Restaurants.FirstOrDefault(r => r.LocCode == restId);
@@ -239,6 +241,32 @@ public class Tables
             return Results.Json(temp
                 ? new KeyDesc("success", b.BookingNo.ToString(CultureInfo.InvariantCulture))
                 : new KeyDesc("success", "Your table at " + r.LocName + " is booked for " + b.Pax + " on " + DayText.Show(date) + " " + slot.FromTime + ", booking no. " + b.BookingNo + "."));
+        }
+    }
+
+    /// <summary>
+    /// The payment page of a booking held for online payment (the app's encrypted member code and booking no.): GET (no
+    /// payment) shows the booking and its bill amount with a Pay button; POST pays through payment, which confirms the
+    /// booking when approved.
+    /// </summary>
+    public IResult PayOnline(string zm, string zo, Payment payment)
+    {
+        lock (data.Sync)
+        {
+            var m = FindMember(Accounts.Decrypt(zm));
+            var b = Bookings.FirstOrDefault(x => x.BookingNo.ToString(CultureInfo.InvariantCulture) == Accounts.Decrypt(zo)?.Trim() && x.Mcode == m?.MCode);
+            if (b == null || b.Status != "PENDING" || !TakesSeats(b))
+                return WebPages.Html("Table Booking", b == null ? "Invalid payment request." : $"Booking no. {b.BookingNo} is {(b.Status == "PENDING" ? "no longer held" : b.Status.ToLowerInvariant())}.");
+            var r = FindRest(b.RestId);
+            var slot = r?.Slots?.FirstOrDefault(s => s.SlotId == b.SlotId);
+            var what = $"{r?.LocName} for {b.Pax} on {DayText.Show(b.Date)} {slot?.FromTime}, booking no. {b.BookingNo}";
+            if (payment == null)
+                return WebPages.Html("Table Booking", new[] { what, $"Amount Rs. {b.BillAmount.ToString("0.00", CultureInfo.InvariantCulture)}" }, new[] { "Pay" });
+            return payment.Pay("Table Booking", b.BillAmount, () =>
+            {
+                (b.Status, b.PendingUntil) = ("BOOKED", null);
+                return "Your table at " + what + " is booked.";
+            });
         }
     }
 
