@@ -129,6 +129,12 @@ public sealed partial class Phone
                 return;
             case WebView web:
                 Add("web", "web: " + (web.Source is UrlWebViewSource url ? url.Url : web.Source is HtmlWebViewSource ? "(html)" : ""));
+                // A page of the club server: its text lines, then its form's buttons (`tap` submits the form).
+                if (WebPage.Of(web) is { } page)
+                {
+                    foreach (var line in page.Lines) nodes.Add(new Node("text", web, line, Array.Empty<string>(), depth + 1) { Printed = printed, Text = line });
+                    foreach (var b in page.Buttons) nodes.Add(new Node("button", web, "button: " + b, new[] { b }, depth + 1) { Printed = printed, Text = b });
+                }
                 return;
             case Image when !tappable:
                 return;
@@ -367,6 +373,9 @@ public sealed partial class Phone
         }
         switch (node.Element)
         {
+            case WebView web:
+                WebPage.Of(web)?.Submit(web, node.Text);
+                break;
             case VisualElement { IsEnabled: false }:
                 return $"'{what}' is disabled";
             case IButton button:
