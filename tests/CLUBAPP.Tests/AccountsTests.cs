@@ -125,9 +125,10 @@ public class AccountsTests
         app.Run("tap Recharge");
         var web = app.Screen();
         Assert.StartsWith("page NewWebVeiwPage: Smart Card Recharge", web);
-        var url = Regex.Match(web, @"web: (\S+/Mobile/SmartRecharge/IndexAmt\?\S+)").Groups[1].Value;
-        // The member presses Pay on the recharge page.
-        Assert.Contains("Rs. 500.00 added to card A101-00", new HttpClient().PostAsync(url, null).Result.Content.ReadAsStringAsync().Result);
+        // The member presses Pay on the recharge page, and the payment (approved by the test) is made.
+        Server<ClubServer.Payment>(app).Approve = true;
+        app.Run("tap Pay");
+        Assert.Contains("Rs. 500.00 added to card A101-00", app.Screen());
 
         app.Run("back");
         app.Run("tap ic_sync");

@@ -1,7 +1,8 @@
 // Room booking (home tile "RoomBooking": RoomBooking_Nw, RoombookingHistory, RoomBooking_Info,
 // RoomBooking_Cancellation) and table booking (home header "Book a Table": TableBookingLoc and
 // TableBookingLoc_History; home tile "TableBooking": the old flow), against the club server; and the
-// server's rules they rest on: rooms free per night of a stay, the refund rule, seats per slot and date.
+// server's rules they rest on: rooms free per night of a stay, the refund rule, seats per slot and date;
+// paying for a room booking on its payment page (unpaid, nothing booked, unless a test approves the payment).
 using System.Globalization;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -100,6 +101,33 @@ public class RoomAndTableTests
         Assert.Contains("web: " + app.Host + "/Mobile/RoomBookingApp/CreatePay?cardcode=A101-00&mcode=A101&guestType=GUEST&guestname=Sanjay Gupta"
             + "&guestcity=Daman %26 Diu&guestcontact=9820012345&roomtypecode=STD&fromdate=" + Day(Tomorrow) + "&todate=" + Day(Tomorrow.AddDays(2))
             + "&totbookedrooms=2&paymode=Online", page);
+
+        // The payment page shows the amount; unpaid (unless a test approves), nothing is booked.
+        Assert.Contains("Amount Rs. 10752.00\n  button: Pay", Lines(page));
+        var bookings = Server<Rooms>(app).Bookings.Count;
+        app.Run("tap Pay");
+        Assert.Contains("The payment of Rs. 10752.00 was not completed.", app.Screen());
+        Assert.Equal(bookings, Server<Rooms>(app).Bookings.Count);
+    }
+
+    [Fact]
+    public void AnApprovedRoomPaymentBooksTheRoomShownInMyBookings()
+    {
+        using var app = TestApp.Start();
+        Server<Payment>(app).Approve = true;
+        SignIn(app, "RoomBooking");
+        app.Run("pick startDatePicker " + Day(Tomorrow));
+        app.Run("pick endDatePicker " + Day(Tomorrow.AddDays(1)));
+        app.Run("pick RoomTypeComboBox Standard Room");
+        app.Run("type BookedRooms 1");
+        app.Run("tap Search");
+        app.Run("tap Book Room");
+        app.Run("tap Pay");
+        Assert.Contains("is confirmed: Standard Room, 1 room(s)", app.Screen());
+        app.Run("back");
+        app.Run("tap Booking History");
+        app.Run("tap My Bookings");
+        Assert.Contains("Standard Room | Booked on: " + Day(DateTime.Today), app.Screen());
     }
 
     [Fact]
