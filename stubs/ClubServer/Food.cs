@@ -484,7 +484,8 @@ public class Food
             PosDesc = string.Join(", ", o.Lines.Select(l => FindOutlet(l.PosCode)?.PosDesc).Distinct()),
             o.TableNo, ViewTableNo = !string.IsNullOrEmpty(o.TableNo), TotalItems = o.Lines.Sum(l => l.Qty),
             ItemDesc = string.Join(", ", o.Lines.Select(l => $"{l.Qty} x {l.Name}")),
-            ExpectedTime = delivery ? o.DeliveryMinutes.ToString() : o.PickupTime,
+            // Minutes to deliver, or to serve: the slowest line's serving time.
+            ExpectedTime = delivery ? o.DeliveryMinutes.ToString() : o.Lines.Select(l => int.TryParse(seed.Items.FirstOrDefault(i => Is(i.Id, l.ItemCode))?.ServingTime, out var m) ? m : 0).DefaultIfEmpty().Max().ToString(),
             ViewExpectedTime = delivery || !string.IsNullOrEmpty(o.PickupTime), ViewDeliveryTime = delivery,
             o.PickupTime, ViewPickupTime = !delivery && !string.IsNullOrEmpty(o.PickupTime),
             o.OrderStatus, KotDet = o.OrderStatus == "Placed" ? "KOT not generated yet" : o.KotDet, o.Reason, TotalPrice = o.Total,

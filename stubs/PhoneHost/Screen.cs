@@ -117,6 +117,9 @@ public sealed partial class Phone
             case TimePicker time:
                 Add("pick", $"{Named("time", time)}: {time.Time:hh\\:mm}");
                 return;
+            case Stepper stepper:
+                Add("entry", $"{Named("stepper", stepper)}: {stepper.Value}");
+                return;
             case Switch toggle:
                 Add("toggle", $"{Named("switch", toggle)}: {(toggle.IsToggled ? "on" : "off")}");
                 return;
@@ -164,7 +167,7 @@ public sealed partial class Phone
         var children = ((IVisualTreeElement)e).GetVisualChildren().OfType<Element>().ToList();
         // Views that hold their content in a property but do not list it among their visual children.
         if (children.Count == 0 && Property(e, "Content") is Element content) children.Add(content);
-        if (e is ContentPage { Content: { } pageContent } && !children.Contains(pageContent)) children.Add(pageContent);
+        if (e is ContentPage { Content: { } pageContent, ControlTemplate: null } && !children.Contains(pageContent)) children.Add(pageContent);
         return children;
     }
 
@@ -412,6 +415,7 @@ public sealed partial class Phone
         var (node, text) = Split(rest, nodes);
         if (node == null) return $"no entry for '{rest}' on screen";
         if (node.Element is InputView input) input.Text = text;
+        else if (node.Element is Stepper stepper) stepper.Value = double.Parse(text, CultureInfo.InvariantCulture);
         else StandIns.SetText(node.Element, text);
         return null;
     }
@@ -478,6 +482,14 @@ public sealed partial class Phone
     {
         if (Window.Page is not Shell shell) return "this page has no flyout menu";
         shell.FlyoutIsPresented = true;
+        // No item: the open flyout, its header (the member) above its items.
+        if (what.Length == 0)
+        {
+            var header = new List<Node>();
+            if (shell.FlyoutHeader is Element view) Walk(view, 0, header);
+            return string.Join(Environment.NewLine, header.Where(n => n.Printed).Select(n => n.Line)
+                .Append("menu: " + string.Join(" | ", FlyoutItems(shell).Select(FlyoutText).Where(t => !string.IsNullOrEmpty(t)))));
+        }
         var item = FlyoutItems(shell).FirstOrDefault(e => Alerts.Same(FlyoutText(e), what));
         if (item == null) return $"no '{what}' in the menu";
         if (item is IMenuItemController menuItem && item is not BaseShellItem) menuItem.Activate();

@@ -152,18 +152,15 @@ public class ClubInfoTests
     public void FoodOrderNotificationCancelsAcceptsAndOpensAnOrderAbove32767()
     {
         using var app = TestApp.Start();
-        var orders = Server<ClubServer.Food>(app).Orders;
-        var order = new ClubServer.Food.Order
-        {
-            OrderNo = 40512, MCode = "A101", CardCode = "A101-00", LocCode = "TKW", OrderType = "Takeaway", PaymentMode = "CREDIT",
-            OrderDate = DateTime.Now, OrderStatus = "Placed", Total = 170.1,
-            Lines = { new ClubServer.Food.OrderLine { ItemCode = "CF01", Name = "Masala Dosa", Uom = "PLT", PosCode = "CAFE", Qty = 1, Rate = 162, Amount = 162 } },
-        };
-        lock (Server<ClubServer.ClubData>(app).Sync) orders.Add(order);
+        // The seed's order that its notification names, placed just now (so it can still be cancelled).
+        var order = Server<ClubServer.Food>(app).Orders.Single(o => o.OrderNo == 40512);
+        lock (Server<ClubServer.ClubData>(app).Sync) order.OrderDate = DateTime.Now;
         Open(app, "Notification");
 
         app.Run("tap View");
-        Assert.StartsWith("page PrevOrderDetailView_Loc", app.Screen());
+        var detail = app.Screen();
+        Assert.StartsWith("page PrevOrderDetailView_Loc", detail);
+        Assert.Contains("label: Masala Dosa", detail);
         app.Run("back");
         Assert.Contains("ALERT Confirm!: Are you sure to cancel this order?", app.Run("tap Cancel"));
         Assert.Contains("ALERT success: Order no. 40512 has been cancelled.", app.Run("answer Yes"));
@@ -177,9 +174,7 @@ public class ClubInfoTests
     public void AcceptingAPlacedOrderGeneratesTheNextKot()
     {
         using var app = TestApp.Start();
-        var food = Server<ClubServer.Food>(app);
-        var order = new ClubServer.Food.Order { OrderNo = 40512, MCode = "A101", OrderDate = DateTime.Now, OrderStatus = "Placed" };
-        lock (Server<ClubServer.ClubData>(app).Sync) food.Orders.Add(order);
+        var order = Server<ClubServer.Food>(app).Orders.Single(o => o.OrderNo == 40512);      // the seed's, as its notification names
         Open(app, "Notification");
         app.Run("tap Accept");
         Assert.Contains("ALERT success: KOT No. 5522 generated for order no. 40512", app.Run("answer Yes"));

@@ -168,8 +168,7 @@ public class FoodMenuAndOrdersTests
     public void NotificationOfAFoodOrderOpensItsDetail()
     {
         using var app = TestApp.Start();
-        // The seeded notification tells of order 40512 (above the range of a short).
-        AddOrder(app, 40512, "Delivered", 60);
+        // The seeded notification tells of the seed's order 40512 (above the range of a short).
         SignIn(app);
         app.Run("menu Notifications");
         app.Run("tap View");

@@ -1,18 +1,10 @@
 // Food ordering from the home page (header button "Order Food" and tile "FoodOrder"): the dashboard,
 // takeaway outlets and items, the cart, orders paid by credit, smart card or online, delivery addresses
-// and charges, and dine-in by a table's QR code, against the club server; and the cart's tax and
-// promotion rules on WishlistViewModelLoc.
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
+// and charges, and dine-in by a table's QR code, against the club server; and the cart's quantities,
+// taxes and promotions with the placed order's detail.
 using System.Text.RegularExpressions;
 using ClubServer;
-using CLUBAPP.Models;
-using CLUBAPP.Models.FoodOrder.ServiceLoc;
-using CLUBAPP.ViewModels.FoodOrder.ServiceLoc;
 using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Maui.Networking;
-using Microsoft.Maui.Storage;
 
 namespace CLUBAPP.Tests;
 
@@ -128,10 +120,10 @@ public class FoodOrderTests
         Assert.DoesNotContain("Masala Chai", cart);
         Assert.Contains("label: ₹ 189.00", cart);
 
-        Assert.Contains("ALERT ORDER PLACED: Your order no. 1001 has been placed. Amount: 189.00", app.Run("tap Takeaway"));
+        Assert.Contains("ALERT ORDER PLACED: Your order no. 40513 has been placed. Amount: 189.00", app.Run("tap Takeaway"));
         app.Run("answer OK");
         Assert.DoesNotContain("Items Added", app.Screen());
-        var order = Server<Food>(app).Orders.Single(o => o.OrderNo == 1001);
+        var order = Server<Food>(app).Orders.Single(o => o.OrderNo == 40513);
         Assert.Equal(("TKW", "Takeaway", "CREDIT", "18:30", 189.0), (order.LocCode, order.OrderType, order.PaymentMode, order.PickupTime, order.Total));
         Assert.Equal("Less spicy", Assert.Single(order.Lines).Modifier);
     }
@@ -157,7 +149,7 @@ public class FoodOrderTests
         CartWithDosa(app);
         app.Run("pick Payment Mode Smart Card");
         Assert.Contains("Amount: 189.00", app.Run("tap Takeaway"));
-        Assert.Equal("SMART CARD", Server<Food>(app).Orders.Single(o => o.OrderNo == 1001).PaymentMode);
+        Assert.Equal("SMART CARD", Server<Food>(app).Orders.Single(o => o.OrderNo == 40513).PaymentMode);
         Assert.Equal(before - 189, card.Balance, 2);
     }
 
@@ -229,7 +221,7 @@ public class FoodOrderTests
         Assert.Contains("label: ₹ 100", app.Screen());
         app.Run("pick PaymentTypePicker Member Credit");
         Assert.Contains("Amount: 289.00", app.Run("tap Place Order"));
-        var order = Server<Food>(app).Orders.Single(o => o.OrderNo == 1001);
+        var order = Server<Food>(app).Orders.Single(o => o.OrderNo == 40513);
         Assert.Equal((4, 100.0, 289.0), (order.AddressId, order.DeliveryCharge, order.Total));
     }
 
@@ -291,110 +283,47 @@ public class FoodOrderTests
         Assert.Contains("label: Table No - 5", app.Screen());
         app.Run("pick Payment Mode Member Credit");
         Assert.Contains("Amount: 157.50", app.Run("tap Place Order"));
-        var order = Server<Food>(app).Orders.Single(o => o.OrderNo == 1001);
+        var order = Server<Food>(app).Orders.Single(o => o.OrderNo == 40513);
         Assert.Equal(("MDR", "In Campus", "5"), (order.LocCode, order.OrderType, order.TableNo));
     }
 
-    // ---- The cart's rules on the view model itself (the phone host has no stepper to change quantities) ----
-
     [Fact]
-    public void CartTaxAndPromotionsGiveTheTotalTheServerCharges()
+    public void CartQuantitiesReachPromotionsAndTheOrderDetailShowsWhatWasCharged()
     {
-        using var server = CartRules.StartServer(out var host);
-        var vm = CartRules.NewCart(host);
-        var items = CartRules.Items("MDR");
-        ProductLoc Item(string id) => items.Single(i => i.Id == id);
+        using var app = TestApp.Start();
+        SignIn(app);
+        app.Run("tap FoodOrder");
+        app.Run("tap Dine-In");
+        app.Run("tap Scan QR Code");
+        app.Run("scan CHS:P:MDR;L:Main Dining Room;T:1");
+        app.Run("row 1");                                                        // Cafe Terrace
+        app.Run("tap Search");
+        app.Run("type SearchEntry Dosa");
+        app.Run("type _stepper 3");                                              // the item's quantity, then add
+        app.Run("tap +");
+        app.Run("type SearchEntry Coffee");
+        app.Run("type _stepper 3");
+        app.Run("tap +");
+        app.Run("row #1 3");                                                     // Sports Bar (nothing there for "Coffee")
+        app.Run("answer OK");
+        app.Run("type SearchEntry Mojito");
+        app.Run("tap +");
+        app.Run("tap Proceed");
+        // 10% off Masala Dosa from 2: 3 x (162 + 8.10); Cold Coffee at 120 from 3: 3 x (120 + 6.00); Virgin Mojito: 180 + 36 + 10% on 216.
+        Assert.Contains("label: ₹ 1125.90", app.Screen());
+        app.Run("type _stepper 2");                                              // the cart's first line: 2 Masala Dosa
+        Assert.Contains("label: ₹ 955.80", app.Screen());
+        app.Run("pick Payment Mode Member Credit");
+        Assert.Contains("Your order no. 40513 has been placed. Amount: 955.80", app.Run("tap Place Order"));
+        Assert.Equal(955.8, Server<Food>(app).Orders.Single(o => o.OrderNo == 40513).Total, 2);
 
-        CartRules.Add(vm, Item("CF01"));                                         // Masala Dosa: 180 + 9.00
-        CartRules.Add(vm, Item("CF01"));                                         // again: the unit tax stays the one before the promotion
-        Assert.Equal(189, vm.TotalPrice, 2);
-        CartRules.Quantity(vm, Item("CF01"), 2);                                 // 10% off from 2: 2 x (162 + 8.10)
-        Assert.Equal(340.2, vm.TotalPrice, 2);
-        CartRules.Add(vm, Item("CF08"));
-        CartRules.Quantity(vm, Item("CF08"), 3);                                 // Cold Coffee at 120 from 3: 3 x (120 + 6.00)
-        CartRules.Add(vm, Item("BR03"));                                         // Virgin Mojito: 180 + 36 + 10% on 216
-        Assert.Equal(955.8, vm.TotalPrice, 2);
-
-        var rows = vm.WishlistDetails.Select(p => new ProductOrderPaymentLoc
-        {
-            MemCode = "A101", CardCode = "A101-00", LocCode = "MDR", TableNo = "1", OrderType = "In Campus", PaymentMode = "CREDIT",
-            ItemCode = p.Id, ItemPosCode = p.ItemPosCode, Uom = p.Uom, Qty = p.TotalQuantity,
-        }).ToList();
-        Assert.Equal("success", App.ClubService.PlaceFooOrderPaymentLoc(rows).Result.DataKey);
-        Assert.Equal(vm.TotalPrice, server.Services.GetRequiredService<Food>().Orders.Last().Total, 2);
-    }
-
-    /// <summary>
-    /// The cart view model in this process: the Essentials it reads (network, files for the signed-in
-    /// member's database) are put in place as the phone host does, and the service points at a server here.
-    /// </summary>
-    static class CartRules
-    {
-        static readonly string Data = Directory.CreateTempSubdirectory("clubapp-cart-").FullName;
-
-        public static Microsoft.AspNetCore.Builder.WebApplication StartServer(out string host)
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            host = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return ClubServer.Program.Start(host);
-        }
-
-        public static WishlistViewModelLoc NewCart(string host)
-        {
-            Environment.SetEnvironmentVariable("CLUBAPP_HOST", host);
-            Set(typeof(Connectivity), "SetCurrent", new Online());
-            Set(typeof(FileSystem), "SetCurrent", new Files());
-            if (App.AccountDb.GetUser().Count == 0)
-                App.AccountDb.SaveUser(new DbModels.User { UserId = "A101", MCode = "A101", CardCode = "A101-00", Username = "Arjun Mehta" });
-            App.ClubService = new Data.ServiceData(new Services.ClubService());
-            return new WishlistViewModelLoc();
-        }
-
-        static void Set(Type type, string method, object value) =>
-            type.GetMethod(method, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)!.Invoke(null, new[] { value });
-
-        public static List<ProductLoc> Items(string loccode) =>
-            App.ClubService.GetFoodItemListLoc(new List<KeyDescDetails>
-            {
-                new() { DataKey = "pagesize", DataDet = "50" }, new() { DataKey = "pageindex", DataDet = "1" }, new() { DataKey = "loccode", DataDet = loccode },
-            }).Result.items;
-
-        /// <summary>AddToCartCommand, waiting for the cart's totals to be worked out again.</summary>
-        public static void Add(WishlistViewModelLoc vm, ProductLoc item)
-        {
-            var done = new TaskCompletionSource();
-            void Changed(object s, System.ComponentModel.PropertyChangedEventArgs e)
-            {
-                if (e.PropertyName == nameof(vm.IsCartHasItem)) done.TrySetResult();
-            }
-            vm.PropertyChanged += Changed;
-            vm.AddToCartCommand.Execute(item);
-            Assert.True(done.Task.Wait(TimeSpan.FromSeconds(20)), "the cart did not update");
-            vm.PropertyChanged -= Changed;
-        }
-
-        /// <summary>The cart line's stepper: its quantity changes, then CartQuantitySelectedCommand runs.</summary>
-        public static void Quantity(WishlistViewModelLoc vm, ProductLoc item, int quantity)
-        {
-            item.TotalQuantity = quantity;
-            vm.CartQuantitySelectedCommand.Execute(item);
-        }
-
-        sealed class Online : IConnectivity
-        {
-            public IEnumerable<ConnectionProfile> ConnectionProfiles => new[] { ConnectionProfile.WiFi };
-            public NetworkAccess NetworkAccess => NetworkAccess.Internet;
-            public event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged { add { } remove { } }
-        }
-
-        sealed class Files : IFileSystem
-        {
-            public string CacheDirectory => Data;
-            public string AppDataDirectory => Data;
-            public Task<Stream> OpenAppPackageFileAsync(string filename) => throw new FileNotFoundException(filename);
-            public Task<bool> AppPackageFileExistsAsync(string filename) => Task.FromResult(false);
-        }
+        app.Run("answer OK");
+        for (var page = 0; page < 3; page++) app.Run("back");                  // back to the food order menu
+        app.Run("tap My Orders");
+        app.Run("tap Details");                                                  // the newest order
+        var detail = app.Screen();
+        Assert.Contains("label: Order Id. 40513", detail);
+        Assert.Single(Regex.Matches(detail, @"label: Total: ₹ 955\.8\r?\n"));       // shown once, as charged
+        Assert.Contains("label:  15 min to serve", detail);                     // its slowest line
     }
 }

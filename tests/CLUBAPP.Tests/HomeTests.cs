@@ -1,6 +1,7 @@
 // The home page (HomeMenuLongRound) after sign-in: the dashboard it loads from the club server, its
-// 10-second refresh, the member-status check, push-topic registration, its tiles, header buttons,
-// list rows, contact taps, the card recharge box and logout.
+// 10-second refresh, the member-status check (and the login page it leaves), the update check,
+// push-topic registration, its tiles, header buttons, list rows, contact taps, the card recharge box
+// and logout.
 using System.Globalization;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -88,6 +89,20 @@ public class HomeTests
         app.Run("answer Ok");
         Assert.StartsWith("page LoginPage", app.Screen());
         Assert.Contains(Server<ClubServer.SignIn>(app).Logs, l => l.SessionId == "A101");
+        app.Run("tap About Us");
+        Assert.StartsWith("page AboutUs", app.Screen());
+    }
+
+    [Fact]
+    public void NewerVersionOnTheServerBringsTheUpdatePrompt()
+    {
+        using var app = TestApp.Start();
+        lock (Server<ClubServer.ClubData>(app).Sync)
+            Server<ClubServer.SignIn>(app).Versions.Single(v => v.StoreName == "PLAYSTORE").VersionNo = "2.0";
+        app.Run("type UserId A101");
+        app.Run("type Password club101");
+        Assert.Contains("ALERT New Version: There is a new version 2.0 of this app available, current version is 1.0.0.", app.Run("tap SIGN IN"));
+        Assert.Contains("OPEN https://play.google.com/store/apps/details?id=", app.Run("answer Yes"));
     }
 
     [Fact]

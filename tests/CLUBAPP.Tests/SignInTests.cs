@@ -118,6 +118,9 @@ public class SignInTests
     {
         using var app = TestApp.Start();
         SignIn(app);
+        // The open flyout shows the member above its items.
+        var flyout = app.Run("menu").ReplaceLineEndings("\n");
+        Assert.Contains("label: Arjun Mehta\nlabel: Member Code - A101\nlabel: 9800000101\nmenu: Home | My QR Code", flyout);
         var opens = new Dictionary<string, string>
         {
             ["My QR Code"] = "page UserQRCodeInfo", ["Profile"] = "page ProfileView",

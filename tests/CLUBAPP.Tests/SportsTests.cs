@@ -304,6 +304,9 @@ public class SportsTests
         Assert.Equal(("A101", "Banquet Hall Booking", 40, from, from.AddDays(1), "Wedding reception for 40, vegetarian menu"),
             (request.Mcode, request.RequestType, request.TotPax, request.FromDate.Date, request.ToDate.Date, request.Msg));
         app.Run("answer Ok");
-        Assert.Contains("entry TxtNumericUpdown \"\": 0", app.Screen());              // the form is reset
+        var form = app.Screen();
+        Assert.Contains("entry TxtNumericUpdown \"\": 0", form);              // the form is reset: today to tomorrow
+        Assert.Contains("date startDatePicker: " + DateTime.Today.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), form);
+        Assert.Contains("date endDatePicker: " + Tomorrow.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), form);
     }
 }

@@ -133,8 +133,8 @@ public class BanquetBookingRequestViewModel : BaseViewModel
         // months ahead, e.g. 10-Jan gives 11-Jan and a max of 10-Jan next year.
         TodaysDate = DateTime.Now.Date;
         MaxDate = TodaysDate.AddMonths(12);
-        ToDate = TodaysDate.AddDays(1);
         FromDate = TodaysDate;
+        ToDate = TodaysDate.AddDays(1);
         TotPax = 0;
         // A new model replaces the old one so no subject or message text carries over into the
         // next request.

@@ -475,7 +475,7 @@ public partial class HomeMenuLongRound : ContentPage
                             {
                                 await App.ClubService.CreateLog(logid);
                             }
-                            Application.Current.MainPage = new Pages.LoginPage();
+                            Application.Current.MainPage = new NavigationPage(new Pages.LoginPage());
                         }
                     }
                 }

@@ -191,7 +191,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
 
         void UpdateTotal()
         {
-            TotalPrice = Math.Round(PrevOrderDet.Sum(d => d.ActualPrice * d.TotalQuantity), 2);
+            TotalPrice = PrevOrderHdr?.TotalPrice ?? 0;
         }
 
         /// <summary>
