@@ -95,6 +95,7 @@ public class Accounts
         app.MapGet("/Mobile/MemberOutstandingApp/Index", (Accounts s, string zx, string zc) => s.PayOutstanding(zx, zc, null));
         app.MapPost("/Mobile/MemberOutstandingApp/Index", (Accounts s, Payment p, string zx, string zc) => s.PayOutstanding(zx, zc, p));
         app.MapGet("/Mobile/TransHistory/Index", (Accounts s, SignIn i, HttpRequest r) => s.TransHistory(i.MemberOf(r)));
+        app.MapGet("/Mobile/SMLedger/Index", (Accounts s, SignIn i, HttpRequest r) => s.SmartCardPage(i.MemberOf(r)));
         app.MapGet("/Mobile/MemLedger/Index", (Accounts s, SignIn i, HttpRequest r) => s.LedgerPage(i.MemberOf(r), null));
         app.MapPost("/Mobile/MemLedger/Index", (Accounts s, Payment p, SignIn i, HttpRequest r) => s.LedgerPage(i.MemberOf(r), p));
     }
@@ -217,6 +218,16 @@ public class Accounts
         lock (data.Sync)
             return WebPages.Html("Payment History", AllTrans(m).Select(x => $"{Day(x.Date)}  {x.No}  {x.Desc}  {DrCr(x.Dr, x.Cr)}  ({x.Account}, {x.Mode})")
                 .Prepend($"Member {m.MCode} ({m.Name})").ToList());
+    }
+
+    /// <summary>The smart card page: each of the signed-in member's cards with its balance and its entries.</summary>
+    public IResult SmartCardPage(Member m)
+    {
+        if (m == null)
+            return WebPages.Html("Smart Card", "Please sign in to the app again.");
+        lock (data.Sync)
+            return WebPages.Html("Smart Card", CardsOf(m.MCode).SelectMany(c => c.Ledger.Select(e => $"{Day(CardDay(e))}  {e.TransNo}  {e.Remarks}  {DrCr(e.DrAmount, e.CrAmount)}")
+                .Prepend($"Card {c.CardCode} ({c.Name}): balance Rs. {c.Balance.ToString("0.00", Inv)}")).ToList());
     }
 
     /// <summary>The ledger page: the member's account ledger (as GetMemberLedgerByDate gives it) and a Pay button for the outstanding.</summary>

@@ -72,6 +72,8 @@ public class Golf
 
     public static void Map(WebApplication app)
     {
+        app.MapGet("/T_WebBooking/Index", (Golf g) => g.WebBooking());
+        app.MapGet("/TournamentDetails/details", (Golf g, string tid) => g.TournamentPage(tid));
         app.MapPost("/api/club/GetCourseList", (Golf g) => g.Locked(() => g.Courses.Select(c => new { c.CourseId, c.CourseName }).ToList()));
         app.MapPost("/api/club/TeeBookingCourseConfigAsync", (Golf g, JsonObject a) => g.GetCourseSetup(a.Str("courseid")));
         app.MapPost("/api/club/GetColorList", (Golf g) => g.Locked(() => g.Colors.ToList()));
@@ -156,6 +158,23 @@ public class Golf
     }
 
     static string PlayerText(TeeBooking b) => b == null ? "" : string.Join("\n", b.Players.Select((p, i) => $"{i + 1}. {p.Name} ({p.Type})"));
+
+    /// <summary>The tee time booking page: today's slots of each course's first starter point, with their state.</summary>
+    public IResult WebBooking()
+    {
+        lock (data.Sync)
+            return WebPages.Html("Tee Time Booking", Courses.SelectMany(c => c.StarterPoints.Take(1).SelectMany(sp => c.Slots.Select(t =>
+                $"{c.CourseName}, {sp}, {DateTime.Today.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture)} {t}: {SlotState(c, sp, DateTime.Today, t)}"))).ToList());
+    }
+
+    /// <summary>The draws and fact sheet of tournament tid.</summary>
+    public IResult TournamentPage(string tid)
+    {
+        lock (data.Sync)
+            return Tournaments.FirstOrDefault(t => Same(t.TournamentId, tid)) is { } t
+                ? WebPages.Html(t.TournamentName, new[] { t.TournamentDesc, $"{t.Type}, {t.Start.ToString("dd-MMM-yyyy HH:mm", CultureInfo.InvariantCulture)} to {t.End.ToString("dd-MMM-yyyy HH:mm", CultureInfo.InvariantCulture)}", $"Players registered: {t.Registered.Count}" })
+                : WebPages.Html("Draws & Fact Sheet", "Tournament not found.");
+    }
 
     public IResult GetCourseSetup(string courseid)
     {

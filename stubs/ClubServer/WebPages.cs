@@ -32,6 +32,8 @@ public class WebPages
         app.MapGet("/Mobile/Profile/ProfileView", (SignIn s, ClubData d, HttpRequest r) => Profile(d, s.MemberOf(r)));
         foreach (var (path, title) in new[] { ("/Mobile/Tbl_EventMaster/Create", "Event Booking"), ("/PartySeatBooking/BookingSeat", "Ticket Booking"), ("/Event/VIEW", "Events Booking") })
             app.MapMethods(path, GetPost, (Club c, Rooms rooms, SignIn s, HttpRequest r) => BookEvent(title, c, rooms, s.MemberOf(r), Pressed(r, "button")));
+        app.MapGet("/Mobile/EventCatholic/BookingHistory", (Rooms rooms, ClubData d, SignIn s, HttpRequest r) => Requested(d, rooms, s.MemberOf(r), "Booked Events", "Event Booking"));
+        app.MapMethods("/PartyHallBooking/Index", GetPost, (Rooms rooms, ClubData d, SignIn s, HttpRequest r) => BookPartyHall(d, rooms, s.MemberOf(r), r.Method == "POST", Pressed(r, "pax")));
         app.MapMethods("/smartcardprintreq/Index", GetPost, (Rooms rooms, ClubData d, SignIn s, HttpRequest r) => ReprintCard(d, rooms, s.MemberOf(r), Pressed(r, "button")));
         app.MapMethods("/AddressChange/Index", GetPost, (Rooms rooms, SignIn s, HttpRequest r) => ChangeAddress(rooms, s.MemberOf(r), r.Method == "POST", Pressed(r, "address")));
     }
@@ -89,6 +91,31 @@ public class WebPages
         }
         return Html(title, coming.Select(e => $"{e.Header}: {SeedDate.Parse(e.From).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture)} {e.Times}. "
             + Regex.Replace(e.Msg ?? "", "<[^>]+>", "")).DefaultIfEmpty("No coming events.").ToList(), coming.Select(e => "Book " + e.Header).ToList());
+    }
+
+    /// <summary>The signed-in member's requests of one type (what the member has booked), newest first.</summary>
+    static IResult Requested(ClubData d, Rooms rooms, Member m, string title, string type)
+    {
+        if (m == null)
+            return Html(title, SignInAgain);
+        lock (d.Sync)
+            return Html(title, rooms.Requests.Where(q => q.Mcode == m.MCode && q.RequestType == type).OrderByDescending(q => q.SentAt)
+                .Select(q => $"{q.Sub}: {q.FromDate.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture)}, {q.Status}").DefaultIfEmpty("Nothing booked yet.").ToList());
+    }
+
+    /// <summary>A text box for the number of guests and a button that sends the club a banquet hall booking request for tomorrow.</summary>
+    static IResult BookPartyHall(ClubData d, Rooms rooms, Member m, bool send, string pax)
+    {
+        const string title = "Banquet Hall Booking Request", type = "Banquet Hall Booking";
+        if (m == null)
+            return Html(title, SignInAgain);
+        if (send)
+        {
+            var day = DateTime.Today.AddDays(1);
+            var sent = rooms.Request(new MemberRequest { Mcode = m.MCode, Mname = m.Name, RequestType = type, Sub = "Banquet hall", Msg = $"Banquet hall for {pax} guests", TotPax = int.TryParse(pax, out var n) ? n : 0, FromDate = day, ToDate = day });
+            return Html(title, sent == "ok" ? "Your banquet hall booking request has been sent to the club office." : sent);
+        }
+        return Html(title, new[] { $"Member {m.MCode} ({m.Name}): write the number of guests below." }, new[] { "Send Request" }, "pax");
     }
 
     /// <summary>The member's cards, each with a button that sends the club a reprint request.</summary>
