@@ -206,17 +206,15 @@ public class Accounts
         return account.Concat(cards).OrderBy(x => x.Date);
     }
 
-    static string Day(DateTime d) => d.ToString("dd-MMM-yyyy", Inv);
-
     static string DrCr(double dr, double cr) => dr > 0 ? $"Dr {dr.ToString("0.00", Inv)}" : $"Cr {cr.ToString("0.00", Inv)}";
 
     /// <summary>The payment history page: every transaction of the signed-in member (as GetMemberAllTransByDate gives them).</summary>
     public IResult TransHistory(Member m)
     {
         if (m == null)
-            return WebPages.Html("Payment History", "Please sign in to the app again.");
+            return WebPages.Html("Payment History", WebPages.SignInAgain);
         lock (data.Sync)
-            return WebPages.Html("Payment History", AllTrans(m).Select(x => $"{Day(x.Date)}  {x.No}  {x.Desc}  {DrCr(x.Dr, x.Cr)}  ({x.Account}, {x.Mode})")
+            return WebPages.Html("Payment History", AllTrans(m).Select(x => $"{DayText.Show(x.Date)}  {x.No}  {x.Desc}  {DrCr(x.Dr, x.Cr)}  ({x.Account}, {x.Mode})")
                 .Prepend($"Member {m.MCode} ({m.Name})").ToList());
     }
 
@@ -224,9 +222,9 @@ public class Accounts
     public IResult SmartCardPage(Member m)
     {
         if (m == null)
-            return WebPages.Html("Smart Card", "Please sign in to the app again.");
+            return WebPages.Html("Smart Card", WebPages.SignInAgain);
         lock (data.Sync)
-            return WebPages.Html("Smart Card", CardsOf(m.MCode).SelectMany(c => c.Ledger.Select(e => $"{Day(CardDay(e))}  {e.TransNo}  {e.Remarks}  {DrCr(e.DrAmount, e.CrAmount)}")
+            return WebPages.Html("Smart Card", CardsOf(m.MCode).SelectMany(c => c.Ledger.Select(e => $"{DayText.Show(CardDay(e))}  {e.TransNo}  {e.Remarks}  {DrCr(e.DrAmount, e.CrAmount)}")
                 .Prepend($"Card {c.CardCode} ({c.Name}): balance Rs. {c.Balance.ToString("0.00", Inv)}")).ToList());
     }
 
@@ -234,14 +232,14 @@ public class Accounts
     public IResult LedgerPage(Member m, Payment payment)
     {
         if (m == null)
-            return WebPages.Html("Ledger & Payments", "Please sign in to the app again.");
+            return WebPages.Html("Ledger & Payments", WebPages.SignInAgain);
         lock (data.Sync)
         {
             var owed = Outstanding(m.MCode);
             if (payment != null && owed > 0)
                 return Receive(m, owed, payment);
             return WebPages.Html("Ledger & Payments", LedgerOf(m.MCode)
-                .Select(x => $"{Day(x.V.On)}  {x.V.VoucherNo}  {x.V.Description}  {DrCr(x.V.DrAmount, x.V.CrAmount)}  Balance {x.Balance.ToString("0.00", Inv)}")
+                .Select(x => $"{DayText.Show(x.V.On)}  {x.V.VoucherNo}  {x.V.Description}  {DrCr(x.V.DrAmount, x.V.CrAmount)}  Balance {x.Balance.ToString("0.00", Inv)}")
                 .Prepend($"Member {m.MCode} ({m.Name})").Append($"Outstanding Rs. {owed.ToString("0.00", Inv)}").ToList(), owed > 0 ? new[] { "Pay" } : null);
         }
     }

@@ -164,7 +164,7 @@ public class Golf
     {
         lock (data.Sync)
             return WebPages.Html("Tee Time Booking", Courses.SelectMany(c => c.StarterPoints.Take(1).SelectMany(sp => c.Slots.Select(t =>
-                $"{c.CourseName}, {sp}, {DateTime.Today.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture)} {t}: {SlotState(c, sp, DateTime.Today, t)}"))).ToList());
+                $"{c.CourseName}, {sp}, {DayText.Show(DateTime.Today)} {t}: {SlotState(c, sp, DateTime.Today, t)}"))).ToList());
     }
 
     /// <summary>The draws and fact sheet of tournament tid.</summary>

@@ -2,7 +2,6 @@
 // messages, the gallery, staff contacts, event booking, the member's profile and request pages), plain HTML made
 // from the seed and the signed-in member's data. The member's money pages are in Accounts and the payment pages
 // in the areas whose records they make; each page that takes money pays through Payment.
-using System.Globalization;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -16,7 +15,7 @@ namespace ClubServer;
 public class WebPages
 {
     static readonly string[] GetPost = { "GET", "POST" };
-    const string SignInAgain = "Please sign in to the app again.";
+    public const string SignInAgain = "Please sign in to the app again.";
 
     public static void Map(WebApplication app)
     {
@@ -89,7 +88,7 @@ public class WebPages
             });
             return Html(title, sent == "ok" ? $"Your booking request for {ev.Header} has been sent to the club office." : sent);
         }
-        return Html(title, coming.Select(e => $"{e.Header}: {SeedDate.Parse(e.From).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture)} {e.Times}. "
+        return Html(title, coming.Select(e => $"{e.Header}: {DayText.Show(SeedDate.Parse(e.From))} {e.Times}. "
             + Regex.Replace(e.Msg ?? "", "<[^>]+>", "")).DefaultIfEmpty("No coming events.").ToList(), coming.Select(e => "Book " + e.Header).ToList());
     }
 
@@ -100,7 +99,7 @@ public class WebPages
             return Html(title, SignInAgain);
         lock (d.Sync)
             return Html(title, rooms.Requests.Where(q => q.Mcode == m.MCode && q.RequestType == type).OrderByDescending(q => q.SentAt)
-                .Select(q => $"{q.Sub}: {q.FromDate.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture)}, {q.Status}").DefaultIfEmpty("Nothing booked yet.").ToList());
+                .Select(q => $"{q.Sub}: {DayText.Show(q.FromDate)}, {q.Status}").DefaultIfEmpty("Nothing booked yet.").ToList());
     }
 
     /// <summary>A text box for the number of guests and a button that sends the club a banquet hall booking request for tomorrow.</summary>
