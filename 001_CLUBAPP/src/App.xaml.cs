@@ -12,12 +12,13 @@ public partial class App : Application
             : new Window(new AppLogin());
 
         // Removing the handler before adding it again keeps at most one subscription of this
-        // handler on the static event, however many windows are destroyed.
+        // handler on the static event, however many windows are created.
+        // ✅ Unsubscribe to prevent duplicates
+        Meeting.BookingEvents.OnBookingSuccess -= HandleBookingSuccess;
+        Meeting.BookingEvents.OnBookingSuccess += HandleBookingSuccess;
         window.Destroying += (s, e) =>
         {
-            // ✅ Unsubscribe to prevent duplicates
             Meeting.BookingEvents.OnBookingSuccess -= HandleBookingSuccess;
-            Meeting.BookingEvents.OnBookingSuccess += HandleBookingSuccess;
         };
 
         return window;
