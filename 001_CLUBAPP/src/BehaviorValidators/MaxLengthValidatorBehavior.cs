@@ -23,7 +23,7 @@ namespace CLUBAPP.BehaviorValidators
         {
             // The check uses >=, so text exactly MaxLength long is reassigned to itself. With the
             // default MaxLength of 0, every edit is cut to an empty string.
-            if (e.NewTextValue.Length >= MaxLength)
+            if (e.NewTextValue != null && e.NewTextValue.Length >= MaxLength)
             {
                 ((Entry)sender).Text = e.NewTextValue.Substring(0, MaxLength);
             }
