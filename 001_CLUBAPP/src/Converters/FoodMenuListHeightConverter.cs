@@ -13,7 +13,10 @@ namespace CLUBAPP.Converters
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             var listitem = parameter as SfListView;
-            return (value as ObservableCollection<ProductLoc>).Count * listitem.ItemSize;
+            var products = value as ObservableCollection<ProductLoc>;
+            if (products == null)
+                return 0d;
+            return products.Count * listitem.ItemSize;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
