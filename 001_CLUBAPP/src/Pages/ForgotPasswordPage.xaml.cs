@@ -75,6 +75,7 @@ public partial class ForgotPasswordPage : ContentPage
             catch(Exception ex)
             {
                 string msg = ex.Message;
+                await DisplayAlert("Alert", msg + ", Please try again!", "Ok");
             }
         }
     }
