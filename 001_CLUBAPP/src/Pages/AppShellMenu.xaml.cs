@@ -284,7 +284,7 @@ namespace CLUBAPP.Pages
                 App.AccountDb.DeleteUser();
                 App.UserAccount.DeleteCredentials();
                 await App.Database.DeleteUserAndDependentZALNEVEXAsync();
-                Application.Current.MainPage = new LoginPage();
+                Application.Current.MainPage = new NavigationPage(new LoginPage());
             }
         }
         void OnNavigating(object sender, ShellNavigatingEventArgs e)

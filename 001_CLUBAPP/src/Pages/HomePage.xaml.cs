@@ -32,7 +32,7 @@ namespace CLUBAPP.Pages
                         await App.ClubService.CreateLog(id);
                     // Replacing MainPage drops this page and its navigation stack, so Back cannot
                     // return to the signed-in screens.
-                    Application.Current.MainPage = new LoginPage();
+                    Application.Current.MainPage = new NavigationPage(new LoginPage());
                 }
             }
             else

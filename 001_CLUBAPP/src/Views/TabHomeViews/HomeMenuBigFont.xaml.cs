@@ -429,7 +429,7 @@ namespace CLUBAPP.Views.TabHomeViews
                         {
                             await App.ClubService.CreateLog(userid);
                         }
-                        Application.Current.MainPage = new LoginPage();
+                        Application.Current.MainPage = new NavigationPage(new LoginPage());
                     }
                 }
             }

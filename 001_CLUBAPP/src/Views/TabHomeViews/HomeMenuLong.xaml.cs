@@ -486,7 +486,7 @@ public partial class HomeMenuLong : ContentPage
                         await App.ClubService.CreateLog(userid);
                     }
 
-                    Application.Current.MainPage = new LoginPage();
+                    Application.Current.MainPage = new NavigationPage(new LoginPage());
                 }
             }
             catch

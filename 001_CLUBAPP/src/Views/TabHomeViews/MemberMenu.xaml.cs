@@ -47,7 +47,7 @@ public partial class MemberMenu : ContentPage
                     {
                         await App.ClubService.CreateLog(CardCode);
                     }
-                    Application.Current.MainPage = new LoginPage();
+                    Application.Current.MainPage = new NavigationPage(new LoginPage());
                 }
             }
             else if (selectedMenu.MenuType == "PageMenu")
