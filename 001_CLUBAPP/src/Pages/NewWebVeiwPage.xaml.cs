@@ -18,7 +18,7 @@ namespace CLUBAPP.Pages;
 public partial class NewWebVeiwPage : ContentPage
 {
     private Uri uri;
-    readonly HttpClient httpClient = new() { Timeout = TimeSpan.FromSeconds(10) };
+    HttpClient httpClient = new() { Timeout = TimeSpan.FromSeconds(10) };
     public NewWebVeiwPage(string Url, string title)
     {
         
@@ -124,6 +124,7 @@ public partial class NewWebVeiwPage : ContentPage
     protected override void OnAppearing()
     {
         base.OnAppearing();
+        httpClient ??= new() { Timeout = TimeSpan.FromSeconds(10) };
 #if ANDROID
         var platformView = Browser?.Handler?.PlatformView as Android.Webkit.WebView;
         if (platformView != null)
@@ -255,6 +256,7 @@ public partial class NewWebVeiwPage : ContentPage
         base.OnDisappearing();
 
         httpClient?.Dispose();
+        httpClient = null;
 
     }
 
