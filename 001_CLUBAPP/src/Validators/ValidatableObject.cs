@@ -26,7 +26,7 @@ namespace CLUBAPP.Validators
         public List<string> Errors
         {
             get => errors;
-            private set
+            internal set
             {
                 errors = value;
                 NotifyPropertyChanged(nameof(Errors));

@@ -47,8 +47,7 @@ namespace CLUBAPP.Validators
                 this.Errors = errors.ToList();
                 // Pair errors are copied into Item2 so they show against the second field. Item1
                 // keeps only its own errors.
-                this.Item2.Errors.Clear();
-                this.Item2.Errors.AddRange(this.Errors);
+                this.Item2.Errors = new List<string>(this.Errors);
                 this.Item2.IsValid = !this.Item2.Errors.Any();
             }
 
