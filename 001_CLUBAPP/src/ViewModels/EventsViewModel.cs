@@ -96,6 +96,13 @@ public class EventsViewModel : BaseViewModel
         }
         catch (Exception ex)
         {
+            System.Diagnostics.Debug.WriteLine(ex);
+            AllEvents.Clear();
+            UpcomingEvents.Clear();
+            PastEvents.Clear();
+            SortEvents();
+            NoData = true;
+            return false;
         }
         finally
         {
