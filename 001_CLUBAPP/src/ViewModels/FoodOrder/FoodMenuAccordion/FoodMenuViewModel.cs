@@ -299,8 +299,10 @@ namespace CLUBAPP.ViewModels.FoodOrder.FoodMenuAccordion
                 // Even on this return, finally runs first and sets NoData.
                 return true;
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                System.Diagnostics.Debug.WriteLine(ex);
+                return false;
             }
             finally
             {
