@@ -125,7 +125,8 @@ namespace CLUBAPP.ViewModels.FoodOrder.FoodOrderAccordian
             {
                 IsBusy = true;
 
-                var items = await App.ClubService.GetAccordionFoodMenuItems(SelectedPos.PosCode);
+                var pos = SelectedPos;
+                var items = await App.ClubService.GetAccordionFoodMenuItems(pos.PosCode);
 
                 if (items != null)
                 {
@@ -148,7 +149,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.FoodOrderAccordian
                             MenuItems.Add(fgrp);
                         }
                         // Marked selected only after a successful, non-empty load.
-                        SelectedPos.IsSelected = true;
+                        pos.IsSelected = true;
                     }
                     else
                     {
@@ -164,6 +165,8 @@ namespace CLUBAPP.ViewModels.FoodOrder.FoodOrderAccordian
             }
             catch (Exception)
             {
+                await Shell.Current.DisplayAlert("Alert", "Unable to load menu items. Please try again.", "OK");
+                return false;
             }
             finally
             {
