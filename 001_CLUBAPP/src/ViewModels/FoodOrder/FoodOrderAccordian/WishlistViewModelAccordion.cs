@@ -1286,7 +1286,7 @@ public class WishlistViewModelAccordion : BaseViewModelNew
                     KeyDescDetails kdd = new KeyDescDetails();
                     // Online payment first stores the order on the temporary path. The cart is
                     // kept here. It is cleared only on the direct payment path below.
-                    if (PaymentMode.PaymentCode.Trim().ToUpper() == "ONLINE")
+                    if (PaymentMode?.PaymentCode?.Trim().ToUpper() == "ONLINE")
                     {
                         kdd = await App.ClubService.PlaceFooOrder_TempLoc(cartItems);
                         if (kdd != null)
@@ -1556,10 +1556,10 @@ public class WishlistViewModelAccordion : BaseViewModelNew
                 // list, so every later step relies on that list lining up with this item, POS code
                 // and UOM.
                 var lsttaxdet = await App.ClubService.getItemTaxDet(product.Id, product.ItemPosCode, product.Uom);
-                if (lsttaxdet != null)
+                if (lsttaxdet != null && lsttaxdet.Count > 0)
                 {
-                    // lsttaxdet[0] is read before the Count check below, so an empty list throws
-                    // here. IsBusy is still reset in the finally block.
+                    // An empty list goes to the else branch below, so lsttaxdet[0] exists here.
+                    // IsBusy is still reset in the finally block.
                     product.ActualPrice = lsttaxdet[0].Rate;
                     product.DiscountPrice = lsttaxdet[0].Rate;
                     if (lsttaxdet.Count > 0) {
@@ -1629,7 +1629,7 @@ public class WishlistViewModelAccordion : BaseViewModelNew
                     {
                         ItemExists = true;
                         prd.TotalQuantity = product.TotalQuantity;
-                        prd.OneQtyTaxAmount = TaxAmount;
+                        prd.OneQtyTaxAmount = product.OneQtyTaxAmount;
                     }
                 }
                 if(!ItemExists)

@@ -1669,7 +1669,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
 
                             // Online payment first stores a temporary order and then opens a web
                             // payment page. The cart is not cleared on this path.
-                            if (PaymentMode.PaymentCode.Trim().ToUpper() == "ONLINE")
+                            if (PaymentMode?.PaymentCode?.Trim().ToUpper() == "ONLINE")
                             {
                                 order = await App.ClubService.PlaceFooOrder_TempLoc(pops);
                                 if (order != null)
