@@ -834,6 +834,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
                 await Shell.Current.DisplayAlert("Alert", "Please check Internet connection!", "OK");
                 return false;
             }
+            int startPageIndex = PageIndex;
             try
             {
 
@@ -927,7 +928,8 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
             }
             catch (Exception ex)
             {
-
+                PageIndex = startPageIndex;
+                return false;
             }
             finally
             {

@@ -1288,6 +1288,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
 
                 return false;
             }
+            int startPageIndex = PageIndex;
             try
             {
                 IsBusy = true;
@@ -1340,6 +1341,8 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
             }
             catch (Exception)
             {
+                PageIndex = startPageIndex;
+                return false;
             }
             finally
             {
