@@ -976,6 +976,7 @@ namespace CLUBAPP.ViewModels.FoodOrder
                 await Shell.Current.DisplayAlert("Alert!", "Please check Internet connection!", "OK");
                 return false;
             }
+            int previousPageIndex = PageIndex;
             try
             {
                 IsBusy = true;
@@ -1050,6 +1051,9 @@ namespace CLUBAPP.ViewModels.FoodOrder
             }
             catch (Exception ex)
             {
+                PageIndex = previousPageIndex;
+                await Shell.Current.DisplayAlert("Connection Issue", "There was some issue while connecting to server!", "OK");
+                return false;
             }
             finally
             {
