@@ -319,6 +319,8 @@ public class TeeTimeBookingHistoryViewModel : BaseViewModelNew
 
         try
         {
+            IsLoadingItems = true;
+
             // Cleared first, so rows from an earlier popup cannot mix with this booking's rows.
             TeePlayerSelection = new ObservableCollection<TeeTimePlayerSelection>();
 
