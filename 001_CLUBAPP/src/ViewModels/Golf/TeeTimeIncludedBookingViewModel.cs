@@ -340,6 +340,7 @@ namespace CLUBAPP.ViewModels.Golf
 
             try
             {
+                IsLoadingItems = true;
                 // The selection is reset before the fetch so rows from a previously opened booking
                 // never mix with this one.
                 TeePlayerSelection = new ObservableCollection<TeeTimePlayerSelection>();
