@@ -76,7 +76,6 @@ namespace CLUBAPP.ViewModels
             if (IsBusy) { return false; }
             try
             {
-                IsBusy = true;
                 await Task.Run(() =>
                 {
                     LoadData();
