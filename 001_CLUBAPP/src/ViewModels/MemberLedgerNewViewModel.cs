@@ -270,6 +270,10 @@ namespace CLUBAPP.ViewModels
             }
             catch (Exception ex) 
             {                
+                MemLedger.Clear();
+                ClosingAmount = "0.00";
+                await Shell.Current.DisplayAlert("Alert", "Server is not reachable at time, or data doesn't exist!", "OK");
+                return false;
             }
             finally
             {
