@@ -231,6 +231,7 @@ namespace CLUBAPP.ViewModels
                     var lastRecordDate = DateTime.Now.Date;
                     firstRecordDate = MemLedger.FirstOrDefault().VOUCHERDATE.Date;
                     lastRecordDate = MemLedger.LastOrDefault().VOUCHERDATE.Date;
+                    PayAmount = 0;
 
                     // The closing balance belongs to the latest-dated row. If the rows come newest
                     // first, that is the first row; otherwise it is the last. When both rows share
@@ -245,8 +246,8 @@ namespace CLUBAPP.ViewModels
                         {
                             ClosingAmount = " ₹ " + string.Format("{0:0.00}", Convert.ToDouble(balanceAmount)).ToString() + " Dr";
                             // PayAmount is rounded to a whole number by Convert.ToInt32, which
-                            // rounds halves to even. For example, 1234.5 gives 1234. It is only
-                            // set on a debit, so a credit result keeps the previous value.
+                            // rounds halves to even. For example, 1234.5 gives 1234. It is zero
+                            // when the balance is a credit.
                             PayAmount = Convert.ToInt32(Math.Abs(balanceAmount));
                         }
                         else
@@ -272,6 +273,7 @@ namespace CLUBAPP.ViewModels
             {                
                 MemLedger.Clear();
                 ClosingAmount = "0.00";
+                PayAmount = 0;
                 await Shell.Current.DisplayAlert("Alert", "Server is not reachable at time, or data doesn't exist!", "OK");
                 return false;
             }

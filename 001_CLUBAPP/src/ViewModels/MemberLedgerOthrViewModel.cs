@@ -227,6 +227,7 @@ namespace CLUBAPP.ViewModels
                     var lastRecordDate = DateTime.Now.Date;
                     firstRecordDate = MemLedger.FirstOrDefault().VOUCHERDATE.Date;
                     lastRecordDate = MemLedger.LastOrDefault().VOUCHERDATE.Date;
+                    PayAmount = 0;
 
                     // The closing balance comes from the row with the later date. This handles
                     // either server ordering; equal dates fall back to the last row.
@@ -240,7 +241,7 @@ namespace CLUBAPP.ViewModels
                         {
                             ClosingAmount = " ₹ " + string.Format("{0:0.00}", Convert.ToDouble(balanceAmount)).ToString() + " Dr";
                             // This is rounded to an int with banker's rounding. For example, 980.5
-                            // gives 980. It is left unchanged when the balance is a credit.
+                            // gives 980. It is zero when the balance is a credit.
                             PayAmount = Convert.ToInt32(Math.Abs(balanceAmount));
                         }
                         else
@@ -264,6 +265,11 @@ namespace CLUBAPP.ViewModels
             }
             catch (Exception ex)
             {
+                MemLedger.Clear();
+                ClosingAmount = "0.00";
+                PayAmount = 0;
+                await Shell.Current.DisplayAlert("Alert", "Server is not reachable at time, or data doesn't exist!", "OK");
+                return false;
             }
             finally
             {
