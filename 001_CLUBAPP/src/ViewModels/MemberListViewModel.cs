@@ -123,6 +123,8 @@ namespace CLUBAPP.ViewModels
             }
             catch (Exception)
             {
+                await Shell.Current.DisplayAlert("Alert", "Unable to load members. Please try again.", "OK");
+                return false;
             }
             finally
             {
