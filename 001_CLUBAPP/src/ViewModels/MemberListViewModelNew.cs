@@ -223,8 +223,7 @@ namespace CLUBAPP.ViewModels
 
         /// <summary>
         /// Loads the directory and rebuilds the category list from it. Returns false when skipped
-        /// (busy or offline) and true otherwise, even when the service call threw, so true does not
-        /// mean the list loaded.
+        /// (busy or offline) or when the service call threw, and true otherwise.
         /// </summary>
         async Task<bool> ExecuteLoadListAsync(bool force=false)
         {
@@ -276,6 +275,9 @@ namespace CLUBAPP.ViewModels
             }
             catch (Exception)
             {
+                IsBusy = false;
+                await Shell.Current.DisplayAlert("Alert", "Unable to load members. Please try again.", "OK");
+                return false;
             }
             finally
             {
