@@ -204,25 +204,7 @@ namespace CLUBAPP.ViewModels
             {
                 IsBusy = true;
                 
-                if (MobileNo.Trim() == "5550100199")
-                {
-                    OtpResponse = new Models.MobileOtpResponse()
-                    {
-                        status = "0",
-                        msg = "Please enter OTP",
-                        Otp = "51264",
-                        Cellno = "5550100199",
-                        UserId = "K 176-00",
-                        UserBadge = "17071975",
-                        UserName = "",
-                        Email = "",
-                        CurentStatus = "Active",
-                    };
-                }
-                else
-                {
-                    OtpResponse = await Services.LoginServiceOtp.GetLoginOtpService(MobileNo);
-                }
+                OtpResponse = await Services.LoginServiceOtp.GetLoginOtpService(MobileNo);
 
                 if (OtpResponse != null)
                 {
@@ -248,6 +230,8 @@ namespace CLUBAPP.ViewModels
             }
             catch (Exception)
             {
+                await Shell.Current.DisplayAlert("Alert", $"Server not connected, please try again!", "OK");
+                return false;
             }
             finally
             {
@@ -320,6 +304,8 @@ namespace CLUBAPP.ViewModels
             }
             catch (Exception)
             {
+                await Shell.Current.DisplayAlert("Alert", $"Server not connected, please try again!", "OK");
+                return false;
             }
             finally
             {
