@@ -471,6 +471,10 @@ namespace CLUBAPP.ViewModels
             }
             catch (Exception ex)
             {
+                RoomStatusList.Clear();
+                TotRoomsAvailable = 0;
+                await Shell.Current.DisplayAlert("Alert", "Unable to load room availability. Please try again.", "OK");
+                return false;
             }
             finally
             {
@@ -532,6 +536,8 @@ namespace CLUBAPP.ViewModels
             }
             catch (Exception ex)
             {
+                await Shell.Current.DisplayAlert("Alert", "Unable to load booking history. Please try again.", "OK");
+                return false;
             }
             finally
             {
