@@ -197,8 +197,8 @@ namespace CLUBAPP.Views.FoodOrder.MultiPosOrders
                             if (item.FILTERTYPE.Trim().ToUpper() == "POS")
                             {
                                 // This compares trimmed text with case kept, unlike the
-                                // upper-cased filter type, and it throws if PosCode is null.
-                                if (item.FILTERCODE.Trim() == Item_model.PosCode.Trim())
+                                // upper-cased filter type; a null PosCode matches no entry.
+                                if (item.FILTERCODE.Trim() == Item_model.PosCode?.Trim())
                                 {
                                     item.IsSelected = true;
                                 }
