@@ -304,6 +304,7 @@ public partial class TeeTimeNewBooking : ContentPage
         }
         catch
         {
+            await this.DisplayAlert("Alert", "Something went wrong. Please try again!", "Ok");
             return;
         }
         finally
