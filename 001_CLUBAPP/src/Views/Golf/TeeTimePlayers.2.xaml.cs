@@ -82,7 +82,7 @@ public partial class TeeTimePlayers : ContentPage
                         // the next one's check.
                         isPlayerContainsInTeeTimesPlayerList = false;
                         changeGroups = "";
-                        teeTimeGroup = "";
+                        teeTimeGroup = tm.TeeTime;
 
                         var paramsTourMbr = new GolfGetTourMembersParams
                         {
