@@ -13,17 +13,22 @@ namespace CLUBAPP.Views.SportsBooking
             this.Title = "Add Players";
 
             // Show close button only for modal pages
-            if (this.Parent == null && this.Navigation.ModalStack.Count > 0)
+            bool closeAdded = false;
+            Appearing += (s, e) =>
             {
-                // The command pops whichever page is on top of the modal stack; its returned task
-                // is not awaited.
-                ToolbarItems.Add(new ToolbarItem
+                if (!closeAdded && this.Navigation.ModalStack.Contains(this))
                 {
-                    Text = "Close",
-                    IconImageSource = "backbutton.png",
-                    Command = new Command(() => Navigation.PopModalAsync())
-                });
-            }
+                    closeAdded = true;
+                    // The command pops whichever page is on top of the modal stack; its returned task
+                    // is not awaited.
+                    ToolbarItems.Add(new ToolbarItem
+                    {
+                        Text = "Close",
+                        IconImageSource = "backbutton.png",
+                        Command = new Command(() => Navigation.PopModalAsync())
+                    });
+                }
+            };
 
             // Runs after the title and toolbar setup, so any Title set in the XAML replaces "Add
             // Players".
