@@ -163,7 +163,7 @@ public partial class HomeMenu : ContentPage
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.Center
             };
-            btBookEvent.SetBinding(Button.CommandParameterProperty, new Binding("."));
+            btBookEvent.SetBinding(Button.CommandParameterProperty, new Binding("FrmDt"));
             btBookEvent.Clicked += ButBookEvent_ClickedAsync;
             btBookEvent.SetBinding(VisualElement.IsVisibleProperty, new Binding("BookFlag"));
             btBookEvent.Style = (Style)FindResource("BtnPrimaryLight");
