@@ -57,6 +57,7 @@ namespace CLUBAPP.Views.TabHomeViews
 				ViewModel.LoadEventsCommand.Execute (false);
 			}
 			ViewModel.NewMessageCount = Settings.Current.TotUnReadMessages;
+            timer?.Start();
             await CheckUserStatus();
             await UpdateUserNotificationTagsAsync();
         }
@@ -91,12 +92,12 @@ namespace CLUBAPP.Views.TabHomeViews
                         try
                         {
                             //Stating with picked tags 
-                            await CrossFirebaseCloudMessaging.Current.SubscribeToTopicAsync(MCode.Replace(" ", "").ToLower());
-                            await CrossFirebaseCloudMessaging.Current.SubscribeToTopicAsync(UserId.Replace(" ", "").ToLower());
-                            await CrossFirebaseCloudMessaging.Current.SubscribeToTopicAsync(MCode.ToLower());
-                            await CrossFirebaseCloudMessaging.Current.SubscribeToTopicAsync(UserId.ToLower());
-                            await CrossFirebaseCloudMessaging.Current.SubscribeToTopicAsync("member");
-                            await CrossFirebaseCloudMessaging.Current.SubscribeToTopicAsync("all");
+                            await SubscribeTopicAsync(MCode.Replace(" ", "").ToLower());
+                            await SubscribeTopicAsync(UserId.Replace(" ", "").ToLower());
+                            await SubscribeTopicAsync(MCode.ToLower());
+                            await SubscribeTopicAsync(UserId.ToLower());
+                            await SubscribeTopicAsync("member");
+                            await SubscribeTopicAsync("all");
                         }
                         catch
                         {
@@ -130,6 +131,16 @@ namespace CLUBAPP.Views.TabHomeViews
             finally
             {
                 _updatingnotificationtags = true;
+            }
+        }
+        private async Task SubscribeTopicAsync(string topic)
+        {
+            try
+            {
+                await CrossFirebaseCloudMessaging.Current.SubscribeToTopicAsync(topic);
+            }
+            catch
+            {
             }
         }
         protected override void OnDisappearing()

@@ -109,12 +109,12 @@ public partial class HomeMenuLongRound : ContentPage
                 string UserId = UserInfo.GetCardCode();
                 try
                 {
-                    await CrossFirebaseCloudMessaging.Current.SubscribeToTopicAsync(MCode.Replace(" ", "").ToLower());
-                    await CrossFirebaseCloudMessaging.Current.SubscribeToTopicAsync(UserId.Replace(" ", "").ToLower());
-                    await CrossFirebaseCloudMessaging.Current.SubscribeToTopicAsync(MCode.ToLower());
-                    await CrossFirebaseCloudMessaging.Current.SubscribeToTopicAsync(UserId.ToLower());
-                    await CrossFirebaseCloudMessaging.Current.SubscribeToTopicAsync("member");
-                    await CrossFirebaseCloudMessaging.Current.SubscribeToTopicAsync("all");
+                    await SubscribeTopicAsync(MCode.Replace(" ", "").ToLower());
+                    await SubscribeTopicAsync(UserId.Replace(" ", "").ToLower());
+                    await SubscribeTopicAsync(MCode.ToLower());
+                    await SubscribeTopicAsync(UserId.ToLower());
+                    await SubscribeTopicAsync("member");
+                    await SubscribeTopicAsync("all");
                 }
                 catch
                 {
@@ -151,6 +151,16 @@ public partial class HomeMenuLongRound : ContentPage
         }
     }
 
+    private async Task SubscribeTopicAsync(string topic)
+    {
+        try
+        {
+            await CrossFirebaseCloudMessaging.Current.SubscribeToTopicAsync(topic);
+        }
+        catch
+        {
+        }
+    }
     protected override void OnDisappearing()
     {
         base.OnDisappearing();
