@@ -48,6 +48,7 @@ public partial class HomeMenuLong : ContentPage
     protected override async void OnAppearing()
     {
         base.OnAppearing();
+        timer?.Start();
         IsLatestVersion();
 
         if (ViewModel.Committee.Count == 0)
