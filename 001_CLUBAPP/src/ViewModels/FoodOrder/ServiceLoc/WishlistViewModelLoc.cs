@@ -1288,6 +1288,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
 
                 return false;
             }
+            int startPageIndex = PageIndex;
             try
             {
                 IsBusy = true;
@@ -1340,6 +1341,8 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
             }
             catch (Exception)
             {
+                PageIndex = startPageIndex;
+                return false;
             }
             finally
             {
@@ -1669,7 +1672,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
 
                             // Online payment first stores a temporary order and then opens a web
                             // payment page. The cart is not cleared on this path.
-                            if (PaymentMode.PaymentCode.Trim().ToUpper() == "ONLINE")
+                            if (PaymentMode?.PaymentCode?.Trim().ToUpper() == "ONLINE")
                             {
                                 order = await App.ClubService.PlaceFooOrder_TempLoc(pops);
                                 if (order != null)
