@@ -678,15 +678,15 @@ public partial class HomeMenuLong : ContentPage
             var status = await iLaunchAppService.LaunchApp(DeviceInfo.Current.Platform == DevicePlatform.iOS ? "whatsapp://" : "com.whatsapp");
 
             if (!status)
-                await TryLaunchingNetflixWebAsync();
+                await OpenWhatsAppStorePageAsync();
         }
         catch (Exception)
         {
-            await TryLaunchingNetflixWebAsync();
+            await OpenWhatsAppStorePageAsync();
         }
     }
 
-    Task TryLaunchingNetflixWebAsync() => Launcher.TryOpenAsync(DeviceInfo.Current.Platform == DevicePlatform.iOS
+    Task OpenWhatsAppStorePageAsync() => Launcher.TryOpenAsync(DeviceInfo.Current.Platform == DevicePlatform.iOS
             ? new Uri(@"https://apps.apple.com/us/app/whatsapp-messenger/id310633997")
             : new Uri(@"https://play.google.com/store/apps/details?id=com.whatsapp"));
 

@@ -687,19 +687,19 @@ public partial class HomeMenuLongRound : ContentPage
 
             if (launched == false) // App is not installed
             {
-                await TryLaunchingNetflixWebAsync();
+                await OpenWhatsAppStorePageAsync();
             }
 
         }
         catch (Exception)
         {
             // A launch that throws gets the same store fallback as one that returns false.
-            await TryLaunchingNetflixWebAsync();
+            await OpenWhatsAppStorePageAsync();
         }
     }
 
     // Helper: Open the WhatsApp store page for the current platform
-    Task TryLaunchingNetflixWebAsync()
+    Task OpenWhatsAppStorePageAsync()
     {
         return Microsoft.Maui.ApplicationModel.Launcher.TryOpenAsync(Microsoft.Maui.Devices.DeviceInfo.Current.Platform == Microsoft.Maui.Devices.DevicePlatform.iOS ?
             new Uri("https://apps.apple.com/us/app/whatsapp-messenger/id310633997")
