@@ -93,7 +93,7 @@ public class BanquetBookingRequestViewModel : BaseViewModel
                 }
                 else
                     MemRequest.Msg = MemRequest.Msg.Replace("'", "").Trim();
-                MemRequest.TotPax = (int)TotPax;
+                MemRequest.TotPax = TotPax;
                 MemRequest.FromDate = FromDate;
                 MemRequest.ToDate = ToDate;
                 string msg = await App.ClubService.SendMemberRequest(MemRequest);

@@ -9,7 +9,7 @@ namespace CLUBAPP.Views.Templates;
 		/// </summary>
 		public static BindableProperty ParentBindingContextProperty = BindableProperty.Create(nameof(ParentBindingContext), typeof(object), typeof(FoodMenuItemTemplateLoc), null, BindingMode.OneWay);
 
-		public object ParentBindingContext { get => (object)GetValue(ParentBindingContextProperty); set => SetValue(ParentBindingContextProperty, value); }
+		public object ParentBindingContext { get => GetValue(ParentBindingContextProperty); set => SetValue(ParentBindingContextProperty, value); }
 
 		
 		public FoodMenuItemTemplateLoc()

@@ -14,7 +14,7 @@ public partial class OrderWishlistTemplate : Grid
 
     public object ParentBindingContext
     {
-        get => (object)GetValue(ParentBindingContextProperty);
+        get => GetValue(ParentBindingContextProperty);
         set => SetValue(ParentBindingContextProperty, value);
     }
     

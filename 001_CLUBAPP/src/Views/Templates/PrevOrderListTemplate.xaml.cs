@@ -26,19 +26,19 @@ public partial class PrevOrderListTemplate : Microsoft.Maui.Controls.Grid
     /// </summary>
     public object ParentBindingContext
     {
-        get => (object)GetValue(ParentBindingContextProperty);
+        get => GetValue(ParentBindingContextProperty);
         set => SetValue(ParentBindingContextProperty, value);
     }
 
     public object ParentElement
     {
-        get => (object)GetValue(ParentElementProperty);
+        get => GetValue(ParentElementProperty);
         set => SetValue(ParentElementProperty, value);
     }
 
     public object ChildElement
     {
-        get => (object)GetValue(ChildElementProperty);
+        get => GetValue(ChildElementProperty);
         set => SetValue(ChildElementProperty, value);
     }
 

@@ -468,7 +468,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
             // leaves the UI locked.
             if (!isConnection())
             {
-                await(Shell.Current as Shell).DisplayAlert("Alert", "Please check Internet connection!", "OK");
+                await Shell.Current.DisplayAlert("Alert", "Please check Internet connection!", "OK");
                 return false;
             }
 
@@ -496,19 +496,19 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
                     }
                     else
                     {
-                        await (Shell.Current as Shell).DisplayAlert("POS not found!", "POS details not found, or server may not be reachable at this time!", "OK");
+                        await Shell.Current.DisplayAlert("POS not found!", "POS details not found, or server may not be reachable at this time!", "OK");
                         return false;
                     }
                 }
                 else
                 {
-                    await (Shell.Current as Shell).DisplayAlert("POS not found!", "POS details not found, or server may not be reachable at this time!", "OK");
+                    await Shell.Current.DisplayAlert("POS not found!", "POS details not found, or server may not be reachable at this time!", "OK");
                     return false;
                 }
             }
             catch (Exception ex)
             {
-                await (Shell.Current as Shell).DisplayAlert("Connection Issue", "There was some issue while connecting to server!", "OK");
+                await Shell.Current.DisplayAlert("Connection Issue", "There was some issue while connecting to server!", "OK");
                 return false;
             }
             finally
@@ -540,7 +540,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
 
             if (!isConnection())
             {
-                await (Shell.Current as Shell).DisplayAlert("Alert", "Please check Internet connection!", "OK");
+                await Shell.Current.DisplayAlert("Alert", "Please check Internet connection!", "OK");
                 return false;
             }
 
@@ -567,19 +567,19 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
                     }
                     else
                     {
-                        await (Shell.Current as Shell).DisplayAlert("Data not found!", "POS details not found, or server may not be reachable at this time!", "OK");
+                        await Shell.Current.DisplayAlert("Data not found!", "POS details not found, or server may not be reachable at this time!", "OK");
                         return false;
                     }
                 }
                 else
                 {
-                    await (Shell.Current as Shell).DisplayAlert("Data not found!", "POS details not found, or server may not be reachable at this time!", "OK");
+                    await Shell.Current.DisplayAlert("Data not found!", "POS details not found, or server may not be reachable at this time!", "OK");
                     return false;
                 }
             }
             catch (Exception ex)
             {
-                await (Shell.Current as Shell).DisplayAlert("Connection Issue", "There was some issue while connecting to server!", "OK");
+                await Shell.Current.DisplayAlert("Connection Issue", "There was some issue while connecting to server!", "OK");
                 return false;
             }
             finally
@@ -608,7 +608,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
 
             if (!isConnection())
             {
-                await (Shell.Current as Shell).DisplayAlert("Alert", "Please check Internet connection!", "OK");
+                await Shell.Current.DisplayAlert("Alert", "Please check Internet connection!", "OK");
                 return false;
             }
 
@@ -660,7 +660,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
 
             if (!isConnection())
             {
-                await (Shell.Current as Shell).DisplayAlert("Alert", "Please check Internet connection!", "OK");
+                await Shell.Current.DisplayAlert("Alert", "Please check Internet connection!", "OK");
                 return false;
             }
 
@@ -683,19 +683,19 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
                     }
                     else
                     {
-                        await (Shell.Current as Shell).DisplayAlert("Record not found!", "No upcoming events or server may not be reachable at this time!", "OK");
+                        await Shell.Current.DisplayAlert("Record not found!", "No upcoming events or server may not be reachable at this time!", "OK");
                         return false;
                     }
                 }
                 else
                 {
-                    await (Shell.Current as Shell).DisplayAlert("Record not found!", "No upcoming events or server may not be reachable at this time!", "OK");
+                    await Shell.Current.DisplayAlert("Record not found!", "No upcoming events or server may not be reachable at this time!", "OK");
                     return false;
                 }
             }
             catch (Exception ex)
             {
-                await (Shell.Current as Shell).DisplayAlert("Connection Issue", "There was some issue while connecting to server!", "OK");
+                await Shell.Current.DisplayAlert("Connection Issue", "There was some issue while connecting to server!", "OK");
                 return false;
             }
             finally
@@ -724,7 +724,7 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
 
             if (!isConnection())
             {
-                await (Shell.Current as Shell).DisplayAlert("Alert", "Please check Internet connection!", "OK");
+                await Shell.Current.DisplayAlert("Alert", "Please check Internet connection!", "OK");
                 return false;
             }
 
@@ -742,19 +742,19 @@ namespace CLUBAPP.ViewModels.FoodOrder.ServiceLoc
                     }
                     else
                     {
-                        await (Shell.Current as Shell).DisplayAlert("Record not found!", "Food sessions not available or server may not be reachable at this time!", "OK");
+                        await Shell.Current.DisplayAlert("Record not found!", "Food sessions not available or server may not be reachable at this time!", "OK");
                         return false;
                     }
                 }
                 else
                 {
-                    await (Shell.Current as Shell).DisplayAlert("Record not found!", "Food sessions not available or server may not be reachable at this time!", "OK");
+                    await Shell.Current.DisplayAlert("Record not found!", "Food sessions not available or server may not be reachable at this time!", "OK");
                     return false;
                 }
             }
             catch (Exception ex)
             {
-                await (Shell.Current as Shell).DisplayAlert("Connection Issue", "There was some issue while connecting to server!", "OK");
+                await Shell.Current.DisplayAlert("Connection Issue", "There was some issue while connecting to server!", "OK");
                 return false;
             }
             finally
