@@ -93,8 +93,7 @@ public partial class FoodMenu : ContentPage
             return itemTemplate;
         }));
 
-        var section = new AccordionItem { Header = header, Content = itemsLayout };
-        return section;
+        return new AccordionItem { Header = header, Content = itemsLayout };
     }
 
     /// <summary>
