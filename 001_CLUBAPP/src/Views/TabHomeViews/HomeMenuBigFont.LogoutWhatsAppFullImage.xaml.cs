@@ -73,16 +73,16 @@ namespace CLUBAPP.Views.TabHomeViews
 
                 if (res == false)
                 {
-                    await TryLaunchingNetflixWebAsync();
+                    await OpenWhatsAppStorePageAsync();
                 }
             }
             catch
             {
-                await TryLaunchingNetflixWebAsync();
+                await OpenWhatsAppStorePageAsync();
             }
         }
 
-        async Task TryLaunchingNetflixWebAsync()
+        async Task OpenWhatsAppStorePageAsync()
         {
             Uri uri = new Uri(DeviceInfo.Current.Platform == DevicePlatform.iOS ? "https://apps.apple.com/us/app/whatsapp-messenger/id310633997" : "https://play.google.com/store/apps/details?id=com.whatsapp");
             await Launcher.TryOpenAsync(uri);
