@@ -7,7 +7,7 @@ namespace CLUBAPP.Views.FoodOrder.MultiPosOrders
 {
 	public partial class DeliveryAddressList_Loc : ContentPage
 	{
-		private sealed partial class rb
+		private sealed partial class AddressCardTemplateLoader
 		{
 			internal object LoadDataTemplate()
 			{

@@ -71,7 +71,7 @@ public partial class DeliveryAddressList_Loc : ContentPage
 
     // ControlTemplate
     var pageTemplate = new ControlTemplate();
-    var pageTemplateLoader = new DeliveryAddressList_Loc.ra { parentValues = new object[] { pageTemplate, this }, root = this };
+    var pageTemplateLoader = new DeliveryAddressList_Loc.TitleBarTemplateLoader { parentValues = new object[] { pageTemplate, this }, root = this };
     ShareNameScope(pageTemplateLoader, nameScope);
     pageTemplate.LoadTemplate = pageTemplateLoader.LoadDataTemplate;
     SetValue(TemplatedPage.ControlTemplateProperty, pageTemplate);
@@ -101,13 +101,13 @@ public partial class DeliveryAddressList_Loc : ContentPage
     listView.SetValue(global::Syncfusion.Maui.ListView.SfListView.SelectionModeProperty, global::Syncfusion.Maui.ListView.SelectionMode.Single);
 
     var itemTemplate = new DataTemplate();
-    var itemTemplateLoader = new DeliveryAddressList_Loc.rb { parentValues = new object[] { itemTemplate, listView, contentGrid, rootGrid, this }, root = this };
+    var itemTemplateLoader = new DeliveryAddressList_Loc.AddressCardTemplateLoader { parentValues = new object[] { itemTemplate, listView, contentGrid, rootGrid, this }, root = this };
     ShareNameScope(itemTemplateLoader, nameScope);
     itemTemplate.LoadTemplate = itemTemplateLoader.LoadDataTemplate;
     listView.SetValue(global::Syncfusion.Maui.ListView.SfListView.ItemTemplateProperty, itemTemplate);
 
     var selectedItemTemplate = new DataTemplate();
-    var selectedItemTemplateLoader = new DeliveryAddressList_Loc.rc { parentValues = new object[] { selectedItemTemplate, listView, contentGrid, rootGrid, this }, root = this };
+    var selectedItemTemplateLoader = new DeliveryAddressList_Loc.SelectedAddressCardTemplateLoader { parentValues = new object[] { selectedItemTemplate, listView, contentGrid, rootGrid, this }, root = this };
     ShareNameScope(selectedItemTemplateLoader, nameScope);
     selectedItemTemplate.LoadTemplate = selectedItemTemplateLoader.LoadDataTemplate;
     listView.SetValue(global::Syncfusion.Maui.ListView.SfListView.SelectedItemTemplateProperty, selectedItemTemplate);

@@ -6,7 +6,7 @@ using Syncfusion.Maui.Core;
 
 namespace CLUBAPP.Views.FoodOrder.MultiPosOrders {
   public partial class DeliveryAddressList_Loc : ContentPage {
-    private sealed partial class rc {
+    private sealed partial class SelectedAddressCardTemplateLoader {
       /// <summary>
       /// Builds one address card for each item of the list's items source; bindings without a
       /// source resolve against that item.

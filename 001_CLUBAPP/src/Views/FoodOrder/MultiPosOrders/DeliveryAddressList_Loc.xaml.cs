@@ -32,7 +32,7 @@ public partial class DeliveryAddressList_Loc
     /// <summary>
     /// Loader of the page's control template: the title bar above the page content.
     /// </summary>
-    private sealed class ra
+    private sealed class TitleBarTemplateLoader
     {
         internal object[] parentValues;
         internal DeliveryAddressList_Loc root;
@@ -40,14 +40,14 @@ public partial class DeliveryAddressList_Loc
         internal object LoadDataTemplate() => root.CreateTitleLayout();
     }
 
-    private sealed partial class rb
+    private sealed partial class AddressCardTemplateLoader
     {
         internal object[] parentValues;
         internal DeliveryAddressList_Loc root;
         INameScope _scope0, _scope12, _scope18, _scope27, _scope43;
     }
 
-    private sealed partial class rc
+    private sealed partial class SelectedAddressCardTemplateLoader
     {
         internal object[] parentValues;
         internal DeliveryAddressList_Loc root;
