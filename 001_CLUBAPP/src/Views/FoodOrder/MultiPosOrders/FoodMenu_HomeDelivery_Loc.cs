@@ -5,7 +5,7 @@ namespace CLUBAPP.Views.FoodOrder.MultiPosOrders
 {
 	public partial class FoodMenu_HomeDelivery_Loc : ContentPage
 	{
-		private sealed partial class rg
+		private sealed partial class HeaderBarTemplateLoader
 		{
 			/// <summary>
 			/// Returns the Frame; the empty Grid only fills it.

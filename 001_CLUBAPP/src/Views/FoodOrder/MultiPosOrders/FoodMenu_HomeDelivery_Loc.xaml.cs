@@ -346,7 +346,7 @@ public partial class FoodMenu_HomeDelivery_Loc : ContentPage
     /// <summary>
     /// The list header is the thin bar of the loader below; each row is a food menu item.
     /// </summary>
-    private object CreateHeaderTemplate() => new rg().LoadDataTemplate();
+    private object CreateHeaderTemplate() => new HeaderBarTemplateLoader().LoadDataTemplate();
 
     private object CreateItemTemplate() => CreateFoodMenuItemTemplate().CreateContent();
 
