@@ -7,11 +7,11 @@ namespace CLUBAPP.Views.FoodOrder.MultiPosOrders;
 public partial class PrevOrderDetailView_Loc : 
     global::Microsoft.Maui.Controls.ContentPage
 {
-    private sealed partial class si
+    private sealed partial class GridItemTemplateLoader
     {
         private readonly PrevOrderDetailView_Loc page;
 
-        internal si(PrevOrderDetailView_Loc page)
+        internal GridItemTemplateLoader(PrevOrderDetailView_Loc page)
         {
             this.page = page;
         }

@@ -15,7 +15,7 @@ public partial class PrevOrderDetailView_Loc : ContentPage
 		ControlTemplate = new ControlTemplate(LoadOrderDetailTemplate);
 		BindingContext = new PrevOrderDetailViewModelLoc(orderNo);
 		BindableLayout.SetItemTemplate(PrevOrderLayout, new DataTemplate(LoadDataTemplate));
-		ItemListView.ItemTemplate = new DataTemplate(new si(this).LoadDataTemplate);
+		ItemListView.ItemTemplate = new DataTemplate(new GridItemTemplateLoader(this).LoadDataTemplate);
 	}
 
 	protected override async void OnAppearing()
