@@ -8,7 +8,7 @@ namespace CLUBAPP.Views.FoodOrder.FoodOrderAccordian;
 
 public partial class DeliveryAddressLis_Accordion : ContentPage
 {
-    private sealed partial class sz
+    private sealed partial class AddressCardTemplateLoader
     {
         /// <summary>
         /// Builds one address card from scratch on every call; the returned frame is bound to a

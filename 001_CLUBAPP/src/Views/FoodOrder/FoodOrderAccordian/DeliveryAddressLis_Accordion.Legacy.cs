@@ -6,7 +6,7 @@ using Syncfusion.Maui.Core;
 namespace CLUBAPP.Views.FoodOrder.FoodOrderAccordian;
 public partial class DeliveryAddressLis_Accordion : ContentPage
 {
-    private sealed partial class sy
+    private sealed partial class TitleBarTemplateLoader
     {
         internal object LoadDataTemplate()
         {

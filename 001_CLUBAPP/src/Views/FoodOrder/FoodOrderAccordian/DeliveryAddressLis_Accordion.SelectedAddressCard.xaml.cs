@@ -8,7 +8,7 @@ namespace CLUBAPP.Views.FoodOrder.FoodOrderAccordian;
 
 public partial class DeliveryAddressLis_Accordion : ContentPage
 {
-    private sealed partial class ta
+    private sealed partial class SelectedAddressCardTemplateLoader
     {
         /// <summary>
         /// Builds one address card. The returned Frame is the template root and owns the name

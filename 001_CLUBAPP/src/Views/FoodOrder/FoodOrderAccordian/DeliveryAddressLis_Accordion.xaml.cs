@@ -62,26 +62,26 @@ namespace CLUBAPP.Views.FoodOrder.FoodOrderAccordian
         }
 
         object DeliveryAddressLis_Accordion_ControlTemplate_LoadTemplate() =>
-            new sy { _scope10 = PageScope(), _scope0 = PageScope() }.LoadDataTemplate();
+            new TitleBarTemplateLoader { _scope10 = PageScope(), _scope0 = PageScope() }.LoadDataTemplate();
 
         object DeliveryAddressLis_Accordion_DataTemplate_8_388_LoadTemplate() =>
-            new sz { _scope0 = PageScope(), parentValues = new object[] { this } }.LoadDataTemplate();
+            new AddressCardTemplateLoader { _scope0 = PageScope(), parentValues = new object[] { this } }.LoadDataTemplate();
 
         object DeliveryAddressLis_Accordion_DataTemplate_9_409_LoadTemplate() =>
-            new ta { _scope0 = PageScope(), parentValues = new object[] { this } }.LoadDataTemplate();
+            new SelectedAddressCardTemplateLoader { _scope0 = PageScope(), parentValues = new object[] { this } }.LoadDataTemplate();
 
-        private sealed partial class sy
+        private sealed partial class TitleBarTemplateLoader
         {
             internal NameScope _scope10, _scope0;
         }
 
-        private sealed partial class sz
+        private sealed partial class AddressCardTemplateLoader
         {
             internal INameScope _scope41, _scope26, _scope17, _scope11, _scope0;
             internal object[] parentValues;
         }
 
-        private sealed partial class ta
+        private sealed partial class SelectedAddressCardTemplateLoader
         {
             internal NameScope _scope42, _scope26, _scope17, _scope11, _scope0;
             internal object[] parentValues;
