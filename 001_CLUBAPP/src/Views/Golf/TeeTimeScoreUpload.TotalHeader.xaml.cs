@@ -15,7 +15,7 @@ namespace CLUBAPP.Views.Golf
 {
     public partial class TeeTimeScoreUpload : ContentPage
     {
-        private sealed partial class ff
+        private sealed partial class TotalHeaderTemplateLoader
         {
             internal object[] parentValues;
 

@@ -73,7 +73,7 @@ namespace CLUBAPP.Views.Golf
                 ["HOLE17"] = CreateHole17Template(),
                 ["HOLE18"] = CreateHole18HeaderTemplate(),
                 ["IN_VAL"] = CreateInHeaderTemplate(),
-                ["TOTAL"] = new DataTemplate(new ff { parentValues = new object[] { this } }.LoadDataTemplate),
+                ["TOTAL"] = new DataTemplate(new TotalHeaderTemplateLoader { parentValues = new object[] { this } }.LoadDataTemplate),
             };
             foreach (var column in dataGrid.Columns)
                 if (headers.TryGetValue(column.MappingName, out var header))
