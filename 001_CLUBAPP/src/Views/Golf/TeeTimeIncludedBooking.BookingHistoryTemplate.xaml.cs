@@ -138,7 +138,7 @@ namespace CLUBAPP.Views.Golf
 				players.SetBinding(BindableLayout.ItemsSourceProperty, "PlayerList");
 
 				var playerTemplate = new DataTemplate();
-				var playerTemplateLoader = new cy();
+				var playerTemplateLoader = new PlayerTemplateLoader();
 				// The player template gets a chain headed by the template, players, expander,
 				// layout and cell. Resources declared on any of these therefore shadow the ones in
 				// this loader's chain.
@@ -250,7 +250,7 @@ namespace CLUBAPP.Views.Golf
 		/// Builds one line of a booking's player list (the expander's body): the player's text in
 		/// the common label style, looked up along parentValues first, as the row loader does.
 		/// </summary>
-		private sealed class cy
+		private sealed class PlayerTemplateLoader
 		{
 			internal object[] parentValues;
 			internal TeeTimeIncludedBooking root;
