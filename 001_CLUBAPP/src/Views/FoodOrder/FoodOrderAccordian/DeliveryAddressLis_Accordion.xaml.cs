@@ -61,13 +61,13 @@ namespace CLUBAPP.Views.FoodOrder.FoodOrderAccordian
             return pageScope;
         }
 
-        object DeliveryAddressLis_Accordion_ControlTemplate_LoadTemplate() =>
+        object LoadTitleBarTemplate() =>
             new TitleBarTemplateLoader { _scope10 = PageScope(), _scope0 = PageScope() }.LoadDataTemplate();
 
-        object DeliveryAddressLis_Accordion_DataTemplate_8_388_LoadTemplate() =>
+        object LoadAddressCardTemplate() =>
             new AddressCardTemplateLoader { _scope0 = PageScope(), parentValues = new object[] { this } }.LoadDataTemplate();
 
-        object DeliveryAddressLis_Accordion_DataTemplate_9_409_LoadTemplate() =>
+        object LoadSelectedAddressCardTemplate() =>
             new SelectedAddressCardTemplateLoader { _scope0 = PageScope(), parentValues = new object[] { this } }.LoadDataTemplate();
 
         private sealed partial class TitleBarTemplateLoader
@@ -102,7 +102,7 @@ namespace CLUBAPP.Views.FoodOrder.FoodOrderAccordian
 
             this.SetDynamicResource(VisualElement.BackgroundColorProperty, "Gray-100");
             NavigationPage.SetHasNavigationBar(this, false);
-            this.ControlTemplate = new ControlTemplate(DeliveryAddressLis_Accordion_ControlTemplate_LoadTemplate);
+            this.ControlTemplate = new ControlTemplate(LoadTitleBarTemplate);
 
             var rootGrid = new Grid
             {
@@ -141,8 +141,8 @@ namespace CLUBAPP.Views.FoodOrder.FoodOrderAccordian
             myAddress.SetBinding(SfListView.ItemsSourceProperty, new Binding("DeliveryAddressList"));
             myAddress.SetBinding(SfListView.SelectedItemProperty, new Binding("SelectedDeliveryAddress", BindingMode.TwoWay));
             myAddress.SelectionMode = Syncfusion.Maui.ListView.SelectionMode.None;
-            myAddress.ItemTemplate = new DataTemplate(DeliveryAddressLis_Accordion_DataTemplate_8_388_LoadTemplate);
-            myAddress.SelectedItemTemplate = new DataTemplate(DeliveryAddressLis_Accordion_DataTemplate_9_409_LoadTemplate);
+            myAddress.ItemTemplate = new DataTemplate(LoadAddressCardTemplate);
+            myAddress.SelectedItemTemplate = new DataTemplate(LoadSelectedAddressCardTemplate);
             addressGrid.Children.Add(myAddress);
 
             addCardButton = new SfButton
