@@ -17,5 +17,20 @@ namespace CLUBAPP.Helpers
                 return true;
             }
         }
+
+        /// <summary>
+        /// Subscribes to one push topic. A topic the service refuses (e.g. a code with a space) is
+        /// skipped, so the topics after it are still subscribed.
+        /// </summary>
+        public static async Task SubscribeTopicAsync(string topic)
+        {
+            try
+            {
+                await Plugin.Firebase.CloudMessaging.CrossFirebaseCloudMessaging.Current.SubscribeToTopicAsync(topic);
+            }
+            catch
+            {
+            }
+        }
     }
 }

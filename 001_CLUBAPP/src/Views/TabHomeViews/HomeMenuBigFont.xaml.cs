@@ -92,12 +92,12 @@ namespace CLUBAPP.Views.TabHomeViews
                         try
                         {
                             //Stating with picked tags 
-                            await SubscribeTopicAsync(MCode.Replace(" ", "").ToLower());
-                            await SubscribeTopicAsync(UserId.Replace(" ", "").ToLower());
-                            await SubscribeTopicAsync(MCode.ToLower());
-                            await SubscribeTopicAsync(UserId.ToLower());
-                            await SubscribeTopicAsync("member");
-                            await SubscribeTopicAsync("all");
+                            await NotificationsHelper.SubscribeTopicAsync(MCode.Replace(" ", "").ToLower());
+                            await NotificationsHelper.SubscribeTopicAsync(UserId.Replace(" ", "").ToLower());
+                            await NotificationsHelper.SubscribeTopicAsync(MCode.ToLower());
+                            await NotificationsHelper.SubscribeTopicAsync(UserId.ToLower());
+                            await NotificationsHelper.SubscribeTopicAsync("member");
+                            await NotificationsHelper.SubscribeTopicAsync("all");
                         }
                         catch
                         {
@@ -131,16 +131,6 @@ namespace CLUBAPP.Views.TabHomeViews
             finally
             {
                 _updatingnotificationtags = true;
-            }
-        }
-        private async Task SubscribeTopicAsync(string topic)
-        {
-            try
-            {
-                await CrossFirebaseCloudMessaging.Current.SubscribeToTopicAsync(topic);
-            }
-            catch
-            {
             }
         }
         protected override void OnDisappearing()

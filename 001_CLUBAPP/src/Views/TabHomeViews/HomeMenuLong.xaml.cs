@@ -63,16 +63,6 @@ public partial class HomeMenuLong : ContentPage
         await UpdateUserNotificationTagsAsync();
     }
 
-    private async Task SubscribeTopicAsync(string topic)
-    {
-        try
-        {
-            await CrossFirebaseCloudMessaging.Current.SubscribeToTopicAsync(topic);
-        }
-        catch
-        {
-        }
-    }
     protected override void OnDisappearing()
     {
         base.OnDisappearing();
@@ -123,12 +113,12 @@ public partial class HomeMenuLong : ContentPage
 
                     try
                     {
-                        await SubscribeTopicAsync(MCode.Replace(" ", "").ToLower());
-                        await SubscribeTopicAsync(UserId.Replace(" ", "").ToLower());
-                        await SubscribeTopicAsync(MCode.ToLower());
-                        await SubscribeTopicAsync(UserId.ToLower());
-                        await SubscribeTopicAsync("member");
-                        await SubscribeTopicAsync("all");
+                        await NotificationsHelper.SubscribeTopicAsync(MCode.Replace(" ", "").ToLower());
+                        await NotificationsHelper.SubscribeTopicAsync(UserId.Replace(" ", "").ToLower());
+                        await NotificationsHelper.SubscribeTopicAsync(MCode.ToLower());
+                        await NotificationsHelper.SubscribeTopicAsync(UserId.ToLower());
+                        await NotificationsHelper.SubscribeTopicAsync("member");
+                        await NotificationsHelper.SubscribeTopicAsync("all");
                     }
                     catch
                     {

@@ -109,12 +109,12 @@ public partial class HomeMenuLongRound : ContentPage
                 string UserId = UserInfo.GetCardCode();
                 try
                 {
-                    await SubscribeTopicAsync(MCode.Replace(" ", "").ToLower());
-                    await SubscribeTopicAsync(UserId.Replace(" ", "").ToLower());
-                    await SubscribeTopicAsync(MCode.ToLower());
-                    await SubscribeTopicAsync(UserId.ToLower());
-                    await SubscribeTopicAsync("member");
-                    await SubscribeTopicAsync("all");
+                    await NotificationsHelper.SubscribeTopicAsync(MCode.Replace(" ", "").ToLower());
+                    await NotificationsHelper.SubscribeTopicAsync(UserId.Replace(" ", "").ToLower());
+                    await NotificationsHelper.SubscribeTopicAsync(MCode.ToLower());
+                    await NotificationsHelper.SubscribeTopicAsync(UserId.ToLower());
+                    await NotificationsHelper.SubscribeTopicAsync("member");
+                    await NotificationsHelper.SubscribeTopicAsync("all");
                 }
                 catch
                 {
@@ -151,16 +151,6 @@ public partial class HomeMenuLongRound : ContentPage
         }
     }
 
-    private async Task SubscribeTopicAsync(string topic)
-    {
-        try
-        {
-            await CrossFirebaseCloudMessaging.Current.SubscribeToTopicAsync(topic);
-        }
-        catch
-        {
-        }
-    }
     protected override void OnDisappearing()
     {
         base.OnDisappearing();
