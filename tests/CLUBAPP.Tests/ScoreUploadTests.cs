@@ -37,4 +37,25 @@ public class ScoreUploadTests
         Assert.Equal(new[] { 5, 4, 0 }, arjun.Strokes.Take(3));
         Assert.Equal("RED", arjun.TeeMarker);
     }
+
+    [Fact]
+    public void ResetThatCannotReachTheServerKeepsTheScoresSavedOnThePhone()
+    {
+        using var app = TestApp.Start();
+        app.Run("type UserId A101");
+        app.Run("type Password club101");
+        app.Run("tap SIGN IN");
+        app.Run("tap TeeBookingHistory");
+        app.Run("tap Upload Score");
+        app.Run("type HOLE1 5");
+        app.Run("tap Arjun Mehta");
+        app.Run("row ColorListView 3");                       // a tee colour saves the sheet on the phone
+        app.Server.StopAsync().Wait();
+        Assert.Contains("ALERT Connection Issue", app.Run("tap Reset"));
+        app.Run("answer OK");
+        app.Run("back");
+        app.Run("answer OK");                                 // My Bookings cannot reload either
+        app.Run("tap Upload Score");
+        Assert.Contains("entry HOLE1 \"\": 5", app.Screen());  // the sheet saved on the phone
+    }
 }

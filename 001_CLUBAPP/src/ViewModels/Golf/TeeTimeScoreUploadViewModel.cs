@@ -442,7 +442,7 @@ namespace CLUBAPP.ViewModels.Golf
         }
         /// <summary>
         /// Forced reload from the server. Any locally saved scores for this booking are deleted
-        /// before the new fetch.
+        /// once the new fetch has returned rows.
         /// </summary>
         async Task<bool> ExecuteLoadScoreRefreshAsync(bool force = false)
         {
@@ -474,10 +474,6 @@ namespace CLUBAPP.ViewModels.Golf
                     Pars = memberpars.FirstOrDefault();
                     TeeColors = memberpars.Select(x => new KeyDescDetails { DataKey = x.TEECOLOR, DataDet = x.TEECOLOR }).ToList();
                 }
-                // Local edits are discarded before the server call. If that call then fails, the
-                // unsent scores are lost.
-                await App.Database.DeleteScoreAsync(BookingNo);
-                IsNotSubmitted = false;
                 var scorebymember = await App.ClubService.GetMemberScoreByBooking(BookingNo, CourseId);
                 Score = new ObservableCollection<TeeTimeScoreDtl>(scorebymember);
                 if (Score == null || Score.Count == 0)
@@ -485,6 +481,10 @@ namespace CLUBAPP.ViewModels.Golf
                     Shell.Current.DisplayAlert("Record not found!", "Record does not exist or server may not be reachable at this time!", "OK");
                     return false;
                 }
+                // Local edits are discarded only once the server's copy has arrived, so a failed
+                // reload keeps the unsent scores.
+                await App.Database.DeleteScoreAsync(BookingNo);
+                IsNotSubmitted = false;
                 BookingNo = Score[0].BOOKINGNO;
                 StarterPoint = Score[0].STARTER_POINT;
                 BookingDate = Score[0].BOOKINGDATE;
