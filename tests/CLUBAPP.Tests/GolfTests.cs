@@ -255,6 +255,14 @@ public class GolfTests
         app.Run("tap Add Players");
         app.Run("tap Friend List");
         Assert.Contains("ALERT Alert: Beatrice Fernandes already exists in your list!", app.Run("row 1"));
+        app.Run("answer OK");
+        app.Run("tap CLOSE");
+
+        app.Server.StopAsync().Wait();                       // a search the server cannot answer says so, and the app goes on
+        app.Run("tap Search Player");
+        var search = app.Run("type Search by Code/Name Kir");
+        Assert.Contains("ALERT Error", search);
+        Assert.DoesNotContain("ERROR", search);
     }
 
     [Fact]

@@ -207,6 +207,13 @@ public class SportsTests
         var page = app.Screen();
         Assert.Single(Regex.Matches(page, "label: Beatrice Fernandes"));
         Assert.DoesNotContain("Kiran Rao", page);
+
+        app.Server.StopAsync().Wait();                       // a search the server cannot answer says so, and the app goes on
+        app.Run("tap Search Player");
+        app.Run("pick #1 MEMBER");
+        var search = app.Run("type Search by Code/Name Kir");
+        Assert.Contains("ALERT Error", search);
+        Assert.DoesNotContain("ERROR", search);
     }
 
     [Fact]

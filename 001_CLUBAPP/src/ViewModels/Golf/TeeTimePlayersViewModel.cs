@@ -965,6 +965,10 @@ namespace CLUBAPP.ViewModels.Golf
                     this.PlayerSearchList = new ObservableCollection<TeeBookingMemberObj>();
                 }
             }
+            catch (Exception tee)
+            {
+                await Shell.Current.DisplayAlert("Error", tee.Message, "OK");
+            }
             finally
             {
                 IsLoadingItems = false;
@@ -1224,7 +1228,14 @@ namespace CLUBAPP.ViewModels.Golf
             // case.
             if (IsNewBooking)
             {
-                await this.CancelTempBooking(this.TempBookingNo);
+                try
+                {
+                    await this.CancelTempBooking(this.TempBookingNo);
+                }
+                catch (Exception tee)
+                {
+                    await Shell.Current.DisplayAlert("Error", tee.Message, "OK");
+                }
             }
             this.ClearAllAndExitForm();
         }
@@ -1267,7 +1278,14 @@ namespace CLUBAPP.ViewModels.Golf
                 // after the alert is closed.
                 Microsoft.Maui.ApplicationModel.MainThread.BeginInvokeOnMainThread(async () =>
                 {
-                    string response = await this.CancelTempBooking(this.TempBookingNo);
+                    try
+                    {
+                        string response = await this.CancelTempBooking(this.TempBookingNo);
+                    }
+                    catch (Exception tee)
+                    {
+                        await Shell.Current.DisplayAlert("Error", tee.Message, "OK");
+                    }
 
                     this.StopwatchText = "Time Up!";
                     await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("Time Up!", "Sorry, Booking session expired!", "Ok");

@@ -929,6 +929,10 @@ namespace CLUBAPP.ViewModels.SportsBooking
                     PlayerSearchList = new ObservableCollection<SportsBookingMemberObj>();
                 }
             }
+            catch (Exception ex)
+            {
+                await Application.Current.MainPage.DisplayAlert("Error", ex.Message, "OK");
+            }
             finally
             {
                 IsLoadingItems = false;
@@ -1053,7 +1057,14 @@ namespace CLUBAPP.ViewModels.SportsBooking
             if (IsNewBooking)
             {
                 // Cancel and expire the temporary booking number
-                await CancelTempBooking(TempBookingNo);
+                try
+                {
+                    await CancelTempBooking(TempBookingNo);
+                }
+                catch (Exception ex)
+                {
+                    await Application.Current.MainPage.DisplayAlert("Error", ex.Message, "OK");
+                }
             }
             ClearAllAndExitForm(false);
         }
@@ -1105,7 +1116,14 @@ namespace CLUBAPP.ViewModels.SportsBooking
                 // the cancel call has read it.
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    await CancelTempBooking(TempBookingNo);
+                    try
+                    {
+                        await CancelTempBooking(TempBookingNo);
+                    }
+                    catch (Exception ex)
+                    {
+                        await Application.Current.MainPage.DisplayAlert("Error", ex.Message, "OK");
+                    }
                     StopwatchText = "Time Up!";
                     await Application.Current.MainPage.DisplayAlert("Time Up!", "Sorry, Booking session expired!", "Ok");
                     ClearAllAndExitForm();
