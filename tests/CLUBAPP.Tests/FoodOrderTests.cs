@@ -4,6 +4,7 @@
 // taxes and promotions with the placed order's detail.
 using System.Text.RegularExpressions;
 using ClubServer;
+using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace CLUBAPP.Tests;
@@ -211,6 +212,8 @@ public class FoodOrderTests
         Assert.Contains("ALERT Address Edited!", app.Run("tap Save Changes"));
         app.Run("answer OK");
         Assert.Contains("Opposite the metro gate", app.Screen());
+        var edited = (List<Food.Address>)((IValueHttpResult)Server<Food>(app).GetAddresses("A101")).Value;
+        Assert.Equal("9810000101", edited.Single(a => a.AutoId == 1).MobileNo2);   // kept: the form has no field for it
 
         app.Run("tap Delete");
         app.Run("answer Yes");

@@ -211,11 +211,11 @@ namespace CLUBAPP.ViewModels.FoodOrder
                         DeliveryAddress.IsDefault = IsDefaultAddress ? "Y" : "N";
                         DeliveryAddress.Landmark = Landmark.Value;
                         DeliveryAddress.MobileNo1 = MobileNo1.Value;
-                        // These fields have no inputs on this form, so they are always sent as
-                        // empty strings.
-                        DeliveryAddress.MobileNo2 = "";
-                        DeliveryAddress.EmailId = "";
-                        DeliveryAddress.GeoLocation = "";
+                        // These fields have no inputs on this form, so they keep their saved
+                        // values, and go as empty strings when they have none.
+                        DeliveryAddress.MobileNo2 ??= "";
+                        DeliveryAddress.EmailId ??= "";
+                        DeliveryAddress.GeoLocation ??= "";
 
                         var result = await App.ClubService.AddMemberDeliveryAddress(DeliveryAddress);
 
