@@ -16,9 +16,9 @@ namespace CLUBAPP.Cells
             BindableProperty.Create("MenuList", typeof(ListMenuViewModel), typeof(TabPageMenu),
                 null, BindingMode.OneWay, null, null, null, null, null);
 
-        public TabPageMenu MenuList
+        public ListMenuViewModel MenuList
         {
-            get { return (TabPageMenu)GetValue(TabPageProperty); }
+            get { return (ListMenuViewModel)GetValue(TabPageProperty); }
             set { SetValue(TabPageProperty, value); }
         }
 

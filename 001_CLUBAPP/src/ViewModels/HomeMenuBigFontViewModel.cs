@@ -877,10 +877,9 @@ namespace CLUBAPP.ViewModels {
             {
                 LoadingNotifications = true;
 
-                // The fetched notifications are not assigned to Notifications or
-                // GroupedNotifications. This call only affects LoadingNotifications and any side
-                // effects of the service.
                 var notifications = await App.ClubService.GetUserLatestNotifications(UserCardCode);
+                if (notifications != null)
+                    Notifications.ReplaceRange(notifications);
 
             }
             catch (Exception)
