@@ -976,13 +976,17 @@ namespace CLUBAPP.ViewModels.Golf
         }
         public async Task<string> CancelTempBooking(string tempid)
         {
-            // "failed" is returned only if the service call does not assign a status. Exceptions
-            // still propagate after IsLoadingItems is reset.
+            // "failed" is returned only if the service call does not assign a status. A failed call
+            // is shown and returns "failed", so the caller still leaves the form.
             string status = "failed";
             try
             {
                 IsLoadingItems = true;
                 status = await App.ClubService.CancelTempBooking(tempid);
+            }
+            catch (Exception tee)
+            {
+                await Shell.Current.DisplayAlert("Error", tee.Message, "OK");
             }
             finally
             {
@@ -1228,14 +1232,7 @@ namespace CLUBAPP.ViewModels.Golf
             // case.
             if (IsNewBooking)
             {
-                try
-                {
-                    await this.CancelTempBooking(this.TempBookingNo);
-                }
-                catch (Exception tee)
-                {
-                    await Shell.Current.DisplayAlert("Error", tee.Message, "OK");
-                }
+                await this.CancelTempBooking(this.TempBookingNo);
             }
             this.ClearAllAndExitForm();
         }
@@ -1278,14 +1275,7 @@ namespace CLUBAPP.ViewModels.Golf
                 // after the alert is closed.
                 Microsoft.Maui.ApplicationModel.MainThread.BeginInvokeOnMainThread(async () =>
                 {
-                    try
-                    {
-                        string response = await this.CancelTempBooking(this.TempBookingNo);
-                    }
-                    catch (Exception tee)
-                    {
-                        await Shell.Current.DisplayAlert("Error", tee.Message, "OK");
-                    }
+                    string response = await this.CancelTempBooking(this.TempBookingNo);
 
                     this.StopwatchText = "Time Up!";
                     await Microsoft.Maui.Controls.Application.Current.MainPage.DisplayAlert("Time Up!", "Sorry, Booking session expired!", "Ok");

@@ -940,7 +940,7 @@ namespace CLUBAPP.ViewModels.SportsBooking
         }
         /// <summary>
         /// Returns a result marked "failed" unless the service call finishes; an exception from the
-        /// service is not caught here and passes to the caller.
+        /// service is shown here and also gives "failed", so the caller still leaves the form.
         /// </summary>
         public async Task<KeyDescDetails> CancelTempBooking(string tempid)
         {
@@ -953,6 +953,10 @@ namespace CLUBAPP.ViewModels.SportsBooking
             {
                 IsLoadingItems = true;
                 resultdet = await App.ClubService.CancelSportsTempBookingNo(tempid);
+            }
+            catch (Exception ex)
+            {
+                await Application.Current.MainPage.DisplayAlert("Error", ex.Message, "OK");
             }
             finally
             {
@@ -1057,14 +1061,7 @@ namespace CLUBAPP.ViewModels.SportsBooking
             if (IsNewBooking)
             {
                 // Cancel and expire the temporary booking number
-                try
-                {
-                    await CancelTempBooking(TempBookingNo);
-                }
-                catch (Exception ex)
-                {
-                    await Application.Current.MainPage.DisplayAlert("Error", ex.Message, "OK");
-                }
+                await CancelTempBooking(TempBookingNo);
             }
             ClearAllAndExitForm(false);
         }
@@ -1116,14 +1113,7 @@ namespace CLUBAPP.ViewModels.SportsBooking
                 // the cancel call has read it.
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    try
-                    {
-                        await CancelTempBooking(TempBookingNo);
-                    }
-                    catch (Exception ex)
-                    {
-                        await Application.Current.MainPage.DisplayAlert("Error", ex.Message, "OK");
-                    }
+                    await CancelTempBooking(TempBookingNo);
                     StopwatchText = "Time Up!";
                     await Application.Current.MainPage.DisplayAlert("Time Up!", "Sorry, Booking session expired!", "Ok");
                     ClearAllAndExitForm();
